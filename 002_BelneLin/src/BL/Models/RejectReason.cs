@@ -1,0 +1,10 @@
+using BelneLin.BL.Contracts;
+
+namespace BelneLin.BL.Models
+{
+    public class RejectReason : YMModelBase
+    {
+        public string ReasonID { get; set; }
+        public string Reason { get; set; }
+    }
+}
