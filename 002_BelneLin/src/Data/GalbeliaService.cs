@@ -9,7 +9,6 @@ using System.Net.Sockets;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
-using BelneLin.BL.Constants;
 using BelneLin.BL.Contracts;
 using BelneLin.BL.Models;
 using BelneLin.Helpers;
@@ -739,7 +738,7 @@ namespace BelneLin.Data
         /// The body is JSON of d, or an empty string when d is null; any status other than 401 is
         /// deserialized as is, so error bodies come back as T or throw during deserialization.
         /// </summary>
-        public async Task<T> PostData<T>(string urlRoot, string urlFrag, object d, bool retry) where T : class
+        public async Task<T> PostData<T>(string urlRoot, string urlFrag, object d, bool retry = true) where T : class
         {
             using (HttpClient client = new HttpClient())
             {

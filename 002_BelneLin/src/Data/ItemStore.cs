@@ -415,9 +415,9 @@ namespace BelneLin.Data
             get
             {
                 if (this._goalsManager != null) return this._goalsManager;
-                // GoalsManager is built with isOffline: true only, while the other managers take
+                // GoalsManager is built with saveToDisk: true only, while the other managers take
                 // two flags.
-                this._goalsManager = new GoalsManager(isOffline: true);
+                this._goalsManager = new GoalsManager(saveToDisk: true);
                 this._goalsManager.Models.AddRange(YMDatabase.GetItems<Goal>());
                 return this._goalsManager;
             }
