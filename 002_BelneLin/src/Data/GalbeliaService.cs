@@ -357,7 +357,7 @@ namespace BelneLin.Data
 
                 var json = JsonConvert.SerializeObject(d);
 
-                var result = await wc.UploadStringTaskAsync(new Uri(RSigServiceURL + "/SendSignatureRequest"), json);
+                var result = await wc.UploadStringTaskAsync(ServerUri(RSigServiceURL + "/SendSignatureRequest"), json);
 
                 return JsonConvert.DeserializeObject<JsonWrapper>(result).d;
             }
@@ -373,7 +373,7 @@ namespace BelneLin.Data
 
                 var json = JsonConvert.SerializeObject(d);
 
-                var result = await wc.UploadStringTaskAsync(new Uri(SubOfferURL), json);
+                var result = await wc.UploadStringTaskAsync(ServerUri(SubOfferURL), json);
 
                 var res = JsonConvert.DeserializeObject<StdSession>(result);
 
@@ -389,7 +389,7 @@ namespace BelneLin.Data
 
                 var json = JsonConvert.SerializeObject(d);
 
-                var result = await wc.UploadStringTaskAsync(new Uri(RSigServiceURL + "/CreateRSignContact"), json);
+                var result = await wc.UploadStringTaskAsync(ServerUri(RSigServiceURL + "/CreateRSignContact"), json);
 
                 // The wrapper's d string must be a whole number, or Convert.ToInt32 throws.
                 return Convert.ToInt32(JsonConvert.DeserializeObject<JsonWrapper>(result).d);
@@ -415,7 +415,7 @@ namespace BelneLin.Data
                     }
 
 
-                    var result = await wc.UploadStringTaskAsync(new Uri(url), json);
+                    var result = await wc.UploadStringTaskAsync(ServerUri(url), json);
 
                     // Dates in the inner payload are turned into local time, matching the default
                     // settings set in the constructor.
@@ -558,7 +558,7 @@ namespace BelneLin.Data
 
                     json = JsonConvert.SerializeObject(new { user = username, pass = password });
 
-                    var result = await wc.UploadStringTaskAsync(new Uri(ServiceURL + "/LogIn3"), json);
+                    var result = await wc.UploadStringTaskAsync(ServerUri(ServiceURL + "/LogIn3"), json);
 
                     var resultObject = JsonConvert.DeserializeObject<Dictionary<string, JObject>>(result);
 
@@ -605,7 +605,7 @@ namespace BelneLin.Data
 
                 var json = JsonConvert.SerializeObject(data);
 
-                var result = await wc.UploadStringTaskAsync(new Uri(path), json);
+                var result = await wc.UploadStringTaskAsync(ServerUri(path), json);
 
                 var dString = JsonConvert.DeserializeObject<JsonWrapper>(result).d;
 
@@ -629,7 +629,7 @@ namespace BelneLin.Data
 
                     data = JsonConvert.SerializeObject(d);
 
-                    var result = await wc.UploadStringTaskAsync(new Uri(url), data);
+                    var result = await wc.UploadStringTaskAsync(ServerUri(url), data);
 
 
                     return JsonConvert.DeserializeObject<JsonWrapperWithObj>(result).d;
@@ -682,7 +682,7 @@ namespace BelneLin.Data
 
                 var json = JsonConvert.SerializeObject(d);
 
-                var result = await wc.UploadStringTaskAsync(new Uri(ServiceURL + path), json);
+                var result = await wc.UploadStringTaskAsync(ServerUri(ServiceURL + path), json);
 
                 return JsonConvert.DeserializeObject<JsonWrapper>(result).d;
             }
@@ -696,7 +696,7 @@ namespace BelneLin.Data
 
                 var json = JsonConvert.SerializeObject(d);
 
-                var result = await wc.UploadStringTaskAsync(new Uri(service + path), json);
+                var result = await wc.UploadStringTaskAsync(ServerUri(service + path), json);
 
                 return JsonConvert.DeserializeObject<JsonWrapper>(result).d;
             }
@@ -710,7 +710,7 @@ namespace BelneLin.Data
 
                 var json = JsonConvert.SerializeObject(d);
 
-                var result = await wc.UploadStringTaskAsync(new Uri(service + path), json);
+                var result = await wc.UploadStringTaskAsync(ServerUri(service + path), json);
 
                 return JsonConvert.DeserializeObject<JsonWrapperObj>(result).d.ToString();
             }
@@ -754,7 +754,7 @@ namespace BelneLin.Data
                     }
                     var url = urlRoot + urlFrag;
 
-                    using (var response = await client.PostAsync(url, new StringContent(data, Encoding.UTF8, "application/json")))
+                    using (var response = await client.PostAsync(ServerUri(url), new StringContent(data, Encoding.UTF8, "application/json")))
                     {
                         var text = await response.Content.ReadAsStringAsync();
 
@@ -809,7 +809,7 @@ namespace BelneLin.Data
 
                     var encodedContent = new FormUrlEncodedContent(data);
 
-                    using (var response = await client.PostAsync(urlRoot + urlFrag, encodedContent))
+                    using (var response = await client.PostAsync(ServerUri(urlRoot + urlFrag), encodedContent))
                     {
                         return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
                     }
@@ -844,7 +844,7 @@ namespace BelneLin.Data
 
                     string AuthURL = "https://www.service-host.example/Auth/";
 
-                    using (var response = await client.PostAsync(AuthURL + "/token", encodedContent))
+                    using (var response = await client.PostAsync(ServerUri(AuthURL + "/token"), encodedContent))
                     {
                         var resultText = await response.Content.ReadAsStringAsync();
 
@@ -890,7 +890,7 @@ namespace BelneLin.Data
                 try
                 {
 
-                    var result = await wc.UploadStringTaskAsync(new Uri(ServiceURL + "/startSync"), json);
+                    var result = await wc.UploadStringTaskAsync(ServerUri(ServiceURL + "/startSync"), json);
 
                     return JsonConvert.DeserializeObject<JsonWrapper>(result).d;
                 }
@@ -924,7 +924,7 @@ namespace BelneLin.Data
 
                 try
                 {
-                    var result = await wc.UploadStringTaskAsync(new Uri(ServiceURL + urlFrag), json);
+                    var result = await wc.UploadStringTaskAsync(ServerUri(ServiceURL + urlFrag), json);
 
                     return JsonConvert.DeserializeObject<JsonWrapper>(result).d;
                 }
@@ -993,6 +993,26 @@ namespace BelneLin.Data
 
                 return false;
             }
+        }
+
+        /// <summary>
+        /// With the environment variable GALBELIA_SERVER set (e.g. http://127.0.0.1:5080), every
+        /// request goes to that server instead, keeping its path and query; unset, the URL goes
+        /// as written.
+        /// </summary>
+        private static Uri ServerUri(string url)
+        {
+            var uri = new Uri(url);
+            var server = Environment.GetEnvironmentVariable("GALBELIA_SERVER");
+
+            if (string.IsNullOrEmpty(server))
+            {
+                return uri;
+            }
+
+            var to = new Uri(server);
+
+            return new UriBuilder(uri) { Scheme = to.Scheme, Host = to.Host, Port = to.Port }.Uri;
         }
 
         /// <summary>

@@ -4,11 +4,14 @@ namespace BelneLin.BL.Models
     {
         /// <summary>
         /// Values start at 58 and count up, so SpeechAuthorization is 59 and so on through
-        /// IndirectServices at 72. RSCoordination jumps to 82 and QuarterlyDue is therefore 83.
-        /// Inserting a member in the middle shifts every later code.
+        /// IndirectServices at 72. RSCoordination jumps to 82 and QuarterlyDue is therefore 83; the
+        /// invoice paperwork codes follow it, 84 to 95. Inserting a member in the middle shifts every
+        /// later code.
         /// </summary>
         public enum ErrorIDCode { Schedule = 58, SpeechAuthorization, UnfilledMandate, SEITFrequency, CallLog, SEITCoordination, SignInSheet, ErrorSignInSheet, AnnualDue, SEITAnecdotals, OtherActivities,
-            ConsecutiveSEITabsences, AbsenceNotMadeUp, EligibleAbsenceNotMadeUp,IndirectServices, RSCoordination=82, QuarterlyDue}
+            ConsecutiveSEITabsences, AbsenceNotMadeUp, EligibleAbsenceNotMadeUp,IndirectServices, RSCoordination=82, QuarterlyDue,
+            ErrTotalMinutesRequiredOtherActivities, ErrTotalMinutesRequiredSeitAnecdotals, ErrMissingContinueChildCase, ErrMissingCoordination, ErrMissingTeamActivities, ErrDuplicateEntryHrs, ErrDuplicateEntryMin,
+            ErrMissingSessionOrNote, ErrMissingMakeUpJustification, ErrMissingMakeUpJustificationExtraMiut, NonMakeupJustificationRequired, SubOfferOrJustifyRequired}
         public string StdID { get; set; }
         public string ServiceType { get; set; }
         public string SName { get; set; }
