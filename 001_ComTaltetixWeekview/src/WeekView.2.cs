@@ -5,7 +5,6 @@ using Java.Interop;
 
 namespace Com.Taltetix.Weekview {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.taltetix.weekview']/class[@name='WeekView']"
-	[global::Android.Runtime.Register ("com/taltetix/weekview/WeekView", DoNotGenerateAcw = true)]
 	public partial class WeekView : global::Android.Views.View {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.taltetix.weekview']/class[@name='WeekView']/method[@name='getAllDayEventHeight' and count(parameter)=0]"
@@ -586,6 +585,59 @@ namespace Com.Taltetix.Weekview {
 				}
 			}
 		}
+
+		static Delegate GetSetOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_Handler ()
+		{
+			if (cb_setOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_ == null)
+				cb_setOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_SetOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_);
+			return cb_setOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_;
+		}
+
+		static void n_SetOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			global::Com.Taltetix.Weekview.WeekView __this = global::Java.Lang.Object.GetObject<global::Com.Taltetix.Weekview.WeekView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			global::Com.Taltetix.Weekview.WeekView.IEventClickListener p0 = global::Java.Lang.Object.GetObject<global::Com.Taltetix.Weekview.WeekView.IEventClickListener> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetOnEventClickListener (p0);
+		}
+
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.taltetix.weekview']/class[@name='WeekView']/method[@name='setOnEventClickListener' and count(parameter)=1 and parameter[1][@type='com.taltetix.weekview.WeekView.EventClickListener']]"
+		[Register ("setOnEventClickListener", "(Lcom/taltetix/weekview/WeekView$EventClickListener;)V", "GetSetOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_Handler")]
+		public virtual unsafe void SetOnEventClickListener (global::Com.Taltetix.Weekview.WeekView.IEventClickListener p0)
+		{
+			if (id_setOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_ == IntPtr.Zero)
+				id_setOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_ = JNIEnv.GetMethodID (class_ref, "setOnEventClickListener", "(Lcom/taltetix/weekview/WeekView$EventClickListener;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (((object) this).GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setOnEventClickListener_Lcom_taltetix_weekview_WeekView_EventClickListener_, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setOnEventClickListener", "(Lcom/taltetix/weekview/WeekView$EventClickListener;)V"), __args);
+			GC.KeepAlive (p0);
+		}
+
+		#region "Event implementation for Com.Taltetix.Weekview.WeekView.IEventClickListener"
+		public event EventHandler<global::Com.Taltetix.Weekview.WeekView.EventClickEventArgs> EventClick {
+			add {
+				global::Java.Interop.EventHelper.AddEventHandler<global::Com.Taltetix.Weekview.WeekView.IEventClickListener, global::Com.Taltetix.Weekview.WeekView.IEventClickListenerImplementor>(
+						ref weak_implementor_SetOnEventClickListener,
+						__CreateIEventClickListenerImplementor,
+						SetOnEventClickListener,
+						__h => __h.Handler += value);
+			}
+			remove {
+				global::Java.Interop.EventHelper.RemoveEventHandler<global::Com.Taltetix.Weekview.WeekView.IEventClickListener, global::Com.Taltetix.Weekview.WeekView.IEventClickListenerImplementor>(
+						ref weak_implementor_SetOnEventClickListener,
+						global::Com.Taltetix.Weekview.WeekView.IEventClickListenerImplementor.__IsEmpty,
+						__v => SetOnEventClickListener (null),
+						__h => __h.Handler -= value);
+			}
+		}
+
+		global::Com.Taltetix.Weekview.WeekView.IEventClickListenerImplementor __CreateIEventClickListenerImplementor ()
+		{
+			return new global::Com.Taltetix.Weekview.WeekView.IEventClickListenerImplementor (this);
+		}
+		#endregion
 
 
 		/// <summary>

@@ -20,22 +20,22 @@ namespace Com.Taltetix.Weekview
                 // The method ID is resolved once against class_ref and kept in this field, so
                 // later calls skip the JNI lookup. The name and signature here must match the Java
                 // method exactly, or the lookup fails.
-                if (this.id_getNewEventIdentifier == IntPtr.Zero)
-                    this.id_getNewEventIdentifier = JNIEnv.GetMethodID(this.class_ref, "getNewEventIdentifier", "()Ljava/lang/String;");
+                if (id_getNewEventIdentifier == IntPtr.Zero)
+                    id_getNewEventIdentifier = JNIEnv.GetMethodID(class_ref, "getNewEventIdentifier", "()Ljava/lang/String;");
                 // An exact type match means this object is the bound class itself, so a normal
                 // virtual call is correct. Any other type is a managed subclass, so the call goes
                 // nonvirtually to ThresholdClass. Otherwise the Java side would dispatch back into
                 // the managed override and recurse.
                 if ((object)this.GetType() == ThresholdType)
-                    return Android.Runtime.JNIEnv.GetString(Android.Runtime.JNIEnv.CallObjectMethod(this.Handle, this.id_getNewEventIdentifier), JniHandleOwnership.TransferLocalRef);
+                    return Android.Runtime.JNIEnv.GetString(Android.Runtime.JNIEnv.CallObjectMethod(this.Handle, id_getNewEventIdentifier), JniHandleOwnership.TransferLocalRef);
                 else
                     return Android.Runtime.JNIEnv.GetString(Android.Runtime.JNIEnv.CallNonvirtualObjectMethod(this.Handle, this.ThresholdClass, Android.Runtime.JNIEnv.GetMethodID(this.ThresholdClass, "getNewEventIdentifier", "()Ljava/lang/String;")), JniHandleOwnership.TransferLocalRef);
             }
             [Register("setNewEventIdentifier", "(Ljava/lang/String;)V", "GetSetNewEventIdentifier_Ljava_lang_String_Handler")]
             set
             {
-                if (this.id_setNewEventIdentifier_Ljava_lang_String_ == IntPtr.Zero)
-                    this.id_setNewEventIdentifier_Ljava_lang_String_ = JNIEnv.GetMethodID(this.class_ref, "setNewEventIdentifier", "(Ljava/lang/String;)V");
+                if (id_setNewEventIdentifier_Ljava_lang_String_ == IntPtr.Zero)
+                    id_setNewEventIdentifier_Ljava_lang_String_ = JNIEnv.GetMethodID(class_ref, "setNewEventIdentifier", "(Ljava/lang/String;)V");
                 // NewString returns a JNI local reference, which this setter owns and must
                 // release. A null string is passed to Java as it is.
                 IntPtr native_value = JNIEnv.NewString(value);
@@ -48,7 +48,7 @@ namespace Com.Taltetix.Weekview
                     // Same dispatch rule as the getter. Only the bound class itself may use the
                     // cached virtual method ID.
                     if ((object)this.GetType() == ThresholdType)
-                        JNIEnv.CallVoidMethod(this.Handle, this.id_setNewEventIdentifier_Ljava_lang_String_, __args);
+                        JNIEnv.CallVoidMethod(this.Handle, id_setNewEventIdentifier_Ljava_lang_String_, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(this.Handle, this.ThresholdClass, Android.Runtime.JNIEnv.GetMethodID(this.ThresholdClass, "setNewEventIdentifier", "(Ljava/lang/String;)V"), __args);
                 }

@@ -594,21 +594,6 @@ namespace Com.Taltetix.Weekview
 		}
 #pragma warning restore 0169
 
-		static IntPtr id_getTodayHeaderTextColor;
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.taltetix.weekview']/class[@name='WeekView']/method[@name='getTodayHeaderTextColor' and count(parameter)=0]"
-		public virtual unsafe int TodayHeaderTextColor {
-			// This property has only a getter on the managed side.
-			[Register ("getTodayHeaderTextColor", "()I", "GetGetTodayHeaderTextColorHandler")]
-			get {
-				if (id_getTodayHeaderTextColor == IntPtr.Zero)
-					id_getTodayHeaderTextColor = JNIEnv.GetMethodID (class_ref, "getTodayHeaderTextColor", "()I");
-				// This is the same exact-type check used by the other accessors.
-				if (GetType () == ThresholdType)
-					return JNIEnv.CallIntMethod  (Handle, id_getTodayHeaderTextColor);
-				else
-					return JNIEnv.CallNonvirtualIntMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getTodayHeaderTextColor", "()I"));
-			}
-		}
 
 		static Delegate cb_getTodayHeaderTextColor;
 #pragma warning disable 0169

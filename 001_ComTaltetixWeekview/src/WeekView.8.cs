@@ -7,7 +7,6 @@ using Java.Lang;
 using Java.Util;
 
 namespace Com.Taltetix.Weekview {
-	[global::Android.Runtime.Register ("com/taltetix/weekview/WeekView", DoNotGenerateAcw=true)]
 	public partial class WeekView : global::Android.Views.View {
 #pragma warning disable 0169
 		/// <summary>

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using BelneLin.BL.Abstract;
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using BelneLin.Data;

@@ -14,25 +14,19 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
-using BelneLin.Data.Converters;
-using GartaVio.Helpers;
 using static Android.Provider.Telephony;
-using BelneLin.Services;
 using BelneLin;
 
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using Android.Media;
 using static Android.Graphics.ImageDecoder;
-using BelneLin.Droid.UI;
 using Android.Graphics;
 using Android.Content.Res;
 using AndroidHUD;
 using Java.Util.Jar;
 using Android.Media.Audiofx;
 using Android.Renderscripts;
-using BelneLin.Infrastructure;
-using BelneLin.BL.Managers.Billing;
 using Google.Android.Material.Tabs;
 
 namespace GartaVio.Screens
@@ -89,7 +83,7 @@ namespace GartaVio.Screens
                     // the caller rebuilds with fresh data rather than this screen patching its
                     // lists.
                     AndHUD.Shared.Show(Activity, null);
-                    await _itemStore.ReloadItem(ItemStore.DataItems.Contacts);
+                    await _itemStore.ReloadItem(ItemStore.DataItems.SignerContacts);
                     AndHUD.Shared.Dismiss(Activity);
                     ((MainActivity)Activity).PopFragment();
                 }
@@ -327,10 +321,10 @@ namespace GartaVio.Screens
                         // student is sent as an empty StdID.
                         var results = await SignatureContactsManager.SendRequest(contact, "0", stdID, signsheetMode ? 2 : 1, ItemStore.Instance);
 
-                        if (results.IsSuccess)
+                        if (results.valid)
                             Toast.MakeText(Activity, "Request Sent.", ToastLength.Long).Show();
                         else
-                            Toast.MakeText(Activity, results.ErrorMessage, ToastLength.Long).Show();
+                            Toast.MakeText(Activity, results.errMsg, ToastLength.Long).Show();
                     }
                     else
                         Toast.MakeText(Activity, "Please select a contact first", ToastLength.Long).Show();
@@ -475,7 +469,7 @@ namespace GartaVio.Screens
                 else if (result.status == "PotentialMatches")
                 {
                     // These are kept so the Use Match handler can index them by spinner position.
-                    _potentialMatches = result.potentialMatched;
+                    _potentialMatches = result.contacts;
                     Func<ContactStudent, string> formatEmail = c => c.Email == contact.Email ? " " + c.Email : string.IsNullOrEmpty(c.Email) ? "" : " (" + c.Email.Substring(0, 1) + "xxxx" + c.Email.Substring(c.Email.IndexOf('@'), 2) + "xxx)";
 
                     _matches.Adapter = new ArrayAdapter<string>(
@@ -489,7 +483,7 @@ namespace GartaVio.Screens
                 else if (result.status == "Error")
                 {
                     new AlertDialog.Builder(Activity).SetTitle("Error")
-                                                     .SetMessage(result.Msg)
+                                                     .SetMessage(result.msg)
                                                      .SetPositiveButton("OK", (s, e) => { })
                                                      .SetCancelable(true).Show();
                 }
@@ -562,8 +556,8 @@ namespace GartaVio.Screens
         {
             if (dataChanged)
             {
-                _itemStore.ReloadItem(ItemStore.DataItems.Contacts).ConfigureAwait(false);
-                _itemStore.ReloadItem(ItemStore.DataItems.ContactHomeSite).ConfigureAwait(false);
+                _itemStore.ReloadItem(ItemStore.DataItems.SignerContacts).ConfigureAwait(false);
+                _itemStore.ReloadItem(ItemStore.DataItems.SiteSignerContacts).ConfigureAwait(false);
             }
                 
             ((MainActivity)Activity).PopFragment();

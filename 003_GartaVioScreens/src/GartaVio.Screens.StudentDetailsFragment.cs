@@ -87,6 +87,7 @@ namespace GartaVio.Screens
 
             sessionsButton = view.FindViewById<RelativeLayout>(Resource.Id.sessionsButton);
             otherActivitiesButton = view.FindViewById<RelativeLayout>(Resource.Id.otherActivitiesButton);
+            anecdotesButton = view.FindViewById<RelativeLayout>(Resource.Id.anecdotesButton);
             indirectServicesButton = view.FindViewById<RelativeLayout>(Resource.Id.indirectServicesButton);
             goalsButton = view.FindViewById<RelativeLayout>(Resource.Id.goalsButton);
             viewIEPButton = view.FindViewById<RelativeLayout>(Resource.Id.viewIEPButton);
@@ -252,6 +253,12 @@ namespace GartaVio.Screens
             goalsButton.Click += (sender, args) =>
             {
                 ((MainActivity)Activity).PushFragment(GoalListFragment.GoalListFragmentInstance(_student.StdID, _student.ServiceType), true);
+            };
+
+            // Anecdotes are the student's call logs.
+            anecdotesButton.Click += (sender, args) =>
+            {
+                ((MainActivity)Activity).PushFragment(LogRecordListFragment.LogRecordListFragmentInstance('C', _student), true);
             };
 
             // The details panel starts collapsed, which matches the "+" state of the expand icon.

@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidHUD;
 using AndroidX.Fragment.App;
-using SQLite.Net;
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using BelneLin.Data;
@@ -112,6 +111,13 @@ namespace GartaVio.Screens
             readonly Android.App.Activity _context;
             private List<InvoicePWErr> Items { get; set; }
             private int Index;
+            public InvoicePWErrorAdapter(Android.App.Activity context, List<InvoicePWErr> items, int index)
+            {
+                _context = context;
+                Items = items;
+                Index = index;
+            }
+
             /// <summary>
             /// Error types that open a blank other-activity form; duplicated entries have no effect
             /// on IsIn.

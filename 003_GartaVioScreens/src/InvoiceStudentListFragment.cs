@@ -14,7 +14,6 @@ using Xamarin.Essentials;
 using BelneLin.BL;
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
-using BelneLin.BL.Shared;
 using BelneLin.Data;
 using BelneLin.Helpers;
 using AndroidHUD;

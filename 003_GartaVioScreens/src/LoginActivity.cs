@@ -111,10 +111,10 @@ namespace GartaVio.Screens
                                     FindViewById<RadioButton>(Resource.Id.emailCodeRadio).Visibility = ViewStates.Gone;
                                 }
 
-                                if (!String.IsNullOrEmpty(mfaInfo.mobile))
+                                if (!String.IsNullOrEmpty(mfaInfo.phone))
                                 {
                                     FindViewById<RadioButton>(Resource.Id.smsCodeRadio).Visibility = ViewStates.Visible;
-                                    FindViewById<RadioButton>(Resource.Id.smsCodeRadio).Text = mfaInfo.mobile;
+                                    FindViewById<RadioButton>(Resource.Id.smsCodeRadio).Text = mfaInfo.phone;
                                 }
                                 else
                                 {
@@ -244,7 +244,7 @@ namespace GartaVio.Screens
         async Task LoginUser(){
             try
             {
-                (List<string>, bool) supportLogin = await GalbeliaService.Instance.GetInitData();
+                (bool, bool) supportLogin = await GalbeliaService.Instance.GetInitData();
                
                 if (supportLogin.Item2)
                 {

@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using BelneLin;
-using BelneLin.BL.Interfaces;
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using BelneLin.Data;

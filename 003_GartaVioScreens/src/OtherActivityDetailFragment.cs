@@ -24,9 +24,6 @@ namespace GartaVio.Screens
 
 	using Google.Android.Material.FloatingActionButton;
 
-	using BelneLin.BL.Models.Mock;
-	using BelneLin.Logger;
-
 	using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 
 	/// <summary>

@@ -12,7 +12,6 @@ using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using BelneLin.Data;
 using BelneLin.Helpers;
-using GartaVio.Helpers;
 using GartaVio.Interfaces;
 using AndroidX.AppCompat.Widget;
 using AndroidX.AppCompat.App;

@@ -308,7 +308,7 @@ namespace GartaVio.Screens
             //save the record
             var sessionManager = BelneLin.Data.ItemStore.Instance.SessionsManager;
 
-            (string status, string response) res = await sessionManager.SaveSession(_tmpSession);
+            (string status, string response) res = (await sessionManager.SaveSession(_tmpSession)).ToValueTuple();
 
             // Only the exact status "Success" reloads the list. Any other status shows a toast and
             // keeps the edited values in _tmpSession.

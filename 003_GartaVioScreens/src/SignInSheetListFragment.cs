@@ -298,7 +298,7 @@ namespace GartaVio.Screens
         /// Fields are set here rather than through arguments, so a fragment recreated by the system
         /// without this method would have a null site and both modes off.
         /// </summary>
-        public static SignInSheetListFragment SignInSheetListFragmentInstance(Site site, bool signatureMode = false, bool invoiceMode = false)
+        public static SignInSheetListFragment SignInSheetListFragmentInstance(Site site = null, bool signatureMode = false, bool invoiceMode = false)
         {
             return new SignInSheetListFragment{_site = site , _signatureMode = signatureMode, invoiceMode = invoiceMode};
         }

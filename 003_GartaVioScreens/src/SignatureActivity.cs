@@ -35,7 +35,7 @@ namespace GartaVio.Screens
         }
 
 
-        public void PushFragment(AndroidX.Fragment.App.Fragment fragment, bool addToStack, string tag = null)
+        public void PushFragment(AndroidX.Fragment.App.Fragment fragment, bool addToStack = true, string tag = null)
         {
             AndroidX.Fragment.App.FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
 

@@ -9,7 +9,6 @@ using Android.Widget;
 using AndroidX.AppCompat.App;
 using AndroidX.Fragment.App;
 using AndroidHUD;
-using BelneLin.BL.Extensions;
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using BelneLin.Data;

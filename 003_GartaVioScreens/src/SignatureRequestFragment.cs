@@ -304,7 +304,8 @@ namespace GartaVio.Screens
         /// </summary>
         private async Task<Tuple<string, string>> SaveNewContact()
         {
-            var validate = _mSignatureRequestManager.ValidateContact(SerializeContact());
+            var check = SignatureRequestManager.ValidateContact(SerializeContact());
+            var validate = check.Item1.Count == 0 ? "Valid" : check.Item2;
             if (validate != "Valid")
             {
                 var d = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);

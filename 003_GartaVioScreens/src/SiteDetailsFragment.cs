@@ -90,7 +90,7 @@ namespace GartaVio.Screens
                         // Only contacts for this site's NSiteID are shown, limited to the user's
                         // own sites and students.
                         var contactsFragment = await ContactsFragment.NewInstance(ItemStore.Instance, contactsHelper, "",
-                            _site.NSiteID, showOnlyMySites: true, showOnlyMyStudents: true, invoiceMode:false);
+                            _site.NSiteID, true, true, false);
 
                         AndHUD.Shared.ShowSuccess(Activity);
                         ((MainActivity)Activity).PushFragment(contactsFragment);

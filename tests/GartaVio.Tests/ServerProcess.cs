@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text.RegularExpressions;
 
 namespace GartaVio.Tests
@@ -25,7 +24,7 @@ namespace GartaVio.Tests
             Url = $"http://127.0.0.1:{port}";
 
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-            start.ArgumentList.Add(ServerDll());
+            start.ArgumentList.Add(DeviceProcess.Built("GalbeliaServer"));
             start.ArgumentList.Add("--urls");
             start.ArgumentList.Add(Url);
             process = new Process { StartInfo = start };
@@ -72,18 +71,6 @@ namespace GartaVio.Tests
                         throw new TimeoutException($"No line matching {pattern} from the back-end stand-in:\n" + string.Join("\n", lines));
                 }
             }
-        }
-
-        // stubs/GalbeliaServer/bin/<configuration>/net10.0/GalbeliaServer.dll, beside this repository's tests folder.
-        static string ServerDll()
-        {
-            var configuration = typeof(ServerProcess).Assembly.GetCustomAttribute<AssemblyConfigurationAttribute>()?.Configuration ?? "Debug";
-            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                var dll = Path.Combine(dir.FullName, "stubs", "GalbeliaServer", "bin", configuration, "net10.0", "GalbeliaServer.dll");
-                if (File.Exists(dll)) return dll;
-            }
-            throw new FileNotFoundException("GalbeliaServer.dll is not built (build tests/GartaVio.Tests, which references it).");
         }
 
         public void Dispose()

@@ -33,7 +33,7 @@ namespace GartaVio
     /// Rotation and screen size changes do not recreate the activity, so OnCreate, its event
     /// subscription and the login redirect run once per instance.
     /// </summary>
-    [Activity(Label = "", Icon = "@drawable/GalbeliaDroidIcon", ConfigurationChanges = Android.Content.PM.ConfigChanges.ScreenSize | Android.Content.PM.ConfigChanges.Orientation)]
+    [Activity(Label = "", MainLauncher = true, Icon = "@drawable/GalbeliaDroidIcon", ConfigurationChanges = Android.Content.PM.ConfigChanges.ScreenSize | Android.Content.PM.ConfigChanges.Orientation)]
     public class MainActivity : AppCompatActivity, INavigationController
     {
         protected override async void OnCreate(Bundle bundle)
@@ -148,7 +148,7 @@ namespace GartaVio
             base.OnConfigurationChanged(newConfig);
         }
 
-        public void PushFragment(Fragment fragment, bool addToStack, string tag = null)
+        public void PushFragment(Fragment fragment, bool addToStack = true, string tag = null)
         {
             var fragmentManager = SupportFragmentManager.BeginTransaction();
             // The order is enter, exit, pop-enter, pop-exit.

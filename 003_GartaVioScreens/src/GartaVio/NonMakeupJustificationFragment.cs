@@ -120,7 +120,7 @@ namespace GartaVio
                     // The last argument tells the save whether a justification was required for
                     // this error.
                     InvoiceManager.Instance.SaveNonMakeupJustification(_pwErr.SRecNum, 
-                        reasonCode, makeup: _mMakeupOption.Checked, 
+                        reasonCode, makeupIntended: _mMakeupOption.Checked, 
                         _pwErr.ErrorID == InvoicePWErr.ErrorIDCode.NonMakeupJustificationRequired).ContinueWith(taskResult =>
                         {
                             // The continuation runs on a pool thread, not necessarily the UI

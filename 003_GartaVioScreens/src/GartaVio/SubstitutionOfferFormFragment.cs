@@ -23,7 +23,7 @@ using Fragment = AndroidX.Fragment.App.Fragment;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 
-namespace GartaVio
+namespace GartaVio.Screens
 {
     /// <summary>
     /// Screen that offers a missed session to substitute providers. Either an existing absence is
@@ -212,7 +212,7 @@ namespace GartaVio
                         absenceReason = _mAbsentReasonSpinner.SelectedItem.ToString();
                     }
                     absenceSession = new StdSession { DOS = dos, strDOS = dos.ToShortDateString(), StudentName = stud.SName, EmpID = BelneLin.Helpers.Settings.EmpID.ToString(), MissedTime = stpDuration.NumberValue, StdID = stud.StdID, SiteID = stud.SiteID, ServiceType = stud.ServiceType, ServiceRendered = "N", AbsenceReason = absenceReason, WhoWasAbsent = whoWasAbsent };
-                    var sessResult = await InvoiceManager.Instance.SessionsManager.SaveSession(absenceSession, insertIfNew: true, ignoreDOSCheck: false);
+                    var sessResult = await InvoiceManager.Instance.SessionsManager.SaveSession(absenceSession, confirm: false, process: true);
                     // The session is stored locally only after the server reports "Success".
                     // Otherwise Item2 carries the message shown to the user.
                     if (sessResult.Item1 == "Success")

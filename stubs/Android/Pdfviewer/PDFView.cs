@@ -1,0 +1,31 @@
+// Stands in for Com.Github.Barteksc.Pdfviewer (PDFView and its Configurator): the view holds the document's bytes
+// and reports how many pages it has.
+using System.Text;
+using System.Text.RegularExpressions;
+using Android.Content;
+using Android.Util;
+using Android.Views;
+
+namespace Com.Github.Barteksc.Pdfviewer
+{
+	public class PDFView : View
+	{
+		byte[] document;
+		public PDFView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public Configurator FromBytes(byte[] bytes) => new Configurator(this, bytes);
+		int PageCount;
+
+		internal override string Describe() => document == null ? "empty" : document.Length + " bytes, " + PageCount + " pages";
+
+		public class Configurator : Java.Lang.Object
+		{
+			readonly PDFView view; readonly byte[] bytes;
+			internal Configurator(PDFView v, byte[] b) { view = v; bytes = b; }
+			public void Load()
+			{
+				view.document = bytes;
+				view.PageCount = bytes == null ? 0 : Regex.Matches(Encoding.Latin1.GetString(bytes), @"/Type\s*/Page\b").Count;
+			}
+		}
+	}
+}

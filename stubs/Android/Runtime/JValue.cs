@@ -1,0 +1,26 @@
+// Stands in for Android.Runtime.JValue of Mono.Android: one JNI argument slot (a primitive or an object handle).
+using System;
+using System.Runtime.InteropServices;
+
+namespace Android.Runtime
+{
+	[StructLayout(LayoutKind.Explicit)]
+	public struct JValue
+	{
+		[FieldOffset(0)] internal bool z;
+		[FieldOffset(0)] internal int i;
+		[FieldOffset(0)] internal long j;
+		[FieldOffset(0)] internal float f;
+		[FieldOffset(0)] internal double d;
+		[FieldOffset(0)] internal IntPtr l;
+
+		public JValue(bool value) : this() { z = value; }
+		public JValue(int value) : this() { i = value; }
+		public JValue(long value) : this() { j = value; }
+		public JValue(float value) : this() { f = value; }
+		public JValue(double value) : this() { d = value; }
+		public JValue(IntPtr value) : this() { l = value; }
+		// An object goes by its handle; a managed object that has no Java peer yet gets one here.
+		public JValue(IJavaObject value) : this() { l = Jvm.HandleOf(value); }
+	}
+}
