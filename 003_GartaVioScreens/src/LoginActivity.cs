@@ -87,9 +87,9 @@ namespace GartaVio.Screens
 
                         if (authenticated.Item1 == true)
                         {
-                            // Item1 is the credential check and Item2 whether sign-in is complete;
-                            // true with false means a verification code is still required.
-                            if (authenticated.Item2 == false)
+                            // Item1 is the credential check and Item2 whether a verification
+                            // code is still required.
+                            if (authenticated.Item2 == true)
                             {
                                 usernameField.Visibility = ViewStates.Gone;
                                 passwordField.Visibility = ViewStates.Gone;

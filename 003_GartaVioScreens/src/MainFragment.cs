@@ -287,6 +287,10 @@ namespace GartaVio.Screens
         {
             base.OnResume();
 
+            // Signed out, the call would only get 401 and the expired-sign-in dialog, as the
+            // prompts above check LoggedIn too.
+            if (!Settings.LoggedIn) return;
+
             // This continuation may run off the UI thread. Only the branch that shows the count
             // posts its work to the UI thread.
             IEPStatusManager.Instance.AssignedStudents().ContinueWith(x =>

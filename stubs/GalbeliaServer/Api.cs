@@ -99,12 +99,15 @@ public partial class Api
             }) : Enumerable.Empty<JObject>()),
         }));
         R(Sped + "CheckAuth", Who.Token, c => Reply.P("Success"));
-        R(Sped + "CheckForUpdate", Who.Token, c =>
+        // Asked at start, before anyone is signed in.
+        R(Sped + "CheckForUpdate", Who.Nobody, c =>
         {
-            // The build the app reports in its BuildNumber header against the latest one released.
+            // The build the app reports in its BuildNumber header against the oldest one still
+            // allowed and the latest one released.
             var latest = _s.Seed["app"];
             int.TryParse(c.H["BuildNumber"], out var build);
-            return Reply.P(build < (int)latest["LatestBuild"] ? Status("Update", (string)latest["UpdateMessage"]) : Status("Success", "You have the latest version."));
+            return Reply.P(build < (int)latest["MinimumBuild"] ? Status("ForceUpdate", (string)latest["UpdateMessage"])
+                : build < (int)latest["LatestBuild"] ? Status("Update", (string)latest["UpdateMessage"]) : Status("Success", "You have the latest version."));
         });
 
         // Lists read by ItemStore.LoadData and the screens
