@@ -7,15 +7,18 @@ namespace GartaVio.Tests
 {
     // The back-end stand-in (stubs/GalbeliaServer, built through the test project's reference) run as a
     // child process on a free loopback port with its seed data; its console lines are kept, since the
-    // verification codes it would mail or text are written there. Usable as a class fixture.
-    public sealed class ServerProcess : IDisposable
+    // verification codes it would mail or text are written there. Usable as a class fixture; a subclass
+    // passes a change to the seed (e.g. a newer released build) for its tests alone.
+    public class ServerProcess : IDisposable
     {
         readonly Process process;
         readonly List<string> lines = new List<string>();
 
         public string Url { get; }
 
-        public ServerProcess()
+        public ServerProcess() : this(null) { }
+
+        protected ServerProcess(Action<Newtonsoft.Json.Linq.JObject> changeSeed)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -27,6 +30,16 @@ namespace GartaVio.Tests
             start.ArgumentList.Add(DeviceProcess.Built("GalbeliaServer"));
             start.ArgumentList.Add("--urls");
             start.ArgumentList.Add(Url);
+            if (changeSeed != null)
+            {
+                var dll = DeviceProcess.Built("GalbeliaServer");
+                var seed = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(dll), "seed.json")));
+                changeSeed(seed);
+                var file = Path.Combine(Directory.CreateTempSubdirectory("gartavio-seed-").FullName, "seed.json");
+                File.WriteAllText(file, seed.ToString());
+                start.ArgumentList.Add("--seed");
+                start.ArgumentList.Add(file);
+            }
             process = new Process { StartInfo = start };
             process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) { lines.Add(e.Data); Monitor.PulseAll(lines); } };
             process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (lines) { lines.Add(e.Data); Monitor.PulseAll(lines); } };
