@@ -253,6 +253,7 @@ namespace GartaVio.Screens
                     var options = this.contactTypes.Select(x => x.DisplayText).ToArray();
 
                     this._mContactTypeSpinner.Adapter = new ArrayAdapter<string>(this.Activity, Android.Resource.Layout.SimpleDropDownItem1Line, options);
+                    this._mContactTypeSpinner.SetSelection(Array.IndexOf(this.contactTypes.Select(x => x.OptionID).ToArray(), this.tmpOtherActivity.ContactTypeID));
                 }
                 else
                 {

@@ -196,7 +196,7 @@ namespace GartaVio.Screens
 				sessionKeys = new HashSet<string>(ItemStore.Instance.SessionsManager.GetSessions()
 					.Where(x => x.DOS >= startDate && x.ServiceRendered == YesNoNeedDoc.Y.ToString())
 					.Select(x => !MyExtensions.IsIn(x.ServiceType, multipleSessionsPerDayAllowed) ? $"{x.StdID}{x.DOS.ToShortDateString()}" :
-						$"{x.StdID}{ x.DOS.ToShortDateString() }{ x.StartTime.ToLocalTime().Hour }{ x.StartTime.Minute}"));
+						$"{x.StdID}{ x.DOS.ToShortDateString() }{ x.StartTime.Hour }{ x.StartTime.Minute}"));
 			else
 				sessionKeys = new HashSet<string>();
 			var monthbasedSchedual = schedules.Join(Mandates, sched => sched.IEPSCounter, stud => stud.IEPSCounter, (sched, stud) => new

@@ -3,6 +3,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using BelneLin.BL.Managers;
+using BelneLin.Data;
 using BelneLin.Helpers;
 
 namespace GartaVio.Screens
@@ -51,10 +52,17 @@ namespace GartaVio.Screens
         }
 
         /// <summary>
-        /// SyncManager reports each finished step as its share of 100.
+        /// A step SyncManager reports moves the bar by its share of 100; StartSyncing now sends one
+        /// request and reports none, so the bar only shows that the sync runs.
         /// </summary>
         private async void StartSync()
         {
+            // Like home's prompt and invoicing, a sync needs a connection; the records stay unsynced.
+            if (!GalbeliaService.Instance.IsConnected())
+            {
+                _statusText.Text = GetString(Resource.String.no_connection);
+                return;
+            }
             Cancelable = false;
             _syncButton.Enabled = _closeButton.Enabled = false;
             _progressBar.Progress = 0;

@@ -120,9 +120,11 @@ public partial class Api
         R(Sped + "GetNonMakeupJustifications", Who.Token, c => Reply.P(_s.Shared("nonMakeupJustifications")));
         foreach (var (action, list) in new[] { ("Students", "Students"), ("Sessions", "Sessions"), ("Goals", "Goals"), ("Sites", "Sites"),
             ("SignSheets", "SignSheets"), ("IndirectServices", "IndirectServices"), ("GetOtherActivities", "OtherActivities"), ("GetSchedule", "Schedule"),
-            ("OpenSignatureRequests", "SignatureRequests"), ("Certifications", "Certifications"), ("Alerts", "Alerts"), ("ReqDocs", "ReqDocs"),
-            ("SupportStaff", "SupportStaff") })
+            ("OpenSignatureRequests", "SignatureRequests") })
             R(Sped + action, Who.Token, c => Reply.P(c.E.L(list)));
+        // The HR lists of the profile: an employee with none on file gets no list (null).
+        foreach (var list in new[] { "Certifications", "Alerts", "ReqDocs", "SupportStaff" })
+            R(Sped + list, Who.Token, c => Reply.P(c.E.L(list).Count == 0 ? null : c.E.L(list)));
         R(Sped + "EmpProfileWithSignature", Who.Token, c => Reply.P(c.E.O("Profile")));
         R(Sped + "MakeupDatesAllowed", Who.Token, c => Reply.P(c.E.O("MakeupDatesAllowed")));
         R(Sped + "SignerContacts", Who.Token, c => Reply.P(StudentContacts(c.E, null)));
@@ -150,7 +152,8 @@ public partial class Api
             return Reply.P(iep == null ? null : new JObject
             {
                 ["StdID"] = iep["StdID"], ["IepDate"] = iep["IepDate"],
-                ["IepPdf"] = Convert.ToBase64String(Pdf.Make($"IEP for {std?["SName"]}", $"Student {iep["StdID"]}", $"IEP date {Store.D(iep["IepDate"]):MM/dd/yyyy}", $"Mandate: {std?["Mandate"]}")),
+                // An IEP whose document was never scanned in has no PDF.
+                ["IepPdf"] = (bool?)iep["Scanned"] == false ? null : Convert.ToBase64String(Pdf.Make($"IEP for {std?["SName"]}", $"Student {iep["StdID"]}", $"IEP date {Store.D(iep["IepDate"]):MM/dd/yyyy}", $"Mandate: {std?["Mandate"]}")),
             });
         });
 

@@ -47,7 +47,7 @@ public partial class Api
         foreach (var s in month_.Where(Y))
             if (month_.Any(o => o != s && Y(o) && (int)o["RecNum"] < (int)s["RecNum"] && Store.D(o["DOS"]).Date == Store.D(s["DOS"]).Date
                 && Store.D(o["StartTime"]).TimeOfDay < Store.D(s["EndTime"]).TimeOfDay && Store.D(s["StartTime"]).TimeOfDay < Store.D(o["EndTime"]).TimeOfDay))
-                Add("DuplicateEntry", "Duplicate entry", $"Sessions overlap on {Store.D(s["DOS"]):MM/dd/yyyy} at {Time(s["StartTime"])}.", recNum: (int)s["RecNum"]);
+                Add("DuplicateEntry", "Duplicate entry", $"Sessions overlap on {Store.D(s["DOS"]):MM/dd/yyyy} at {Time(s["StartTime"])}.", Math.Max(1, ((int?)s["Duration"] ?? 0) / 60), recNum: (int)s["RecNum"]);
         if (st != "SE")
         {
             if (!e.Rows("OtherActivities").Any(x => (string)x["StdID"] == stdID && (string)x["ActivityID"] == "2" && (bool?)x["Deleted"] != true && InMonth(x["DOS"], month)))
@@ -196,15 +196,24 @@ public partial class Api
             var month = Month(Store.D(c.V("_invoicingMonth")));
             var inv = InvoiceState(c.E, month, c.S("stdID"), c.S("serviceType"));
             var ss = Sessions(c.E, c.S("stdID"), c.S("serviceType"), d => Month(d) == month).ToList();
+            // RC students are invoiced from their indirect services (443 counts as an absence, as in InvoiceRow).
+            var std = c.E.Student(c.S("stdID"), c.S("serviceType"));
+            var ind = std != null && Rc(std) ? Indirect(c.E, std, month).OrderBy(x => Store.D(x["StartTime"])).ToList() : null;
+            var rows = ind?.Select(x => new JObject
+            {
+                ["SName"] = x["SName"], ["DOS"] = Store.Us(Store.D(x["DOS"])), ["StartTime"] = Time(x["StartTime"]), ["EndTime"] = Time(Store.D(x["StartTime"]).AddMinutes((int?)x["Duration"] ?? 0)),
+                ["SessionType"] = (string)x["ServiceCode"] == "443" ? "Absence" : "Visit", ["Duration"] = x["Duration"], ["Location"] = "",
+            }) ?? ss.Select(s => new JObject
+            {
+                ["SName"] = s["StudentName"], ["DOS"] = Store.Us(Store.D(s["DOS"])), ["StartTime"] = Time(s["StartTime"]), ["EndTime"] = Time(s["EndTime"]),
+                ["SessionType"] = !Y(s) ? "Absence" : (int?)s["AbsenceID"] > 0 ? "Makeup" : "Visit", ["Duration"] = Y(s) ? s["Duration"] : s["MissedTime"], ["Location"] = s["Location"],
+            });
+            var served = ind?.Any(x => (string)x["ServiceCode"] != "443") ?? ss.Any(Y);
             return Reply.P(new JObject
             {
                 ["Invoice"] = new JObject { ["InvoiceID"] = inv["InvoiceID"], ["Signature"] = inv["Signature"], ["SignDate"] = inv["SignDate"] },
-                ["InvoiceMsg"] = (bool)inv["Finalized"] ? ss.Any(Y) ? "" : "No services were given this month." : "This student has not been finalized for the month.",
-                ["Sessions"] = new JArray(ss.Select(s => new JObject
-                {
-                    ["SName"] = s["StudentName"], ["DOS"] = Store.Us(Store.D(s["DOS"])), ["StartTime"] = Time(s["StartTime"]), ["EndTime"] = Time(s["EndTime"]),
-                    ["SessionType"] = !Y(s) ? "Absence" : (int?)s["AbsenceID"] > 0 ? "Makeup" : "Visit", ["Duration"] = Y(s) ? s["Duration"] : s["MissedTime"], ["Location"] = s["Location"],
-                })),
+                ["InvoiceMsg"] = (bool)inv["Finalized"] ? served ? "" : "No services were given this month." : "This student has not been finalized for the month.",
+                ["Sessions"] = new JArray(rows),
             });
         });
         R(Sped + "SignInvoice", Who.Token, c =>

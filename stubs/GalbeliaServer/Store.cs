@@ -35,7 +35,7 @@ public class Store
         return JToken.ReadFrom(r);
     }
 
-    public static string Now => DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+    public static string Now => DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fffffff");
     public static string Iso(DateTime d) => d.ToString("yyyy-MM-ddTHH:mm:ss");
     public static string Us(DateTime d) => d.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 

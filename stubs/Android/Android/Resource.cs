@@ -31,6 +31,6 @@ namespace Android.Host
 			_ => $"<TextView {A} android:id=\"@android:id/text1\"/>",
 		});
 
-		internal static string Color(string name) => name == "BackgroundDark" ? "#FF303030" : "#FFFAFAFA";
+		internal static string Color(string name) => name == "BackgroundDark" ? "#FF000000" : "#FFFFFFFF";
 	}
 }

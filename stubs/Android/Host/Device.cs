@@ -34,7 +34,14 @@ namespace Android.Host
 
 		public bool Offline { get => AppHost.Offline; set => AppHost.Offline = value; }
 
-		public void WaitIdle() => AppHost.Ui.WaitIdle(() => AppHost.ShownDialogs.Count > 0);
+		// A progress HUD covers the screen: with no dialog to answer, the user waits (a while at most) for the work
+		// behind it, which may run off the UI thread, to take it down.
+		public void WaitIdle()
+		{
+			var sw = System.Diagnostics.Stopwatch.StartNew();
+			do AppHost.Ui.WaitIdle(() => AppHost.ShownDialogs.Count > 0);
+			while (AppHost.Hud != null && AppHost.ShownDialogs.Count == 0 && sw.ElapsedMilliseconds < 15000);
+		}
 
 		// Runs a touch on the UI thread; what the app throws is a crash line in the next print.
 		void Do(Action touch)
@@ -242,7 +249,7 @@ namespace Android.Host
 					for (int i = 0; i < a.Rows.Count; i++)
 					{
 						var mark = a is Spinner s ? (s.SelectedItemPosition == i ? "*" : " ") : (a.RowEnabled(i) ? "" : " (disabled)");
-						sb.AppendLine(inner + "[" + i + "]" + mark + " " + RowText(a.Rows[i]));
+						sb.AppendLine(inner + "[" + i + "]" + mark + " " + RowText(a.Rows[i]) + (a.Rows[i].BackgroundColor != null ? "  bg " + a.Rows[i].BackgroundColor : ""));
 					}
 					break;
 				case ViewGroup g:

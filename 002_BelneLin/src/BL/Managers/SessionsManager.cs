@@ -179,7 +179,7 @@ namespace BelneLin.BL.Managers
                 // previous state.
                 if (status == "NonCritError")
                 {
-                    return new Tuple<string, string>("NonCritError", "");
+                    return new Tuple<string, string>("NonCritError", errorMessage);
                 }
 
                 return new Tuple<string, string>("CritError", errorMessage);

@@ -142,17 +142,24 @@ namespace Android.Widget
 
 		protected void AdapterChanged()
 		{
-			if (RawAdapter is BaseAdapter b) { b.Changed -= AppHost.RequestLayout; b.Changed += AppHost.RequestLayout; }
+			if (RawAdapter is BaseAdapter b) { b.Changed -= DataChanged; b.Changed += DataChanged; }
+			newAdapter = true;
 			AppHost.RequestLayout();
 		}
+		void DataChanged() { dataChanged = true; AppHost.RequestLayout(); }
 
 		internal List<View> Rows = new List<View>();
+		bool newAdapter = true, dataChanged;
 
-		// The layout pass: every row through the adapter's GetView, reusing the old row of the same view type.
+		// The layout pass: as on a phone, rows come through the adapter's GetView only after setAdapter or
+		// NotifyDataSetChanged (else the rows shown stay); a data change reuses the old row of the same view type,
+		// a new adapter starts with none (setAdapter clears the recycler).
 		internal virtual void Refresh()
 		{
 			var a = RawAdapter;
-			var old = Rows;
+			if (!newAdapter && !dataChanged && a is BaseAdapter) return;
+			var old = newAdapter ? new List<View>() : Rows;
+			newAdapter = dataChanged = false;
 			Rows = new List<View>();
 			if (a == null) return;
 			for (int i = 0; i < a.Count; i++)

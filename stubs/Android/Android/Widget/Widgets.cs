@@ -222,11 +222,15 @@ namespace Android.Widget
 			if (FindViewById(id) is RadioButton b) b.Checked = true;
 		}
 
-		// One checked child at a time.
+		// One checked child at a time; unchecking the one before is not reported on its own, as on Android.
+		bool protect;
 		internal void ChildChecked(CompoundButton b)
 		{
+			if (protect) return;
 			if (!b.Checked) { if (b.Id == CheckedRadioButtonId) Set(-1); return; }
+			protect = true;
 			foreach (var r in Children.OfType<RadioButton>().Where(r => r != b)) r.Checked = false;
+			protect = false;
 			Set(b.Id);
 		}
 
