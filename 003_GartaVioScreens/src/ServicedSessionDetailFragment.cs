@@ -1212,8 +1212,9 @@ namespace GartaVio.Screens
 
         private void UpdateMakeupReasons()
         {
-            // Reasons are loaded once. A leading empty string stands for no reason.
-            if (_makeupReasons == null)
+            // Reasons are loaded once, and given again to a recreated view's spinner. A leading
+            // empty string stands for no reason.
+            if (_makeupReasons == null || _mMakeupReason.Adapter == null)
             {
                 _makeupReasons = ItemStore.Instance.SessionsManager.MakeupReasons.Prepend("").ToArray();
                 _mMakeupReason.Adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleSpinnerItem,

@@ -11,7 +11,7 @@ namespace GartaVio.Tests
     // "Sync?" prompt and invoicing's sync first. Each test has a back end of its own, as the syncs change it.
     public class SyncJobsTests
     {
-        // The back end with dwhitfield's screening already answered, so home shows no screening alert.
+        // The back end with dwhitfield exempt from the screening, so home shows no screening alert.
         sealed class Server : ServerProcess
         {
             public Server() : base(seed => seed["employees"].First(e => (string)e["UserName"] == "dwhitfield")["ScreeningExempt"] = true) { }
@@ -22,7 +22,7 @@ namespace GartaVio.Tests
         // An absence for Diaz (ST) today, from the sessions tile; ends on the sessions list.
         static readonly string[] Absence = { "tap main_view_sessions", "menu miAdd", "pick studspinner 4", "pick spinnerAbsentee 2", "menu menu_save" };
 
-        // One record of each kind: Diaz's latest serviced session (10/12's) lengthened to 45 minutes, the absence,
+        // One record of each kind: Diaz's latest session (serviced, 10:00-10:30) lengthened to 45 minutes, the absence,
         // a sign-in sheet at Maple Street School, an indirect service for Evans (RC) and an other activity for Alvarez.
         static readonly string[] AllKinds = new[] {
             "tap main_view_students", "pick studentList 3", "tap sessionsButton", "pick cntSessionList 1", "menu menu_save", "tap numberStepperPlus", "menu menu_save", "back", "back", "back" }
