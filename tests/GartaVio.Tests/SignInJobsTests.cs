@@ -14,9 +14,12 @@ namespace GartaVio.Tests
 
         internal static readonly string[] SignIn = { "type et_username dwhitfield", "type et_password Seit#2026", "tap loginBtn" };
 
+        // Rows of the device's SQLite store; none before the app first opens it.
         internal static int Count<T>(DeviceProcess device) where T : new()
         {
-            using var db = new SQLiteConnection(Path.Combine(device.Data, "Documents", "gartavio.db3"));
+            var file = Path.Combine(device.Data, "Documents", "gartavio.db3");
+            if (!File.Exists(file)) return 0;
+            using var db = new SQLiteConnection(file);
             return db.Table<T>().Count();
         }
 
@@ -50,15 +53,15 @@ namespace GartaVio.Tests
             var code = server.WaitForLine(@"Verification code for mosei by email to \S+: (\d{6})").Groups[1].Value;
 
             screens = device.Run(server.Url, "type et_username mosei", "type et_password Verify#2026", "tap loginBtn",
-                "type til_verificationCode " + code, "check rememberDeviceCheckbox", "tap submitMFACode", "button Not now",
+                "type til_verificationCode " + code, "check rememberDeviceCheckbox", "tap submitMFACode",
                 "tap main_view_settings", "tap logout_button", "button YES",
                 "type et_username mosei", "type et_password Verify#2026", "tap loginBtn");
 
             Assert.Contains("fragment MainFragment in main_container", screens[6]);
-            Assert.Contains("activities: MainActivity > LoginActivity", screens[10]);
+            Assert.Contains("activities: MainActivity > LoginActivity", screens[9]);
             // Signed out from Settings, the device signs in again with no code step: Settings shows again.
-            Assert.Contains("activities: MainActivity\n", screens[13]);
-            Assert.Contains("cnt_main_user_name TextView \"Marcus Osei\"", screens[13]);
+            Assert.Contains("activities: MainActivity\n", screens[12]);
+            Assert.Contains("cnt_main_user_name TextView \"Marcus Osei\"", screens[12]);
         }
 
         [Fact]
@@ -66,12 +69,12 @@ namespace GartaVio.Tests
         {
             var device = new DeviceProcess();
             var screens = device.Run(server.Url, "type et_username support.kim", "type et_password Helpdesk#2026", "tap loginBtn",
-                "button Yes", "pick supportEmployeeList 0", "button Not now", "tap main_view_settings");
+                "button Yes", "pick supportEmployeeList 0", "tap main_view_settings");
 
             Assert.Contains("title \"Support Login Detected\"", screens[3]);
             Assert.Contains("[0] \"Whitfield, Dana (4107)\"", screens[4]);
             Assert.Contains("activities: MainActivity\n", screens[5]);
-            Assert.Contains("cnt_main_user_name TextView \"Dana Whitfield\"", screens[7]);
+            Assert.Contains("cnt_main_user_name TextView \"Dana Whitfield\"", screens[6]);
             Assert.Equal(8, Count<Student>(device));
 
             device = new DeviceProcess();
@@ -84,25 +87,32 @@ namespace GartaVio.Tests
         public void Sign_out_asks_clears_the_local_data_and_shows_sign_in_again()
         {
             var device = new DeviceProcess();
-            var screens = device.Run(server.Url, SignIn.Concat(new[] { "button Not now", "tap main_view_settings", "tap logout_button", "button YES" })
+            var screens = device.Run(server.Url, SignIn.Concat(new[] { "tap main_view_settings", "tap logout_button", "button YES" })
                 .Concat(SignIn).ToArray());
 
-            Assert.Contains("title \"Log Out?\"", screens[6]);
-            Assert.Contains("activities: MainActivity > LoginActivity", screens[7]);
-            Assert.Contains("et_username EditText \"\"", screens[7]);
-            Assert.Contains("activities: MainActivity\n", screens[10]);
-            Assert.Contains("hud: Loading Data...", screens[10]);
+            Assert.Contains("title \"Log Out?\"", screens[5]);
+            Assert.Contains("activities: MainActivity > LoginActivity", screens[6]);
+            Assert.Contains("et_username EditText \"\"", screens[6]);
+            Assert.Contains("activities: MainActivity\n", screens[9]);
+            Assert.Contains("hud: Loading Data...", screens[9]);
             Assert.Equal(8, Count<Student>(device));
+        }
+
+        // The back end with dwhitfield exempt from the screening: home stops asking it once told.
+        public class ScreeningExempt : ServerProcess
+        {
+            public ScreeningExempt() : base(seed => seed["employees"][0]["ScreeningExempt"] = true) { }
         }
 
         [Fact]
         public void An_expired_sign_in_shows_its_dialog_and_OK_opens_sign_in()
         {
             var device = new DeviceProcess();
-            device.Run(server.Url, SignIn);
+            using (var first = new ScreeningExempt())
+                device.Run(first.Url, SignIn.Concat(new[] { "tap main_view_holidays", "back" }).ToArray());
 
             // A restarted back end knows none of the device's tokens, so the refresh fails too.
-            using var restarted = new ServerProcess();
+            using var restarted = new ScreeningExempt();
             var screens = device.Run(restarted.Url, "button OK");
 
             Assert.Contains("title \"Authentication Expired\"", screens[0]);
@@ -113,11 +123,13 @@ namespace GartaVio.Tests
         public void Settings_keep_the_offline_mode_and_the_theme_and_show_them_again()
         {
             var device = new DeviceProcess();
-            var screens = device.Run(server.Url, SignIn.Concat(new[] { "button Not now", "tap main_view_settings", "check tglOffline",
-                "check tglTheme", "tap main_view_settings", "tap healthScreenBtn", "button Call" }).ToArray());
+            var screens = device.Run(server.Url, SignIn.Concat(new[] { "tap main_view_settings", "check tglOffline",
+                "check tglTheme", "button Not now", "tap main_view_settings", "tap healthScreenBtn", "button Call" }).ToArray());
 
-            Assert.Contains("tglOffline ToggleButton [ ] \"Online\"", screens[5]);
-            Assert.Contains("tglTheme ToggleButton [x]", screens[5]);
+            Assert.Contains("tglOffline ToggleButton [ ] \"Online\"", screens[4]);
+            Assert.Contains("tglTheme ToggleButton [x]", screens[4]);
+            // The theme recreates the activity: home is built again and asks the day's screening.
+            Assert.Contains("title \"Covid Screening questions\"", screens[6]);
             Assert.Contains("tglOffline ToggleButton [x] \"Offline\"", screens[8]);
             Assert.Contains("tglTheme ToggleButton [ ]", screens[8]);
             Assert.Contains("title \"Covid Screening questions\"", screens[9]);
@@ -131,13 +143,15 @@ namespace GartaVio.Tests
         [Fact]
         public void Home_asks_the_screening_once_a_day_and_its_buttons_hand_on_the_intents()
         {
-            var screens = new DeviceProcess().Run(server.Url, SignIn.Concat(new[] { "button Display screening",
-                "tap main_view_holidays", "back" }).ToArray());
+            // Home asks when it is built signed in: on the way back from another screen.
+            var screens = new DeviceProcess().Run(server.Url, SignIn.Concat(new[] { "tap main_view_holidays", "back",
+                "button Display screening", "tap main_view_holidays", "back" }).ToArray());
 
-            Assert.Contains("title \"Covid Screening questions\"", screens[3]);
-            Assert.Contains("Offsite?webID=3f6d2a9e-5b1c-4e8a-9d27-1c4b8e0f7a51", screens[4]);
-            Assert.Contains("fragment MainFragment in main_container", screens[6]);
-            Assert.DoesNotContain("Covid Screening", screens[6]);
+            Assert.DoesNotContain("Covid Screening", screens[3]);
+            Assert.Contains("title \"Covid Screening questions\"", screens[5]);
+            Assert.Contains("Offsite?webID=3f6d2a9e-5b1c-4e8a-9d27-1c4b8e0f7a51", screens[6]);
+            Assert.Contains("fragment MainFragment in main_container", screens[8]);
+            Assert.DoesNotContain("Covid Screening", screens[8]);
         }
     }
 
@@ -188,10 +202,10 @@ namespace GartaVio.Tests
         [Fact]
         public void A_disabled_screening_is_not_asked_and_its_button_goes()
         {
-            var screens = new DeviceProcess().Run(server.Url, SignInJobsTests.SignIn.Concat(new[] { "button Not now", "tap main_view_settings" }).ToArray());
+            var screens = new DeviceProcess().Run(server.Url, SignInJobsTests.SignIn.Concat(new[] { "button Not now", "tap main_view_holidays", "back", "tap main_view_settings" }).ToArray());
 
-            Assert.DoesNotContain("Covid Screening", screens[3]);
-            Assert.DoesNotContain("healthScreenBtn", screens[5]);
+            Assert.DoesNotContain("Covid Screening", screens[6]);
+            Assert.DoesNotContain("healthScreenBtn", screens[7]);
         }
     }
 }

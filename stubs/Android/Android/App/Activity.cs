@@ -63,7 +63,7 @@ namespace Android.App
 		internal void PerformStart() { if (Started) return; Started = true; Fragments.MoveTo(AndroidX.Fragment.App.Fragment.State.Started); }
 		internal void PerformResume() { if (Resumed) return; Resumed = true; OnResume(); Fragments.MoveTo(AndroidX.Fragment.App.Fragment.State.Resumed); AppHost.RequestLayout(); }
 		internal void PerformPause() { if (!Resumed) return; Resumed = false; Fragments.MoveTo(AndroidX.Fragment.App.Fragment.State.Started); OnPause(); }
-		internal void PerformStop() { if (!Started) return; Started = false; Fragments.MoveTo(AndroidX.Fragment.App.Fragment.State.Created); }
+		internal void PerformStop() { if (!Started) return; Started = false; Fragments.MoveTo(AndroidX.Fragment.App.Fragment.State.ViewCreated); } // a stopped activity keeps its fragments' views
 		internal void PerformDestroy() { Fragments.MoveTo(AndroidX.Fragment.App.Fragment.State.None); }
 		internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 
