@@ -599,7 +599,7 @@ namespace BelneLin.BL.Managers
             // "MM/dd/yy". For example, a DOS of 10/15 with 40 days gives a minimum absence date of
             // 9/5.
             var distributionRule = 40;
-            if (BelneLin.Data.ItemStore.Instance?.MakeupsSchedule?.TryGetValue(sess.DOS.ToString("MM/dd/yy"), out distributionRule) != true) distributionRule = 40;
+            if (BelneLin.Data.ItemStore.Instance?.MakeupsSchedule?.TryGetValue(sess.DOS.ToString("MM/dd/yy"), out var scheduledRule) == true) distributionRule = scheduledRule;
 
             var minMakeup = sess.DOS.AddDays(-distributionRule);
 
