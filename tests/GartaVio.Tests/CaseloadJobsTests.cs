@@ -1,7 +1,6 @@
 using BelneLin.BL.Models;
 using BelneLin.Data;
 using Newtonsoft.Json.Linq;
-using SQLite;
 using Xunit;
 
 namespace GartaVio.Tests
@@ -30,14 +29,14 @@ namespace GartaVio.Tests
 
         public CaseloadJobsTests(CaseloadServer server) => this.server = server;
 
-        static readonly string[] Dana = { "type et_username dwhitfield", "type et_password Seit#2026", "tap loginBtn" };
+        static readonly string[] Dana = SignInJobsTests.SignIn;
 
         // Signed in as Dana: [0] is the print of home, then one print a command given.
         string[] Run(DeviceProcess device, params string[] commands) => device.Run(server.Url, Dana.Concat(commands).ToArray()).Skip(Dana.Length).ToArray();
 
         static T[] Rows<T>(DeviceProcess device) where T : new()
         {
-            using var db = new SQLiteConnection(Path.Combine(device.Data, "Documents", "gartavio.db3"));
+            using var db = device.Store();
             return db.Table<T>().ToArray();
         }
 

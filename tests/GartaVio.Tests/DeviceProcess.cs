@@ -10,6 +10,9 @@ namespace GartaVio.Tests
     {
         public string Data { get; } = Directory.CreateTempSubdirectory("gartavio-device-").FullName;
 
+        // The app's SQLite store in the data folder, opened as YMDatabase opens it (dates as text).
+        public SQLite.SQLiteConnection Store() => new SQLite.SQLiteConnection(Path.Combine(Data, "Documents", "gartavio.db3"), false);
+
         public string[] Run(string server, params string[] commands)
         {
             var start = new ProcessStartInfo("dotnet")

@@ -41,7 +41,7 @@ namespace GartaVio.Tests
         readonly InvoiceServer server;
         public InvoiceJobsTests(InvoiceServer server) => this.server = server;
 
-        static readonly string[] SignIn = { "type et_username dwhitfield", "type et_password Seit#2026", "tap loginBtn" };
+        static readonly string[] SignIn = SignInJobsTests.SignIn;
 
         // Invoicing for last month, fetched.
         static readonly string[] LastMonth = { "tap main_view_invoicing", "pick invoiceMonthSpinner 1", "tap fetchStudentsButton" };

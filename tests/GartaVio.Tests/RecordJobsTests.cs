@@ -1,5 +1,4 @@
 using BelneLin.BL.Models;
-using SQLite;
 using Xunit;
 
 namespace GartaVio.Tests
@@ -13,7 +12,7 @@ namespace GartaVio.Tests
 
         public RecordJobsTests(ServerProcess server) => this.server = server;
 
-        static readonly string[] Home = { "type et_username dwhitfield", "type et_password Seit#2026", "tap loginBtn", "button Not now" };
+        static readonly string[] Home = SignInJobsTests.SignIn;
 
         // The prints after each command, the first being the one after commands[0].
         string[] Run(params string[] commands) => new DeviceProcess().Run(server.Url, Home.Concat(commands).ToArray()).Skip(1 + Home.Length).ToArray();
@@ -23,7 +22,7 @@ namespace GartaVio.Tests
         {
             var device = new DeviceProcess();
             device.Run(server.Url, Home);
-            using var db = new SQLiteConnection(Path.Combine(device.Data, "Documents", "gartavio.db3"), false);
+            using var db = device.Store();
             return db.Table<T>().ToList();
         }
 

@@ -1,6 +1,5 @@
 using BelneLin.BL.Models;
 using Newtonsoft.Json.Linq;
-using SQLite;
 using Xunit;
 
 namespace GartaVio.Tests
@@ -56,7 +55,7 @@ namespace GartaVio.Tests
             Assert.Contains($"txtDOS TextView \"{today.ToShortDateString()}\"", s[10]);
             Assert.Contains("numberStepperValue EditText \"60\"", s[10]);
             Assert.Contains($"[1] Brooks, Ethan 09:45  {day} 09:45-10:45  #ff808080", s[11]);
-            using (var db = new SQLiteConnection(Path.Combine(device.Data, "Documents", "gartavio.db3"), false))
+            using (var db = device.Store())
             {
                 var absent = db.Table<StdSession>().ToList().Single(x => x.StdID == "51002" && x.DOS == today);
                 Assert.Equal(("N", "60", 9, 45), (absent.ServiceRendered, absent.MissedTime, absent.StartTime.Hour, absent.StartTime.Minute));

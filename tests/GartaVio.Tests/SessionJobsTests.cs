@@ -2,7 +2,6 @@ using System.Text.RegularExpressions;
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using BelneLin.DL;
-using SQLite;
 using Xunit;
 
 namespace GartaVio.Tests
@@ -38,7 +37,7 @@ namespace GartaVio.Tests
 
         public static List<StdSession> Sessions(DeviceProcess device)
         {
-            using var db = new SQLiteConnection(Path.Combine(device.Data, "Documents", "gartavio.db3"), false);
+            using var db = device.Store();
             return db.Table<StdSession>().ToList();
         }
     }

@@ -1,5 +1,4 @@
 using BelneLin.BL.Models;
-using SQLite;
 using Xunit;
 
 namespace GartaVio.Tests
@@ -17,9 +16,8 @@ namespace GartaVio.Tests
         // Rows of the device's SQLite store; none before the app first opens it.
         internal static int Count<T>(DeviceProcess device) where T : new()
         {
-            var file = Path.Combine(device.Data, "Documents", "gartavio.db3");
-            if (!File.Exists(file)) return 0;
-            using var db = new SQLiteConnection(file);
+            if (!File.Exists(Path.Combine(device.Data, "Documents", "gartavio.db3"))) return 0;
+            using var db = device.Store();
             return db.Table<T>().Count();
         }
 

@@ -2,7 +2,6 @@ using System.Net.Http.Headers;
 using System.Text;
 using BelneLin.BL.Models;
 using Newtonsoft.Json.Linq;
-using SQLite;
 using Xunit;
 
 namespace GartaVio.Tests
@@ -11,13 +10,7 @@ namespace GartaVio.Tests
     // "Sync?" prompt and invoicing's sync first. Each test has a back end of its own, as the syncs change it.
     public class SyncJobsTests
     {
-        // The back end with dwhitfield exempt from the screening, so home shows no screening alert.
-        sealed class Server : ServerProcess
-        {
-            public Server() : base(seed => seed["employees"].First(e => (string)e["UserName"] == "dwhitfield")["ScreeningExempt"] = true) { }
-        }
-
-        static readonly string[] SignIn = { "type et_username dwhitfield", "type et_password Seit#2026", "tap loginBtn" };
+        static readonly string[] SignIn = SignInJobsTests.SignIn;
 
         // An absence for Diaz (ST) today, from the sessions tile; ends on the sessions list.
         static readonly string[] Absence = { "tap main_view_sessions", "menu miAdd", "pick studspinner 4", "pick spinnerAbsentee 2", "menu menu_save" };
@@ -35,8 +28,6 @@ namespace GartaVio.Tests
             "menu other_activity_save", "back", "back", "back" }).ToArray();
 
         static string Today => DateTime.Today.ToString("M/d/yyyy");
-
-        static SQLiteConnection Store(DeviceProcess device) => new SQLiteConnection(Path.Combine(device.Data, "Documents", "gartavio.db3"));
 
         static JObject Preferences(DeviceProcess device) => JObject.Parse(File.ReadAllText(Path.Combine(device.Data, "Documents", "preferences.json")));
 
@@ -56,7 +47,7 @@ namespace GartaVio.Tests
         [Fact]
         public void Offline_records_of_each_kind_stay_on_the_device_marked_unsynced()
         {
-            using var server = new Server();
+            using var server = new SignInJobsTests.ScreeningExempt();
             var device = new DeviceProcess();
             var screens = device.Run(server.Url, SignIn.Append("offline on").Concat(AllKinds).ToArray());
 
@@ -68,7 +59,7 @@ namespace GartaVio.Tests
             Assert.Contains($"\"{DateTime.Today:MM/dd/yyyy}\" | \"11:00\"  bg #FFFFCDD2", Print(screens, "menu action_save"));
             Assert.Contains($"\"{DateTime.Today:MM/dd/yyyy}\" | \"Team Meeting\"  bg #FFFAFAFA", Print(screens, "menu other_activity_save"));
 
-            using (var store = Store(device))
+            using (var store = device.Store())
             {
                 Assert.Equal(2, store.Table<StdSession>().Count(x => !x.Synced));
                 Assert.Single(store.Table<SignInSheet>().Where(x => !x.Synced));
@@ -84,7 +75,7 @@ namespace GartaVio.Tests
         [Fact]
         public void The_sync_tile_sends_them_all_and_the_back_end_then_holds_them()
         {
-            using var server = new Server();
+            using var server = new SignInJobsTests.ScreeningExempt();
             var device = new DeviceProcess();
             device.Run(server.Url, SignIn.Append("offline on").Concat(AllKinds).ToArray());
             var lastSync = DateTime.FromBinary((long)Preferences(device)["LastSyncKey"]);
@@ -94,7 +85,7 @@ namespace GartaVio.Tests
 
             Assert.Contains("syncStatusText TextView \"Last synced on", screens[1]);
             Assert.Contains("syncStatusText TextView \"Sync complete.\"", screens[2]);
-            using (var store = Store(device))
+            using (var store = device.Store())
             {
                 Assert.DoesNotContain(store.Table<StdSession>().ToList(), x => !x.Synced || x.RecNum <= 0);
                 Assert.DoesNotContain(store.Table<SignInSheet>().ToList(), x => !x.Synced || x.RecNum <= 0);
@@ -111,12 +102,12 @@ namespace GartaVio.Tests
         [Fact]
         public void Sync_with_no_connection_says_so_and_keeps_the_records_unsynced()
         {
-            using var server = new Server();
+            using var server = new SignInJobsTests.ScreeningExempt();
             var device = new DeviceProcess();
             var screens = device.Run(server.Url, SignIn.Append("offline on").Concat(Absence).Concat(new[] { "back", "tap main_view_sync", "tap syncStartButton" }).ToArray());
 
             Assert.Contains("syncStatusText TextView \"No internet connection. Please try again when you are online.\"", screens[^2]);
-            using (var store = Store(device))
+            using (var store = device.Store())
                 Assert.Single(store.Table<StdSession>().Where(x => !x.Synced && x.RecNum <= 0));
             Assert.False(OnServerToday(Read(server, device, "Sessions")));
         }
@@ -124,7 +115,7 @@ namespace GartaVio.Tests
         [Fact]
         public void Home_asks_to_sync_after_two_days_not_now_holds_it_back_and_yes_syncs()
         {
-            using var server = new Server();
+            using var server = new SignInJobsTests.ScreeningExempt();
             var device = new DeviceProcess();
             var screens = device.Run(server.Url, SignIn.Append("offline on").Concat(Absence).Append("back").ToArray());
             Assert.DoesNotContain("Sync?", screens[^2]);
@@ -143,7 +134,7 @@ namespace GartaVio.Tests
             screens = device.Run(server.Url, "button Yes");
             Assert.Contains("title \"Sync?\"", screens[0]);
             Assert.Contains("syncStatusText TextView \"Sync complete.\"", screens[1]);
-            using (var store = Store(device))
+            using (var store = device.Store())
                 Assert.DoesNotContain(store.Table<StdSession>().ToList(), x => !x.Synced);
             Assert.True(OnServerToday(Read(server, device, "Sessions")));
         }
@@ -151,12 +142,12 @@ namespace GartaVio.Tests
         [Fact]
         public void Invoicing_syncs_first()
         {
-            using var server = new Server();
+            using var server = new SignInJobsTests.ScreeningExempt();
             var device = new DeviceProcess();
             var screens = device.Run(server.Url, SignIn.Append("offline on").Concat(Absence).Concat(new[] { "back", "offline off", "tap main_view_invoicing", "tap fetchStudentsButton" }).ToArray());
 
             Assert.Contains("fragment InvoiceStudentListFragment", screens[^2]);
-            using (var store = Store(device))
+            using (var store = device.Store())
                 Assert.DoesNotContain(store.Table<StdSession>().ToList(), x => !x.Synced);
             Assert.True(OnServerToday(Read(server, device, "Sessions")));
         }
