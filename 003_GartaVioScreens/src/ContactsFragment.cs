@@ -177,7 +177,7 @@ namespace GartaVio.Screens
                         // only while the adapter was last built from that same array.
                         ContactStudent contact = _contactsManager.UnlinkedContacts[_unlinkedContacts.SelectedItemPosition];
 
-                        if (await _contactsManager.LinkContact(contact, _selectedSite.RecNum, _selectedStud.ClientID))
+                        if (await _contactsManager.LinkContact(contact, _selectedSite.RecNum, _selectedStud?.ClientID ?? 0))
                         {
                             dataChanged = true;
                             UpdateContactLists();
@@ -202,7 +202,7 @@ namespace GartaVio.Screens
                     {
                         ContactStudent contact = _contactsManager.LinkedContacts[_linkedContacts.SelectedItemPosition];
 
-                        if (await _contactsManager.UnlinkContact(contact, _selectedStud.ClientID, _selectedSite.RecNum))
+                        if (await _contactsManager.UnlinkContact(contact, _selectedStud?.ClientID ?? 0, _selectedSite.RecNum))
                         {
                             dataChanged = true;
                             UpdateContactLists();
@@ -239,8 +239,6 @@ namespace GartaVio.Screens
                 _newContactArea.Visibility = ViewStates.Visible;
                 _potentialMatchesArea.Visibility = ViewStates.Gone;
 
-                // FilterTitles reads _selectedStud.Dept even in sign sheet mode, where the check
-                // above does not require a student.
                 FilterTitles();
 
                 _titles.Adapter = new ArrayAdapter<string>(
@@ -288,7 +286,7 @@ namespace GartaVio.Screens
                         contact.TitleID = title?.TitleID ?? contact.TitleID;
                         contact.Title = title?.Title ?? contact.Title;
 
-                        if (await _contactsManager.LinkContact(contact, _selectedSite.RecNum, _selectedStud.ClientID))
+                        if (await _contactsManager.LinkContact(contact, _selectedSite.RecNum, _selectedStud?.ClientID ?? 0))
                         {
                             dataChanged = true;
                             _potentialMatchesArea.Visibility = ViewStates.Gone;
@@ -453,7 +451,7 @@ namespace GartaVio.Screens
                 // Passing confirm as true, from "Save as new", tells the manager to save despite
                 // possible matches. Passing false lets the server return potential duplicates
                 // instead.
-                var result = await _contactsManager.SaveContact(contact, _selectedSite.RecNum, _selectedStud.ClientID, confirm);
+                var result = await _contactsManager.SaveContact(contact, _selectedSite.RecNum, _selectedStud?.ClientID ?? 0, confirm);
                 if (result.status == "Success")
                 {
                     _potentialMatchesArea.Visibility = ViewStates.Gone;
@@ -515,7 +513,7 @@ namespace GartaVio.Screens
             // EI students get every EI title, minus TitleID 9 at home. Everyone else is filtered
             // by site location to a fixed set of SPED titles. If the location matches none of
             // these, _filteredTitles keeps its earlier value and may still be null.
-            if (_selectedStud.Dept == "EI")
+            if (_selectedStud?.Dept == "EI")
             {
                 if (_selectedSite.Location == "Home")
                     _filteredTitles = _contactsManager.Titles.Where(x => x.EI && x.TitleID != 9).ToArray();

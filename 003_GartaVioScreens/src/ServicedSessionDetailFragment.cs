@@ -451,7 +451,7 @@ namespace GartaVio.Screens
                     }
                     // The continuation runs on a pool thread, and on success it pops the fragment
                     // without switching back to the UI thread.
-                    SaveSession().ContinueWith((result) =>
+                    SaveSession(true).ContinueWith((result) =>
                     {
                         if (result.Result)
                             ((MainActivity)Activity).PopFragment(null);
@@ -521,7 +521,7 @@ namespace GartaVio.Screens
                         err.SetTitle("Error").SetMessage(validationResult.Item2).SetCancelable(true).Show();
                         return true;
                     }
-                    SaveSession().ContinueWith((result) =>
+                    SaveSession(true).ContinueWith((result) =>
                     {
                         if (result.Result)
                             ((MainActivity)Activity).PopFragment(null);

@@ -87,13 +87,14 @@ public partial class Api
         });
         R(SigC + "GetUnlinkedSiteContacts", Who.Token, c =>
         {
-            // Contacts known at the site (for it or for its students) that this student lacks.
+            // Contacts known at the site (for it or for its students) that this student (with none, the site) lacks.
             var sem = Semester(c);
             var std = StudentByClient(c.E, c.I("StdID"));
             var siteID = (string)c.E.SiteByN(c.I("SiteID"))?["id"];
             var atSite = Links(c.E, l => Active(l, sem) && ((string)l["SiteID"] == siteID || c.E.Student((string)l["StdID"])?["SiteID"]?.ToString() == siteID))
                 .Select(l => (string)l["ContactID"]).ToHashSet();
-            var linked = Links(c.E, l => std != null && (string)l["StdID"] == (string)std["StdID"] && Active(l, sem)).Select(l => (string)l["ContactID"]).ToHashSet();
+            var linked = Links(c.E, l => (std != null ? (string)l["StdID"] == (string)std["StdID"] : string.IsNullOrEmpty((string)l["StdID"]) && (string)l["SiteID"] == siteID) && Active(l, sem))
+                .Select(l => (string)l["ContactID"]).ToHashSet();
             return Reply.P(new JArray(atSite.Except(linked).Select(id => ContactOf(Contact(c.E, id), new JObject { ["StdID"] = std?["StdID"] ?? "", ["PeriodID"] = 0 }))));
         });
         R(SigC + "SaveContact", Who.Token, c =>
@@ -117,10 +118,11 @@ public partial class Api
         R(SigC + "UnlinkContact", Who.Token, c =>
         {
             var std = StudentByClient(c.E, c.I("StdID"));
-            var links = c.E.Rows("ContactLinks").Where(l => (string)l["ContactID"] == c.S("ContactID") && std != null && (string)l["StdID"] == (string)std["StdID"]).ToList();
+            // No student (StdID 0): the contact's site links go; no site is sent.
+            var links = c.E.Rows("ContactLinks").Where(l => (string)l["ContactID"] == c.S("ContactID") && (std != null ? (string)l["StdID"] == (string)std["StdID"] : string.IsNullOrEmpty((string)l["StdID"]))).ToList();
             links.ForEach(l => l.Remove());
-            if (links.Count > 0) c.E.Touch("ContactStudents");
-            return Reply.P(links.Count > 0 ? "Success" : "The contact is not linked to this student.");
+            if (links.Count > 0) c.E.Touch(std == null ? "ContactSites" : "ContactStudents");
+            return Reply.P(links.Count > 0 ? "Success" : "The contact is not linked.");
         });
         R(SigC + "SendRequest", Who.Token, c =>
         {

@@ -201,11 +201,12 @@ public partial class Api
             var ind = std != null && Rc(std) ? Indirect(c.E, std, month).OrderBy(x => Store.D(x["StartTime"])).ToList() : null;
             var rows = ind?.Select(x => new JObject
             {
-                ["SName"] = x["SName"], ["DOS"] = Store.Us(Store.D(x["DOS"])), ["StartTime"] = Time(x["StartTime"]), ["EndTime"] = Time(Store.D(x["StartTime"]).AddMinutes((int?)x["Duration"] ?? 0)),
+                ["SName"] = x["SName"], ["DOS"] = Store.Us(Store.D(x["DOS"])), ["StartTime"] = (string)x["ServiceCode"] == "443" ? "" : Time(x["StartTime"]),
+                ["EndTime"] = (string)x["ServiceCode"] == "443" ? "" : Time(Store.D(x["StartTime"]).AddMinutes((int?)x["Duration"] ?? 0)),
                 ["SessionType"] = (string)x["ServiceCode"] == "443" ? "Absence" : "Visit", ["Duration"] = x["Duration"], ["Location"] = "",
             }) ?? ss.Select(s => new JObject
             {
-                ["SName"] = s["StudentName"], ["DOS"] = Store.Us(Store.D(s["DOS"])), ["StartTime"] = Time(s["StartTime"]), ["EndTime"] = Time(s["EndTime"]),
+                ["SName"] = s["StudentName"], ["DOS"] = Store.Us(Store.D(s["DOS"])), ["StartTime"] = Y(s) ? Time(s["StartTime"]) : "", ["EndTime"] = Y(s) ? Time(s["EndTime"]) : "",
                 ["SessionType"] = !Y(s) ? "Absence" : (int?)s["AbsenceID"] > 0 ? "Makeup" : "Visit", ["Duration"] = Y(s) ? s["Duration"] : s["MissedTime"], ["Location"] = s["Location"],
             });
             var served = ind?.Any(x => (string)x["ServiceCode"] != "443") ?? ss.Any(Y);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GartaVio.Tests
 {
-    // The back end for issue 12: dwhitfield's screening answered (home shows no alert), and last month given an
+    // The back end for the invoicing jobs: dwhitfield's screening answered (home shows no alert), and last month given an
     // absence of Alvarez not made up and two overlapping sessions of Brooks, so each kind of paperwork error is
     // there whatever today's date.
     public class InvoiceServer : ServerProcess
@@ -34,7 +34,7 @@ namespace GartaVio.Tests
         }) { }
     }
 
-    // Issue 12's jobs on the device: attendance sheets, monthly invoicing, its errors, and a makeup justification.
+    // The attendance and invoicing jobs on the device: attendance sheets, monthly invoicing, its errors, and a makeup justification.
     // The back end's state is read again through the app after each step.
     public class InvoiceJobsTests : IClassFixture<InvoiceServer>
     {
@@ -114,6 +114,7 @@ namespace GartaVio.Tests
             var sign = Print(screens, "tap mFinalizeButton 4");
             Assert.Contains("fragment InvoiceSignListFragment", sign);
             Assert.Contains("toolbar Toolbar \"Evans, Noah\"", sign);
+            Assert.Contains("description_text \"Absent\" | minutes_text \"\" | service_text \"60\"", sign);
             Assert.Contains("toast: Please read and checkoff checkbox before signing", Print(screens, "tap submit_button"));
             Assert.Contains("activities: MainActivity > SignatureActivity\n", Print(screens, "tap submit_button", 1));
             Assert.Contains("toast: Signature cannot be blank", Print(screens, "tap btnSave"));

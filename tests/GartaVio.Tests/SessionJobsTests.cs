@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GartaVio.Tests
 {
-    // Issue 10's jobs as a user runs them on the device (dwhitfield, the seed's full caseload), against the
+    // The sessions jobs as a user runs them on the device (dwhitfield, the seed's full caseload), against the
     // back-end stand-in; each test checks the prints and what the back end or the device's store then holds.
     static class SessionScripts
     {
@@ -67,16 +67,17 @@ namespace GartaVio.Tests
             Assert.Contains("15:00", s.Last());
 
             // A later sign-in reads it back from the back end: edit it, save a 1:1 session over the group one
-            // (the back end's NonCritError, saved anyway), then delete the first.
+            // (Save sends it confirmed, so the back end's overlap check asks nothing), then delete the first.
             var row = SessionScripts.Row(s.Last(), "Chen, Lily", "15:00");
             var second = new DeviceProcess();
             var t = SessionScripts.Run(server, second, new[] { "tap main_view_sessions", $"pick cntSessionList {row}", "menu menu_save", "tap numberStepperPlus", "menu menu_save" }
                 .Concat(SessionScripts.NewSession(4, 1, "15:15", "Mateo used three new words in play today."))
-                .Concat(new[] { "menu menu_save", "button Yes", $"pick cntSessionList {row + 1}", "menu btnDelete", "button Yes" }).ToArray());
+                .Concat(new[] { "menu menu_save", $"pick cntSessionList {row + 1}", "menu btnDelete", "button Yes" }).ToArray());
 
             Assert.Contains("menu menu_save \"Edit\"", t[1]);
-            Assert.Contains("Would you like to save it anyways?", t[t.Length - 5]);
-            Assert.Contains("Session conflicts with Chen, Lily", t[t.Length - 5]);
+            Assert.Contains("fragment SessionListFragment", t[t.Length - 4]);
+            Assert.DoesNotContain("dialog", t[t.Length - 4]);
+            Assert.DoesNotContain("toast:", t[t.Length - 4]);
             Assert.Contains("Are you sure you want to delete this session?", t[t.Length - 2]);
             var store = SessionScripts.Sessions(second);
             Assert.DoesNotContain(store, x => x.RecNum == saved.RecNum);
@@ -191,7 +192,10 @@ namespace GartaVio.Tests
             var s = SessionScripts.Run(server, new DeviceProcess(), "tap main_view_contactBooklet", "pick contacts_sites 2", "pick contacts_students 1",
                 "tap contacts_btnLinkContact", "tap contacts_btnLinkContact", "tap contacts_btnUnlinkContact",
                 "tap addNewContact_btn", "tap contacts_btnSaveContact", "back", "type contacts_firstName Omar", "type contacts_lastName Haddad",
-                "type contacts_email omar.haddad@maple.example", "tap contacts_btnSaveContact", "tap sendContactRequest_btn", "menu bl_reload");
+                "type contacts_email omar.haddad@maple.example", "tap contacts_btnSaveContact", "tap sendContactRequest_btn", "menu bl_reload", "button Not now",
+                // The same school's own signers, from its details (no student): link, unlink, add.
+                "tap main_view_sites", "pick android:List 2", "tap myContactsLayout", "tap contacts_btnLinkContact", "tap contacts_btnUnlinkContact",
+                "tap addNewContact_btn", "type contacts_firstName Nadia", "type contacts_lastName Karimi", "type contacts_email n.karimi@maple.example", "tap contacts_btnSaveContact");
 
             Assert.Contains("\"Grace Liu (Secretary)\"", s[2]);
             Assert.Contains("toast: Please select a contact first", s[4]);
@@ -202,11 +206,20 @@ namespace GartaVio.Tests
             server.WaitForLine(@"Signature request mailed to \S+ for record 0 \(type 1\)");
 
             Assert.Contains("\"Samuel Dawson (Teacher)\"", s[5].Substring(s[5].IndexOf("contacts_unlinked")));
-            var linked = SessionScripts.Run(server, new DeviceProcess(), "tap main_view_contactBooklet", "pick contacts_sites 2", "pick contacts_students 1")[2];
-            linked = linked.Substring(linked.IndexOf("contacts_linked"));
-            Assert.DoesNotContain("Samuel Dawson", linked);
-            Assert.Contains("Grace Liu", linked);
-            Assert.Contains("Omar Haddad", linked);
+            string Linked(string print) => print.Substring(print.IndexOf("contacts_linked"));
+            var unlinked = s[18].Substring(0, s[18].IndexOf("contacts_linked"));
+            Assert.Contains("Omar Haddad", unlinked);
+            Assert.DoesNotContain("Grace Liu", unlinked);
+            Assert.Contains("Omar Haddad", Linked(s[19]));
+            Assert.DoesNotContain("Grace Liu", Linked(s[20]));
+            Assert.Contains("toast: Success", s[25]);
+
+            var later = SessionScripts.Run(server, new DeviceProcess(), "tap main_view_contactBooklet", "pick contacts_sites 2", "pick contacts_students 1", "back",
+                "button Not now", "tap main_view_sites", "pick android:List 2", "tap myContactsLayout");
+            Assert.DoesNotContain("Samuel Dawson", Linked(later[2]));
+            Assert.Contains("Grace Liu", Linked(later[2]));
+            Assert.Contains("Omar Haddad", Linked(later[2]));
+            Assert.Matches(@"contacts_linked Spinner\n.*""Omar Haddad \(Teacher\)""\n.*""Nadia Karimi \(Teacher\)""\n.*contacts_btnUnlinkContact", later[7]);
         }
     }
 

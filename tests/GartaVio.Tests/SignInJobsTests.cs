@@ -84,16 +84,23 @@ namespace GartaVio.Tests
         [Fact]
         public void Sign_out_asks_clears_the_local_data_and_shows_sign_in_again()
         {
+            // Another employee signs in next on the same running app: mosei, with a code asked for beforehand.
             var device = new DeviceProcess();
-            var screens = device.Run(server.Url, SignIn.Concat(new[] { "tap main_view_settings", "tap logout_button", "button YES" })
-                .Concat(SignIn).ToArray());
+            device.Run(server.Url, "type et_username mosei", "type et_password Verify#2026", "tap loginBtn", "check emailCodeRadio", "tap btn_sendCode");
+            var code = server.WaitForLine(@"Verification code for mosei by email to \S+: (\d{6})").Groups[1].Value;
+            var screens = device.Run(server.Url, SignIn.Concat(new[] { "tap main_view_settings", "tap logout_button", "button YES",
+                "type et_username mosei", "type et_password Verify#2026", "tap loginBtn", "type til_verificationCode " + code, "tap submitMFACode", "back" }).ToArray());
 
+            Assert.Contains("\"2 Assigned Cases\"", screens[3]);
             Assert.Contains("title \"Log Out?\"", screens[5]);
             Assert.Contains("activities: MainActivity > LoginActivity", screens[6]);
             Assert.Contains("et_username EditText \"\"", screens[6]);
-            Assert.Contains("activities: MainActivity\n", screens[9]);
-            Assert.Contains("hud: Loading Data...", screens[9]);
-            Assert.Equal(8, Count<Student>(device));
+            Assert.Contains("activities: MainActivity\n", screens[11]);
+            Assert.Contains("hud: Loading Data...", screens[11]);
+            Assert.Contains("fragment MainFragment", screens[12]);
+            Assert.DoesNotContain("Assigned Cases", screens[12]);
+            using var db = device.Store();
+            Assert.Equal(new[] { "Alvarez, Sofia", "Ortiz, Caleb" }, db.Table<Student>().ToList().Select(x => x.SName).OrderBy(x => x));
         }
 
         // The back end with dwhitfield exempt from the screening: home stops asking it once told.

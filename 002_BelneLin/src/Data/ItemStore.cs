@@ -300,6 +300,7 @@ namespace BelneLin.Data
             _otherActivitiesManager = null;
 
             EmployeeProfile.Clear();
+            IEPStatusManager.Instance.Clear();
         }
 
         public Dictionary<string, string[]> GetAbsenceReasons() => this._absentReasons;

@@ -33,6 +33,11 @@ namespace BelneLin.BL.Managers
         }
 
         /// <summary>
+        /// Drops the cached cases on sign-out, so the next employee's are fetched.
+        /// </summary>
+        public void Clear() => _assignedStuds = null;
+
+        /// <summary>
         /// Every case action posts to the same UpdateIEP method; the action field tells them apart.
         /// </summary>
         private Task<string> UpdateIEP(object data) => GalbeliaService.Instance.PostData<string>("https://portal.example/Billing/api/IEPStatus/", "UpdateIEP", data, true);
