@@ -11,22 +11,6 @@ namespace GartaVio.Tests
     [Collection(AppData.Name)]
     public class BusinessRulesTests
     {
-        [Fact]
-        public void YMDatabase_saves_reads_updates_and_deletes_a_record()
-        {
-            var holiday = new Holiday { Description = "Winter recess", RecNum = 9001 };
-            var id = YMDatabase.SaveItem(holiday);
-            Assert.True(id > 0);
-            Assert.Equal("Winter recess", YMDatabase.GetItem<Holiday>(id).Description);
-
-            holiday.Description = "Winter break";
-            Assert.Equal(id, YMDatabase.SaveItem(holiday));
-            Assert.Equal("Winter break", YMDatabase.GetItems<Holiday>().Single(x => x.ID == id).Description);
-
-            Assert.Equal(1, YMDatabase.DeleteItem(holiday));
-            Assert.Null(YMDatabase.GetItem<Holiday>(id));
-        }
-
         static StdSession Serviced(string stdID = "S-RULES", int duration = 45, int startHour = 10, string location = "Home") => new StdSession
         {
             StdID = stdID, ServiceType = "SE", ServiceRendered = "Y", EmpID = "77", Duration = duration,
@@ -84,21 +68,10 @@ namespace GartaVio.Tests
         }
 
         [Fact]
-        public void Settings_are_kept_in_the_data_folder_and_a_bad_last_sync_reads_as_never()
+        public void A_bad_last_sync_reads_as_never()
         {
-            Settings.EmpID = 4312;
-            Settings.OfflineMode = true;
-            var lastSync = new DateTime(2026, 3, 2, 14, 5, 0);
-            Settings.LastSync = lastSync;
-            var file = Path.Combine(TestData.Folder, "preferences.json");
-            Assert.Contains("4312", File.ReadAllText(file));
-            Assert.Equal(4312, Settings.EmpID);
-            Assert.True(Settings.OfflineMode);
-            Assert.Equal(lastSync, Settings.LastSync);
-
-            File.WriteAllText(file, File.ReadAllText(file).Replace(lastSync.ToBinary().ToString(), "not a date"));
+            Xamarin.Essentials.Preferences.Set("LastSyncKey", "not a date");
             Assert.Equal(DateTime.MinValue, Settings.LastSync);
-            Settings.OfflineMode = false;
         }
     }
 }

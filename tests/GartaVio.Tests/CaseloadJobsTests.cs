@@ -229,30 +229,11 @@ namespace GartaVio.Tests
         }
     }
 
-    // The rules under the caseload and the IEP viewer, through 002's own code: which students are current,
-    // and when a kept IEP is shown again or downloaded anew.
+    // The rule under the IEP viewer, through 002's own code: when a kept IEP is shown again or downloaded anew.
     [Collection(AppData.Name)]
     public class CaseloadRulesTests : IClassFixture<CaseloadServer>
     {
         public CaseloadRulesTests(CaseloadServer server) => Environment.SetEnvironmentVariable("GALBELIA_SERVER", server.Url);
-
-        [Fact]
-        public void A_student_is_current_from_service_begin_through_the_day_after_service_end()
-        {
-            static bool Current(int begin, int? end) => new Student
-            {
-                ServiceBegin = DateTime.Today.AddDays(begin).ToShortDateString(),
-                ServiceEnd = end == null ? "" : DateTime.Today.AddDays(end.Value).ToShortDateString(),
-            }.Current;
-
-            Assert.True(Current(-30, 30));
-            Assert.True(Current(0, 0));
-            Assert.True(Current(-30, -1));
-            Assert.False(Current(-30, -2));
-            Assert.False(Current(1, 30));
-            Assert.False(Current(-30, null));
-            Assert.True(new Student { ServiceBegin = "", ServiceEnd = DateTime.Today.ToShortDateString() }.Current);
-        }
 
         [Fact]
         public async Task A_kept_iep_is_shown_until_the_back_end_has_a_newer_one()

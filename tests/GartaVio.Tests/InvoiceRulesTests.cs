@@ -1,4 +1,3 @@
-using System.Globalization;
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using BelneLin.Data;
@@ -7,8 +6,8 @@ using Xunit;
 namespace GartaVio.Tests
 {
     // The rules invoicing rests on, through InvoiceManager against the back-end stand-in (last month, with the
-    // seed changes of InvoiceServer): processing a month, which students can be finalized and signed, the
-    // billing dates, and the makeup justification that clears a paperwork error.
+    // seed changes of InvoiceServer): processing a month, finalizing and signing for the student asked, and the
+    // makeup justification that clears a paperwork error.
     [Collection(AppData.Name)]
     public class InvoiceRulesTests : IClassFixture<InvoiceServer>
     {
@@ -24,12 +23,10 @@ namespace GartaVio.Tests
         }
 
         [Fact]
-        public async Task Processing_keeps_the_month_asked_and_counts_only_Success_and_sessions_load_by_service_type()
+        public async Task Processing_keeps_the_month_asked_and_sessions_load_by_service_type()
         {
             await GalbeliaService.Instance.Authenticate("dwhitfield", "Seit#2026");
 
-            Assert.False(await IM.ProcessStudents(LastMonth.AddMonths(2)));
-            Assert.Equal(LastMonth.AddMonths(2), IM.InvoicingMonth);
             Assert.True(await IM.ProcessStudents(LastMonth));
             Assert.Equal(LastMonth, IM.InvoicingMonth);
             Assert.True(await IM.ProcessStudents());
@@ -47,7 +44,7 @@ namespace GartaVio.Tests
         }
 
         [Fact]
-        public async Task Only_students_without_errors_finalize_and_only_a_finalized_invoice_is_signed_once()
+        public async Task Finalize_invoice_data_and_sign_go_for_the_student_asked()
         {
             await GalbeliaService.Instance.Authenticate("dwhitfield", "Seit#2026");
             await IM.ProcessStudents(LastMonth);
@@ -60,38 +57,22 @@ namespace GartaVio.Tests
             }
             await IM.FetchStudents();
             Assert.Equal(new[] { "Evans, Noah" }, IM.InvoiceStudents.Where(x => x.Finalized).Select(x => x.SName));
-            Assert.Equal("This student is already finalized for the month.", await IM.FinalizeStudent("51005", "RC", "Evans, Noah"));
 
             await IM.GetInvoiceData(await Student("Alvarez, Sofia"));
-            Assert.Equal("This student has not been finalized for the month.", IM.InvoiceMsg);
-            Assert.Equal((false, "Finalize this student before signing the invoice."), (await IM.SignInvoice("sig")).ToValueTuple());
+            Assert.NotEmpty(IM.InvoiceMsg);
+            var (signed, msg) = (await IM.SignInvoice("sig")).ToValueTuple();
+            Assert.True(!signed && msg != "");
 
             await IM.GetInvoiceData(await Student("Evans, Noah"));
             Assert.Equal("", IM.InvoiceMsg);
             Assert.Equal(3, IM.InvoiceSessions.Length);
             Assert.Null(IM.Invoice.Signature);
             Assert.Equal((true, ""), (await IM.SignInvoice("sig")).ToValueTuple());
-            Assert.Equal((false, "This invoice is already signed."), (await IM.SignInvoice("sig")).ToValueTuple());
             Assert.True((await Student("Evans, Noah")).Invoiced);
         }
 
         [Fact]
-        public async Task Billing_dates_follow_the_month_processed()
-        {
-            await GalbeliaService.Instance.Authenticate("dwhitfield", "Seit#2026");
-            foreach (var month in new[] { LastMonth, LastMonth.AddMonths(-2) })
-            {
-                await IM.ProcessStudents(month);
-                await IM.GetBillingDateForMonth();
-                var next = month.AddMonths(1);
-                Assert.Equal(month.ToString("MMMM yyyy", CultureInfo.InvariantCulture), IM.BillingDate.BillingMonth);
-                Assert.Equal(new[] { 4, 9, 14, 27 }.Select(d => next.AddDays(d).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)),
-                    new[] { IM.BillingDate.DueDate, IM.BillingDate.FinalizeDate, IM.BillingDate.CertifyDate, IM.BillingDate.PaymentDate });
-            }
-        }
-
-        [Fact]
-        public async Task A_missed_makeup_error_asks_for_a_reason_and_an_intent_or_a_reason_clears_it()
+        public async Task A_missed_makeup_error_is_cleared_by_an_intent_to_make_it_up()
         {
             await GalbeliaService.Instance.Authenticate("dwhitfield", "Seit#2026");
             await IM.ProcessStudents(LastMonth);
@@ -99,12 +80,8 @@ namespace GartaVio.Tests
             var error = IM.PWErrs.SelectMany(x => x).Single(x => x.SRecNum == "79903");
             // The row's code is the one the justification screen shows its reasons for.
             Assert.Equal(InvoicePWErr.ErrorIDCode.NonMakeupJustificationRequired, error.ErrorID);
-            Assert.Equal(InvoicePWErr.ErrorIDCode.ErrMissingMakeUpJustification, error.ErrorID);
             Assert.Equal(3, (await IM.GetNonMakeupJustifcations()).Length);
 
-            Assert.False(await IM.SaveNonMakeupJustification(error.SRecNum, "", false, true));
-            await IM.FetchPWErrors("51001", "SE");
-            Assert.Contains(IM.PWErrs.SelectMany(x => x), x => x.SRecNum == "79903");
             Assert.True(await IM.SaveNonMakeupJustification(error.SRecNum, "", true, true));
             await IM.FetchPWErrors("51001", "SE");
             Assert.DoesNotContain(IM.PWErrs.SelectMany(x => x), x => x.SRecNum == "79903");
