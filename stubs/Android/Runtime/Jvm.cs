@@ -53,18 +53,6 @@ namespace Android.Runtime
 	internal sealed class JavaArrayList : JavaObject
 	{
 		public readonly List<JavaObject> Items = new List<JavaObject>();
-
-		[JavaMember("<init>", "()V")]
-		void Init() { }
-
-		[JavaMember("size", "()I")]
-		public int Size() => Items.Count;
-
-		[JavaMember("get", "(I)Ljava/lang/Object;")]
-		public JavaObject Get(int index) => Items[index];
-
-		[JavaMember("add", "(Ljava/lang/Object;)Z")]
-		public bool Add(JavaObject item) { Items.Add(item); return true; }
 	}
 
 	/// <summary>A Java class: a stand-in's (JavaType), a managed type's own (ManagedType, its "callable wrapper"), or

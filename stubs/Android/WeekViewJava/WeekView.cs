@@ -3,12 +3,11 @@
 // (listed or touched) it lays out the shown days as onDraw would: it asks its loader (a MonthLoader asks its
 // MonthChangeListener for a year and one-based month) for every period a shown day falls in that it has not loaded
 // yet, then places each event of those days in its day column, side by side with the events it overlaps.
-// notifyDatasetChanged drops what was loaded. A tap on an event calls the event-click listener, a long press the
-// long-press listener, each with the event and its rectangle.
+// A tap on an event calls the event-click listener with the event and its rectangle.
 //
 // For the device: WeekView.Of(view) is the Java week view behind a bound view (null for any other view); ShownEvents
-// lists the shown events in order (index, name, start, end, colour); TapEvent(n) and LongPressEvent(n) touch event n of
-// that list (on the UI thread, as a touch comes). Hook() hands these to the device's week-view hooks.
+// lists the shown events in order (index, name, start, end, colour); TapEvent(n) taps event n of that list (on the UI
+// thread, as a touch comes). Hook() hands these to the device's week-view hooks.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +31,7 @@ namespace WeekViewJava
 		const string AppNamespace = "http://schemas.android.com/apk/res-auto";
 		const string EventClicked = "(Lcom/taltetix/weekview/WeekViewEvent;Landroid/graphics/RectF;)V";
 
-		JavaObject weekViewLoader, eventClickListener, eventLongPressListener;
+		JavaObject weekViewLoader, eventClickListener;
 		int numberOfVisibleDays = 3;
 		const int hourHeight = 50;
 		DateTime firstVisibleDay = DateTime.Today;
@@ -48,9 +47,7 @@ namespace WeekViewJava
 			Android.Host.Device.WeekViewEvents = view => Of(view)?.ShownEvents
 				.Select(e => $"{e.Name}  {e.Start:yyyy-MM-dd HH:mm}-{e.End:HH:mm}  #{e.Color:x8}").ToList();
 			Android.Host.Device.WeekViewPick = (view, index, hold) => {
-				if (hold)
-					Of(view).LongPressEvent(index);
-				else
+				if (!hold)
 					Of(view).TapEvent(index);
 			};
 		}
@@ -58,9 +55,6 @@ namespace WeekViewJava
 		/// <summary>The Java week view behind a bound view, or null.</summary>
 		public static WeekView Of(IJavaObject view) =>
 			view == null || view.Handle == IntPtr.Zero ? null : Jvm.Deref(view.Handle) as WeekView;
-
-		[JavaMember("<init>", "(Landroid/content/Context;)V")]
-		void Init(JavaObject context) { }
 
 		[JavaMember("<init>", "(Landroid/content/Context;Landroid/util/AttributeSet;)V")]
 		void Init(JavaObject context, JavaObject attrs) => Init(context, attrs, 0);
@@ -73,51 +67,21 @@ namespace WeekViewJava
 				numberOfVisibleDays = days;
 		}
 
-		[JavaMember("getMonthChangeListener", "()Lcom/taltetix/weekview/MonthLoader$MonthChangeListener;")]
-		JavaObject GetMonthChangeListener() => (weekViewLoader as MonthLoader)?.GetOnMonthChangeListener();
-
 		[JavaMember("setMonthChangeListener", "(Lcom/taltetix/weekview/MonthLoader$MonthChangeListener;)V")]
-		void SetMonthChangeListener(JavaObject listener) => SetWeekViewLoader(MonthLoader.New(listener));
-
-		[JavaMember("getWeekViewLoader", "()Lcom/taltetix/weekview/WeekViewLoader;")]
-		JavaObject GetWeekViewLoader() => weekViewLoader;
-
-		[JavaMember("setWeekViewLoader", "(Lcom/taltetix/weekview/WeekViewLoader;)V")]
-		void SetWeekViewLoader(JavaObject loader)
+		void SetMonthChangeListener(JavaObject listener)
 		{
-			weekViewLoader = loader;
+			weekViewLoader = MonthLoader.New(listener);
 			loaded.Clear();
 		}
 
-		[JavaMember("getEventClickListener", "()Lcom/taltetix/weekview/WeekView$EventClickListener;")]
-		JavaObject GetEventClickListener() => eventClickListener;
-
 		[JavaMember("setOnEventClickListener", "(Lcom/taltetix/weekview/WeekView$EventClickListener;)V")]
 		void SetOnEventClickListener(JavaObject listener) => eventClickListener = listener;
-
-		[JavaMember("getEventLongPressListener", "()Lcom/taltetix/weekview/WeekView$EventLongPressListener;")]
-		JavaObject GetEventLongPressListener() => eventLongPressListener;
-
-		[JavaMember("setEventLongPressListener", "(Lcom/taltetix/weekview/WeekView$EventLongPressListener;)V")]
-		void SetEventLongPressListener(JavaObject listener) => eventLongPressListener = listener;
-
-		[JavaMember("getNumberOfVisibleDays", "()I")]
-		int GetNumberOfVisibleDays() => numberOfVisibleDays;
-
-		[JavaMember("setNumberOfVisibleDays", "(I)V")]
-		void SetNumberOfVisibleDays(int days) => numberOfVisibleDays = days;
-
-		[JavaMember("goToToday", "()V")]
-		void GoToToday() => firstVisibleDay = DateTime.Today;
 
 		[JavaMember("goToDate", "(Ljava/util/Calendar;)V")]
 		void GoToDate(JavaObject date) => firstVisibleDay = ToDateTime(date).Date;
 
 		[JavaMember("goToHour", "(D)V")]
 		void GoToHour(double hour) => firstVisibleHour = hour;
-
-		[JavaMember("notifyDatasetChanged", "()V")]
-		void NotifyDatasetChanged() => loaded.Clear();
 
 		/// <summary>The shown events, laid out afresh (loading what the shown days need), in order of start.</summary>
 		public IReadOnlyList<ShownEvent> ShownEvents
@@ -137,14 +101,6 @@ namespace WeekViewJava
 			var rect = Shown(index);
 			if (eventClickListener != null)
 				Jvm.Call(eventClickListener, "onEventClick", EventClicked, rect.originalEvent, rect.rectF);
-		}
-
-		/// <summary>A long press on shown event <paramref name="index"/>: the long-press listener gets the event and its rectangle.</summary>
-		public void LongPressEvent(int index)
-		{
-			var rect = Shown(index);
-			if (eventLongPressListener != null)
-				Jvm.Call(eventLongPressListener, "onEventLongPress", EventClicked, rect.originalEvent, rect.rectF);
 		}
 
 		EventRect Shown(int index)

@@ -78,7 +78,6 @@ namespace Android.Views
 		internal bool DispatchTouchEvent(MotionEvent e) => OnTouchEvent(e);
 		protected virtual void OnDraw(Canvas canvas) { }
 		protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
-		internal void Draw(Canvas canvas) => OnDraw(canvas);
 
 		// The host's layout pass: a shown view gets a size once.
 		internal virtual void Layout(int w, int h)
