@@ -145,7 +145,8 @@ namespace Android.Graphics
 		public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
 	}
 
-	// PNG, 8-bit RGBA written; 8-bit grey, RGB, palette, grey+alpha and RGBA read (no interlace).
+	// PNG, 8-bit RGBA with unfiltered rows and no interlace, written and read: the app's own signatures and the seed's
+	// images are all of that kind.
 	static class Png
 	{
 		static readonly byte[] Signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
@@ -176,7 +177,7 @@ namespace Android.Graphics
 		{
 			var r = new BinaryReader(s);
 			if (!r.ReadBytes(8).SequenceEqual(Signature)) throw new InvalidDataException("not a PNG");
-			int w = 0, h = 0, depth = 0, type = 0; byte[] palette = null, trns = null;
+			int w = 0, h = 0, depth = 0, type = 0;
 			var idat = new MemoryStream();
 			while (true)
 			{
@@ -185,50 +186,25 @@ namespace Android.Graphics
 				var data = r.ReadBytes(len);
 				r.ReadBytes(4);
 				if (name == "IHDR") { w = ReadBe(data, 0); h = ReadBe(data, 4); depth = data[8]; type = data[9]; if (data[12] != 0) throw new InvalidDataException("interlaced PNG"); }
-				else if (name == "PLTE") palette = data;
-				else if (name == "tRNS") trns = data;
 				else if (name == "IDAT") idat.Write(data);
 				else if (name == "IEND") break;
 			}
-			if (depth != 8) throw new InvalidDataException("PNG bit depth " + depth);
-			int bpp = type switch { 0 => 1, 2 => 3, 3 => 1, 4 => 2, 6 => 4, _ => throw new InvalidDataException("PNG colour type " + type) };
+			if (depth != 8 || type != 6) throw new InvalidDataException($"PNG bit depth {depth}, colour type {type}");
 			idat.Position = 0;
 			using var z = new ZLibStream(idat, CompressionMode.Decompress);
 			var bmp = create(w, h);
-			int stride = w * bpp;
-			var prev = new byte[stride]; var cur = new byte[stride];
+			var cur = new byte[w * 4];
 			for (int y = 0; y < h; y++)
 			{
-				int filter = z.ReadByte();
+				if (z.ReadByte() != 0) throw new InvalidDataException("filtered PNG row");
 				z.ReadExactly(cur);
-				for (int i = 0; i < stride; i++)
-				{
-					int a = i >= bpp ? cur[i - bpp] : 0, b = prev[i], c = i >= bpp ? prev[i - bpp] : 0;
-					cur[i] += (byte)(filter switch { 1 => a, 2 => b, 3 => (a + b) / 2, 4 => Paeth(a, b, c), _ => 0 });
-				}
 				for (int x = 0; x < w; x++)
-				{
-					int o = x * bpp;
-					bmp.Pixels[y * w + x] = type switch
-					{
-						0 => Argb(255, cur[o], cur[o], cur[o]),
-						2 => Argb(255, cur[o], cur[o + 1], cur[o + 2]),
-						3 => Argb(trns != null && cur[o] < trns.Length ? trns[cur[o]] : 255, palette[cur[o] * 3], palette[cur[o] * 3 + 1], palette[cur[o] * 3 + 2]),
-						4 => Argb(cur[o + 1], cur[o], cur[o], cur[o]),
-						_ => Argb(cur[o + 3], cur[o], cur[o + 1], cur[o + 2]),
-					};
-				}
-				(prev, cur) = (cur, prev);
+					bmp.Pixels[y * w + x] = Argb(cur[x * 4 + 3], cur[x * 4], cur[x * 4 + 1], cur[x * 4 + 2]);
 			}
 			return bmp;
 		}
 
 		static int Argb(int a, int r, int g, int b) => a << 24 | r << 16 | g << 8 | b;
-		static int Paeth(int a, int b, int c)
-		{
-			int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
-			return pa <= pb && pa <= pc ? a : pb <= pc ? b : c;
-		}
 		static void Be(byte[] b, int o, int v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
 		static int ReadBe(byte[] b, int o) => b[o] << 24 | b[o + 1] << 16 | b[o + 2] << 8 | b[o + 3];
 		static int ReadBe(BinaryReader r) => ReadBe(r.ReadBytes(4), 0);
