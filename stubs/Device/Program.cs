@@ -1,5 +1,5 @@
 // Stands in for the phone the app runs on: `dotnet run --project stubs/Device -- --data DIR` starts the activity
-// marked MainLauncher and reads one command a line; after each it prints the screen (see DESIGN.md).
+// marked MainLauncher and reads one command a line; after each it prints the screen (see the README).
 using System;
 using System.IO;
 using System.Reflection;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GartaVio.Tests
 {
-    // Issue 8's jobs on the device: records kept offline, the sync tile, sync with no connection, home's
+    // The sync jobs on the device: records kept offline, the sync tile, sync with no connection, home's
     // "Sync?" prompt and invoicing's sync first. Each test has a back end of its own, as the syncs change it.
     public class SyncJobsTests
     {
@@ -156,8 +156,8 @@ namespace GartaVio.Tests
 
 namespace GartaVio.Tests
 {
-    // SyncManager's other branches, through 002's own managers against the back-end stand-in (the offline save,
-    // the numbering and the replayed delete are in SyncRulesTests).
+    // SyncManager's other branches, through 002's own managers against the back-end stand-in (the offline save
+    // and the numbering are in SyncJobsTests).
     [Collection(AppData.Name)]
     public class SyncManagerRulesTests : IClassFixture<ServerProcess>
     {

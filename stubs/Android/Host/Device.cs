@@ -1,5 +1,6 @@
-// Stands in for the phone's touch screen and Back key: the driving API the device console and tests use. Each action
-// runs on the UI thread as a touch would, then waits until the app is idle; Screen() prints what is shown.
+// Stands in for the phone's touch screen and Back key: the driving API the device console (stubs/Device) uses; the tests
+// drive the app through that console. Each action runs on the UI thread as a touch would, then waits until the app is
+// idle; Screen() prints what is shown.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
