@@ -12,30 +12,29 @@ namespace Xamarin.Essentials
     {
         static readonly object locker = new object();
 
-        static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "preferences.json");
+        static string FilePath(string name) => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), name);
 
-        static Dictionary<string, string> Load()
+        static Dictionary<string, string> Load(string path)
         {
-            var path = FilePath;
             return File.Exists(path)
                 ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path))
                 : new Dictionary<string, string>();
         }
 
-        static string Read(string key)
+        internal static string Read(string key, string file = "preferences.json")
         {
             lock (locker)
-                return Load().TryGetValue(key, out var value) ? value : null;
+                return Load(FilePath(file)).TryGetValue(key, out var value) ? value : null;
         }
 
-        static void Write(string key, string value)
+        internal static void Write(string key, string value, string file = "preferences.json")
         {
             lock (locker)
             {
-                var values = Load();
+                var values = Load(FilePath(file));
                 values[key] = value;
-                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-                File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
+                Directory.CreateDirectory(Path.GetDirectoryName(FilePath(file)));
+                File.WriteAllText(FilePath(file), JsonSerializer.Serialize(values));
             }
         }
 

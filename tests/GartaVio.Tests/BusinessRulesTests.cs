@@ -53,6 +53,9 @@ namespace GartaVio.Tests
             var other = Serviced(); other.ID = 501; other.RecNum = 501; other.StudentName = "Ada Park"; other.StartTime = other.StartTime.AddMinutes(15);
             manager.Models.Add(other);
             Assert.Contains("Session conflicts with Ada Park at", Messages(manager, Serviced()));
+            var unsynced = Serviced(); unsynced.ID = 502; unsynced.StudentName = "Ben Ito"; unsynced.StartTime = unsynced.StartTime.AddMinutes(15);
+            manager.Models.Remove(other); manager.Models.Add(unsynced);
+            Assert.Contains("Session conflicts with Ben Ito at", Messages(manager, Serviced()));
         }
 
         [Fact]
@@ -65,6 +68,29 @@ namespace GartaVio.Tests
             Assert.Contains("Absence reason cannot be blank.", messages);
             Assert.Contains("Missed time must match mandate or be in increments of 15.", messages);
             Assert.DoesNotContain("Future sessions", messages);
+        }
+
+        [Fact]
+        public void Signers_are_checked_by_their_first_name_and_offered_titles_by_the_service_location()
+        {
+            string Check(string first) => new RSigContact { FirstName = first, LastName = "Cohen" }.Validate();
+            Assert.DoesNotContain("full first name", Check("Misha"));
+            Assert.Contains("full first name", Check("Mrs Cohen"));
+            Assert.Contains("full first name", Check("123"));
+
+            var manager = new SignatureRequestManager { RecType = SignatureRequestManager.SessionRecType,
+                Session = new StdSession { Location = "" }, Student = new Student { ServiceLocation = "School" } };
+            Assert.Equal(SessionsManager.SigneeTitles("School"), manager.TitleOfContacts);
+        }
+
+        class Untabled : BelneLin.BL.Contracts.YMModelBase { }
+
+        [Fact]
+        public void A_failed_batch_save_is_rolled_back_and_the_next_batch_saves()
+        {
+            Assert.ThrowsAny<Exception>(() => YMDatabase.SaveItems(new[] { new Untabled() }));
+            YMDatabase.SaveItems(new[] { new Student { StdID = "S-BATCH" } });
+            Assert.Contains(YMDatabase.GetItems<Student>(), x => x.StdID == "S-BATCH");
         }
 
         [Fact]

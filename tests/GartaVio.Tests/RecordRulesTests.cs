@@ -81,6 +81,8 @@ namespace GartaVio.Tests
             Assert.Equal("Please select the activity type.", manager.ValidateOtherActivity(Activity("", "")).Item2);
             Assert.Equal("Please select the details of the activity.", manager.ValidateOtherActivity(Activity("2", "")).Item2);
             Assert.Equal("Please select the contact type.", manager.ValidateOtherActivity(Activity("2", "22", "")).Item2);
+            var typed = Activity("5", "51"); typed.Duration = "1.5";
+            Assert.Equal("Duration cannot be blank", manager.ValidateOtherActivity(typed).Item2);
             var future = Activity("2", "21"); future.DOS = DateTime.Today.AddDays(1);
             Assert.Equal("Date of service cannot be in the future.\n".ReplaceLineEndings(), manager.ValidateOtherActivity(future).Item2);
         }
@@ -110,6 +112,23 @@ namespace GartaVio.Tests
             Assert.Contains((await GalbeliaService.Instance.GetCallLogs()).Cast<CallLog>(), x => x.RecNum == note.RecNum && x.Description == "Counted to five.");
             Assert.Equal("Success", (await invoiceLogs.DeleteLogRecord(note)).Item1);
             Assert.DoesNotContain(await GalbeliaService.Instance.GetCallLogs(), x => x.RecNum == note.RecNum);
+        }
+
+        [Fact]
+        public async Task A_delete_the_back_end_cannot_take_keeps_the_record_listed()
+        {
+            await SignIn();
+            var activity = ItemStore.Instance.OtherActivitiesManager.Models.First(x => x.RecNum > 0);
+            var service = ItemStore.Instance.IndirectServicesManager.Models.First(x => x.RecNum > 0);
+            var url = Environment.GetEnvironmentVariable("GALBELIA_SERVER");
+            Environment.SetEnvironmentVariable("GALBELIA_SERVER", "http://127.0.0.1:9");
+            try
+            {
+                Assert.Equal("Error", (await ItemStore.Instance.OtherActivitiesManager.DeleteOtherActivity(activity)).Item1);
+                Assert.Equal("Error", (await ItemStore.Instance.IndirectServicesManager.DeleteIndirectService(service)).Item1);
+            }
+            finally { Environment.SetEnvironmentVariable("GALBELIA_SERVER", url); }
+            Assert.False(activity.Deleted || service.Deleted);
         }
     }
 }

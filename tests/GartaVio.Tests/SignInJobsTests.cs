@@ -34,6 +34,9 @@ namespace GartaVio.Tests
             Assert.Contains("hud: Loading Data...", screens[5]);
             Assert.Contains("Main_Lbl_AssignedStudents TextView \"2 Assigned Cases\"", screens[5]);
             Assert.Equal(8, Count<Student>(device));
+            // The tokens are kept in secure storage, not with the plain preferences.
+            Assert.DoesNotContain("Token", File.ReadAllText(Path.Combine(device.Data, "Documents", "preferences.json")));
+            Assert.Contains("\"accessToken\"", File.ReadAllText(Path.Combine(device.Data, "Documents", "securestorage.json")));
         }
 
         [Fact]

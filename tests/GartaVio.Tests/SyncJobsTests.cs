@@ -36,7 +36,8 @@ namespace GartaVio.Tests
         {
             using var http = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post, server.Url + "/Billing/api/MobileSPED/" + action) { Content = new StringContent("{}", Encoding.UTF8, "application/json") };
-            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", (string)Preferences(device)["accessToken"]);
+            var tokens = JObject.Parse(File.ReadAllText(Path.Combine(device.Data, "Documents", "securestorage.json")));
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", (string)tokens["accessToken"]);
             return JArray.Parse(http.Send(request).Content.ReadAsStringAsync().Result);
         }
 
@@ -62,6 +63,7 @@ namespace GartaVio.Tests
             using (var store = device.Store())
             {
                 Assert.Equal(2, store.Table<StdSession>().Count(x => !x.Synced));
+                Assert.Contains(store.Table<StdSession>().ToList(), x => !x.Synced && x.ServiceRendered == "N" && x.GoalsWithAccuracyBlobbed == "[]");
                 Assert.Single(store.Table<SignInSheet>().Where(x => !x.Synced));
                 Assert.Single(store.Table<IndirectService>().Where(x => !x.Synced));
                 Assert.Single(store.Table<OtherActivity>().Where(x => !x.Synced));

@@ -101,12 +101,19 @@ namespace BelneLin.DL
                 // The lock is re-entrant, so the nested SaveItem calls inside the transaction do
                 // not deadlock. One transaction makes a batch one write instead of one per row.
                 me.BeginTransaction();
-
-                foreach (T item in items)
+                try
                 {
-                    SaveItem(item);
+                    foreach (T item in items)
+                    {
+                        SaveItem(item);
+                    }
+                    me.Commit();
                 }
-                me.Commit();
+                catch
+                {
+                    me.Rollback();
+                    throw;
+                }
             }
         }
 

@@ -210,10 +210,12 @@ namespace BelneLin.Data
                 case DataItems.CallLogs:
                     CallLogsManager.Models.Clear();
                     await ReloadDataItem<CallLog>(GalbeliaService.Instance.GetCallLogs);
+                    CallLogsManager.Models.AddRange(YMDatabase.GetItems<CallLog>());
                     break;
                 case DataItems.SeitLogs:
                     SeitLogsManager.Models.Clear();
                     await ReloadDataItem<SeitLog>(GalbeliaService.Instance.GetSeitLogs);
+                    SeitLogsManager.Models.AddRange(YMDatabase.GetItems<SeitLog>());
                     break;
                 case DataItems.IndirectServices:
                     await ReloadDataItem<IndirectService>(GalbeliaService.Instance.GetIndirectServices, IndirectServicesManager);
@@ -426,14 +428,14 @@ namespace BelneLin.Data
         
         public ProgressHelper ProgressHelper
         {
-            // The first read may block the calling thread on the server call through .Result. If
-            // the server returns null, Save throws a NullReferenceException.
+            // The first read may block the calling thread on the server call, which runs off the caller's
+            // context so a read on the UI thread does not wait on itself.
             get
             {
                 if (this._progressHelper != null) return this._progressHelper;
                 this._progressHelper = ProgressHelper.Load();
                 if (this._progressHelper != null) return this._progressHelper;
-                this._progressHelper = GalbeliaService.Instance.GetProgressTemplates().Result;  // this should happen only once every login
+                this._progressHelper = Task.Run(GalbeliaService.Instance.GetProgressTemplates).Result;  // this should happen only once every login
                 this._progressHelper.Save();
                 return this._progressHelper;
             }

@@ -154,24 +154,24 @@ namespace BelneLin.Helpers
         }
 
         /// <summary>
-        /// Tokens are kept in plain preferences together with the other settings.
+        /// Tokens are kept in secure storage, apart from the other settings.
         /// </summary>
         public static string AccessToken
         {
-            get => Preferences.Get(AccessTokenKey, "");
-            set => Preferences.Set(AccessTokenKey, value);
+            get => SecureStorage.GetAsync(AccessTokenKey).Result ?? "";
+            set => SecureStorage.SetAsync(AccessTokenKey, value).Wait();
         }
 
         public static string RefreshToken
         {
-            get => Preferences.Get(RefreshTokenKey, SettingsDefault);
-            set => Preferences.Set(RefreshTokenKey, value);
+            get => SecureStorage.GetAsync(RefreshTokenKey).Result ?? SettingsDefault;
+            set => SecureStorage.SetAsync(RefreshTokenKey, value).Wait();
         }
 
         public static string TwoFactorTrustToken
         {
-            get => Preferences.Get(TwoFactorTrustTokenKey, "");
-            set => Preferences.Set(TwoFactorTrustTokenKey, value);
+            get => SecureStorage.GetAsync(TwoFactorTrustTokenKey).Result ?? "";
+            set => SecureStorage.SetAsync(TwoFactorTrustTokenKey, value).Wait();
         }
 
         // Covid Prompt Settings

@@ -57,8 +57,6 @@ namespace BelneLin.BL.Contracts
         {
             int hashCode = -291562462;
             hashCode = hashCode * -1521134295 + ID.GetHashCode();
-            hashCode = hashCode * -1521134295 + RecNum.GetHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(ClientID);
 
             return hashCode;
         }

@@ -128,11 +128,13 @@ namespace BelneLin.BL.Managers
             }
             catch (System.Exception e)
             {
+                indirectService.Deleted = false;
                 if (!GalbeliaService.IsConnectionException(e)) return System.Tuple.Create("Error", e.Message);
                 if (invoiceMode) return System.Tuple.Create("Error", "You must be online to use this feature");
-                // On a connection failure the record is only flagged, and nothing is saved here.
+                // On a connection failure the record is flagged and saved, so the sync sends the delete later.
                 indirectService.Synced = false;
                 indirectService.Deleted = true;
+                SaveModel(indirectService);
                 return System.Tuple.Create("Success", "");
             }
         }

@@ -145,6 +145,7 @@ namespace BelneLin.BL.Managers
             }
             catch (Exception ex)
             {
+                otherActivity.Deleted = false;
                 if (!GalbeliaService.IsConnectionException(ex))
                 {
                     return Tuple.Create("Error", ex.Message);
@@ -177,9 +178,8 @@ namespace BelneLin.BL.Managers
                 sb.AppendLine("Date of service cannot be in the future.");
             }
 
-            // Convert.ToInt32 throws FormatException for non-numeric text instead of adding a
-            // validation message.
-            if (string.IsNullOrEmpty(otherActivity.Duration) || Convert.ToInt32(otherActivity.Duration) <= 0)
+            // Text that is not a whole number reads as blank.
+            if (string.IsNullOrEmpty(otherActivity.Duration) || !int.TryParse(otherActivity.Duration, out var duration) || duration <= 0)
             {
                 focusFields.Add("Duration");
                 // Append adds no newline, so these messages run together on one line, unlike the

@@ -400,7 +400,7 @@ namespace BelneLin.BL.Managers
                     }
 
                    // Overlap is checked only against one-to-one sessions (GroupSize "1") that are
-                   // not deleted. The session itself is excluded by both ID and RecNum. Intervals
+                   // not deleted. The session itself is excluded by ID, and by RecNum once it has one. Intervals
                    // that merely touch, where one ends as the next starts, do not count as
                    // overlapping.
                    OutOfThere:
@@ -408,7 +408,7 @@ namespace BelneLin.BL.Managers
                         .Where(x => x.StartTime < session.EndTime &&
                         x.EndTime > session.StartTime && 
                         x.ID != session.ID &&                         
-                        x.RecNum != session.RecNum &&
+                        (x.RecNum != session.RecNum || session.RecNum <= 0) &&
                         x.GroupSize == "1" && x.ErrorCodes != "del")
                         .ToArray();
                     if (conflictingSessions.Length> 0)

@@ -25,7 +25,7 @@ namespace BelneLin.BL.Managers
         /// </summary>
         public string[] TitleOfContacts =>
             (RecType == SessionRecType || RecType == SessionSigner) && (!String.IsNullOrEmpty(Session?.Location) || !String.IsNullOrEmpty(Student?.ServiceLocation))
-            ? SessionsManager.SigneeTitles(Session?.Location ?? Student?.ServiceLocation) 
+            ? SessionsManager.SigneeTitles(!String.IsNullOrEmpty(Session?.Location) ? Session.Location : Student?.ServiceLocation) 
             : RecType == SignSheetSigner ? new string[] { "Teacher", "Secretary", "School Rep.", "Principal" }
             : TitleOfContactsStrings;
 

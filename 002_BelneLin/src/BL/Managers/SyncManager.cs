@@ -125,6 +125,7 @@ namespace BelneLin.BL.Managers
                     appVersion = Settings.AppVersion
                 };
 
+                var syncStarted = DateTime.Now;
                 var responseJson = await GalbeliaService.Instance.SyncData(syncDataPackage);
 
                 // Apply received data
@@ -222,11 +223,11 @@ namespace BelneLin.BL.Managers
                     }
                 }
 
-                // LastSync moves forward only once every reload has finished; if a reload fails,
-                // the next sync covers the same period again.
+                // LastSync moves forward, to when the sync was asked, only once every reload has
+                // finished; if a reload fails, the next sync covers the same period again.
                 await Task.WhenAll(loadingObjects);
 
-                Settings.LastSync = DateTime.Now;
+                Settings.LastSync = syncStarted;
 
                 return "Success";
             }

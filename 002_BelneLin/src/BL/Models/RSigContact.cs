@@ -33,8 +33,8 @@ namespace BelneLin.BL.Models
             {
                 // Rejects first names that start with a title or kinship word, or that are only
                 // digits. For example, "Mrs Cohen" and "123" fail. The match is case-insensitive
-                // and anchored at the start only, so "Misha" also matches "Mis".
-                var regex = new Regex(@"^(Miss?|Mrs?|Rabbi|Reb|Morah?|Mom|Dad|Mother|Father)|^\d*$", RegexOptions.IgnoreCase);
+                // and takes whole words only, so "Misha" passes.
+                var regex = new Regex(@"^(Miss?|Mrs?|Rabbi|Reb|Morah?|Mom|Dad|Mother|Father)\b|^\d*$", RegexOptions.IgnoreCase);
                 if (regex.IsMatch(FirstName))
                 {
                     sb.AppendLine("Please enter the full first name of the person signing.");

@@ -30,7 +30,7 @@ namespace BelneLin.BL.Models
             // Starting with an empty array keeps the blob getter serializing "[]" rather than
             // "null".
             GoalsWithAccuracy = new GoalAccuracy[0];
-            GoalsWithAccuracyBlobbed = "";
+            GoalsWithAccuracyBlobbed = "[]";
             GroupSize = "1";
             BinaryDate = DateTime.Now;
             // LastModified starts equal to BinaryDate, so a fresh session counts as modified when
