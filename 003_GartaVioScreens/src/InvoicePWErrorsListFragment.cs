@@ -178,21 +178,30 @@ namespace GartaVio.Screens
                         holder.AddButton.Visibility = ViewStates.Gone;
                         break;
                 }
-                // This handler is attached on every GetView, including reused rows, so a recycled
-                // button collects one handler per bind and a click may run several.
-                holder.AddButton.Click += async (sender, args) =>
+                // The handler of the row's previous bind is kept on the holder and removed first, so
+                // a recycled button runs only the handler of the error it shows now.
+                holder.AddButton.Click -= holder.AddClick;
+                holder.AddClick = async (sender, args) =>
                 {
                     // Recorded before navigating so OnResume can find and update this row on
                     // return.
                     InvoiceManager.Instance.PWErrorToRefresh = new Tuple<int, int>(Index, position);
                     if(item.ErrorID == InvoicePWErr.ErrorIDCode.ErrDuplicateEntryHrs || item.ErrorID == InvoicePWErr.ErrorIDCode.ErrDuplicateEntryMin) {
-                        AndHUD.Shared.Show(_context);
-                        await InvoiceManager.Instance.FetchSessions(item.StdID, item.ServiceType);
-                        // First throws if the student list has no entry matching both StdID and
-                        // ServiceType.
-                        var student = ItemStore.Instance.GetStudents().First(x => x.StdID == item.StdID && x.ServiceType == item.ServiceType);
-                        AndHUD.Shared.Dismiss(_context);
-                        ((MainActivity)_context).PushFragment(SessionListFragment.NewInstance(student, null, true));
+                        try
+                        {
+                            AndHUD.Shared.Show(_context);
+                            await InvoiceManager.Instance.FetchSessions(item.StdID, item.ServiceType);
+                            // First throws if the student list has no entry matching both StdID and
+                            // ServiceType; the catch below then shows the error.
+                            var student = ItemStore.Instance.GetStudents().First(x => x.StdID == item.StdID && x.ServiceType == item.ServiceType);
+                            AndHUD.Shared.Dismiss(_context);
+                            ((MainActivity)_context).PushFragment(SessionListFragment.NewInstance(student, null, true));
+                        }
+                        catch (Exception)
+                        {
+                            AndHUD.Shared.Dismiss(_context);
+                            Toast.MakeText(_context, "Sorry something went wrong.", ToastLength.Short).Show();
+                        }
                     }
                     else if (item.ErrorID.IsIn(otherActivityTypes))
                     {
@@ -222,6 +231,7 @@ namespace GartaVio.Screens
                         ((MainActivity)_context).PushFragment(fragment);
                     }
                 };
+                holder.AddButton.Click += holder.AddClick;
                 return view;
             }
 
@@ -240,6 +250,7 @@ namespace GartaVio.Screens
                 public TextView SName { get; set; }
                 public TextView Description { get; set; }
                 public ImageButton AddButton { get; set; }
+                public EventHandler AddClick { get; set; }
             }
         }
     }

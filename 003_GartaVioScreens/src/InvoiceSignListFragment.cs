@@ -53,10 +53,9 @@ namespace GartaVio.Screens
                     displayText = $"{InvoiceManager.Instance.InvoicingMonth.ToString("MMMM")} Invoice for {firstSession.SName}";
                 }
 
-                // Subscribed on every OnCreateView; since the instance is retained, a recreated
-                // view adds another handler to the same delegate, and one tap can start the
-                // signature screen more than once.
-                signInvoice += () =>
+                // Assigned, not added, on every OnCreateView: the instance is retained, so a
+                // recreated view replaces the action and one tap starts the signature screen once.
+                signInvoice = () =>
                 {
                     var intent = new Intent(Activity, typeof(SignatureActivity));
                     // Empty starting signature, so the signature screen opens blank.
@@ -223,40 +222,43 @@ namespace GartaVio.Screens
                     }
                     var chkbox = view.FindViewById<CheckBox>(Resource.Id.chk_confirmation);
 
-                    // A click handler is added on every bind, so a reused sign cell can fire the
-                    // sign action more than once per tap.
-                    view.FindViewById<Button>(Resource.Id.submit_button).Click += (sender, args) => {
-                        // With an invoice message, the user must acknowledge it first; the
-                        // checkbox is still required in both paths.
-                        if (!string.IsNullOrEmpty(InvoiceManager.Instance.InvoiceMsg))
-                        {
-                            new AlertDialog.Builder(_context).SetMessage(InvoiceManager.Instance.InvoiceMsg)
-                                .SetPositiveButton("OK", delegate (object o, DialogClickEventArgs eventArgs) { 
-                                    if (chkbox.Checked)
-                                    {
-                                        signInvoiceAction.Invoke();
-                                    }
-                                    else
-                                    {
-                                        Toast.MakeText(_context, "Please read and checkoff checkbox before signing", ToastLength.Long).Show();
-                                    }
-                                })
-                                .SetNegativeButton("Cancel", delegate (object o, DialogClickEventArgs eventArgs) { })
-                                .Show();
-                        }
-                        else
-                        {
-                            if (chkbox.Checked)
+                    // The click handler is added only to a newly inflated sign cell, so a reused
+                    // one fires the sign action once per tap.
+                    if (convertView == null)
+                    {
+                        view.FindViewById<Button>(Resource.Id.submit_button).Click += (sender, args) => {
+                            // With an invoice message, the user must acknowledge it first; the
+                            // checkbox is still required in both paths.
+                            if (!string.IsNullOrEmpty(InvoiceManager.Instance.InvoiceMsg))
                             {
-                                signInvoiceAction.Invoke();
+                                new AlertDialog.Builder(_context).SetMessage(InvoiceManager.Instance.InvoiceMsg)
+                                    .SetPositiveButton("OK", delegate (object o, DialogClickEventArgs eventArgs) { 
+                                        if (chkbox.Checked)
+                                        {
+                                            signInvoiceAction.Invoke();
+                                        }
+                                        else
+                                        {
+                                            Toast.MakeText(_context, "Please read and checkoff checkbox before signing", ToastLength.Long).Show();
+                                        }
+                                    })
+                                    .SetNegativeButton("Cancel", delegate (object o, DialogClickEventArgs eventArgs) { })
+                                    .Show();
                             }
                             else
                             {
-                                Toast.MakeText(_context, "Please read and checkoff checkbox before signing", ToastLength.Long).Show();
+                                if (chkbox.Checked)
+                                {
+                                    signInvoiceAction.Invoke();
+                                }
+                                else
+                                {
+                                    Toast.MakeText(_context, "Please read and checkoff checkbox before signing", ToastLength.Long).Show();
+                                }
                             }
-                        }
                               
-                    };
+                        };
+                    }
                     return view;
                 }
 

@@ -49,9 +49,17 @@ namespace GartaVio.Screens
             };
 
             var reprocessButton = view.FindViewById<Button>(resource: Resource.Id.mReprocess);
-            reprocessButton.Click += (sender, args) =>
+            reprocessButton.Click += async (sender, args) =>
             {
-                Reprocess();
+                try
+                {
+                    await Reprocess();
+                }
+                catch (Exception)
+                {
+                    AndHUD.Shared.Dismiss(Activity);
+                    Toast.MakeText(Activity, "Sorry something went wrong.", ToastLength.Short).Show();
+                }
             };
 
             var finalizeButton = view.FindViewById<Button>(resource: Resource.Id.mFinalize);
@@ -118,19 +126,31 @@ namespace GartaVio.Screens
             // if we need to refresh one student's data (refreshed in detailed errors list)
             if (InvoiceManager.Instance.RefreshStudentRow)
             {
-                // This path has no try/catch. If FetchStudents throws inside the task, the HUD
-                // stays up and the flag is never cleared.
+                // If FetchStudents throws inside the task, the catch dismisses the HUD and the
+                // flag stays set.
                 Task.Run(async () =>
                 {
-                    AndHUD.Shared.Show(context: Activity, progress: -1, maskType: MaskType.Black);
-                    await InvoiceManager.Instance.FetchStudents();
-                    // Cleared after the fetch so a failed fetch leaves the refresh pending for the
-                    // next resume.
-                    InvoiceManager.Instance.RefreshStudentRow = false;
-                    AndHUD.Shared.Dismiss(Activity);
+                    try
+                    {
+                        AndHUD.Shared.Show(context: Activity, progress: -1, maskType: MaskType.Black);
+                        await InvoiceManager.Instance.FetchStudents();
+                        // Cleared after the fetch so a failed fetch leaves the refresh pending for
+                        // the next resume.
+                        InvoiceManager.Instance.RefreshStudentRow = false;
+                        AndHUD.Shared.Dismiss(Activity);
 
-                    // Adapter assignment touches views, so it must run on the UI thread.
-                    Activity.RunOnUiThread(LoadData);
+                        // Adapter assignment touches views, so it must run on the UI thread.
+                        Activity.RunOnUiThread(LoadData);
+                    }
+                    catch (Exception)
+                    {
+                        AndHUD.Shared.Dismiss(Activity);
+                        Activity.RunOnUiThread(() =>
+                        {
+                            Toast.MakeText(Activity, "Sorry something went wrong.", ToastLength.Short)
+                                .Show();
+                        });
+                    }
                 });
                 return;
             }
@@ -166,7 +186,7 @@ namespace GartaVio.Screens
         {
             // The lock only guards the flag check and the dialog setup. The flag itself stays set
             // until the dialog's Cancel or the end of the Yes handler clears it, so a second tap
-            // while finalizing is ignored.
+            // while finalizing is ignored; the dialog cannot be dismissed any other way.
             lock (_finalizeLock)
             {
                 // Returning true here means "ignored", not "finalized". Callers cannot tell a
@@ -174,6 +194,7 @@ namespace GartaVio.Screens
                 if (finalizeIsRunning) return true;
                 finalizeIsRunning = true;
                 new AlertDialog.Builder(Activity)
+                    .SetCancelable(false)
                     .SetTitle("Finalize?")
                     .SetMessage(
                         "Are you sure you want to finalize? Once you finalize you can no longer add sessions for this student/month.")
@@ -185,90 +206,105 @@ namespace GartaVio.Screens
                     })
                     .SetPositiveButton("Yes", async (sender, args) =>
                     {
-                        AndHUD.Shared.Show(context: Activity, status: "Finalizing", progress: -1,
-                            maskType: MaskType.Black);
-                        // Integer division splits 100 percent across the students. For example,
-                        // with 3 students each step is 33, so the HUD shows 33, 66 and 99. With
-                        // more than 100 students the step is 0.
-                        int progIncrement = finalizeList.Count > 0 ? 100 / finalizeList.Count : 100;
-                        // Starts at one step rather than zero, so the first student already shows
-                        // progress while it is being finalized.
-                        int totalProgress = progIncrement;
-                        foreach (InvoiceStudent stud in finalizeList)
+                        try
                         {
-                            AndHUD.Shared.Show(context: Activity, status: $"Finalizing {stud.SName}",
-                                progress: totalProgress,
+                            AndHUD.Shared.Show(context: Activity, status: "Finalizing", progress: -1,
                                 maskType: MaskType.Black);
-
-                            // Students with session or PW errors are never sent to the server.
-                            // Only their name is reported back.
-                            if (stud.SessErrors > 0 || stud.PWErrors > 0)
+                            // Integer division splits 100 percent across the students. For example,
+                            // with 3 students each step is 33, so the HUD shows 33, 66 and 99. With
+                            // more than 100 students the step is 0.
+                            int progIncrement = finalizeList.Count > 0 ? 100 / finalizeList.Count : 100;
+                            // Starts at one step rather than zero, so the first student already shows
+                            // progress while it is being finalized.
+                            int totalProgress = progIncrement;
+                            foreach (InvoiceStudent stud in finalizeList)
                             {
-                                finalizeErrors.Add(stud.SName);
-                            }
-                            else
-                            {
-                                string error = await InvoiceManager.Instance.FinalizeStudent(stud.ID, stud.ServiceType,
-                                    stud.SName);
+                                AndHUD.Shared.Show(context: Activity, status: $"Finalizing {stud.SName}",
+                                    progress: totalProgress,
+                                    maskType: MaskType.Black);
 
-                                if (!String.IsNullOrEmpty(error))
+                                // Students with session or PW errors are never sent to the server.
+                                // Only their name is reported back.
+                                if (stud.SessErrors > 0 || stud.PWErrors > 0)
                                 {
-                                    // Server failures add the returned message, while local skips
-                                    // add the student name. The summary dialog therefore mixes the
-                                    // two forms.
-                                    finalizeErrors.Add(error);
+                                    finalizeErrors.Add(stud.SName);
                                 }
+                                else
+                                {
+                                    string error = await InvoiceManager.Instance.FinalizeStudent(stud.ID, stud.ServiceType,
+                                        stud.SName);
+
+                                    if (!String.IsNullOrEmpty(error))
+                                    {
+                                        // Server failures add the returned message, while local skips
+                                        // add the student name. The summary dialog therefore mixes the
+                                        // two forms.
+                                        finalizeErrors.Add(error);
+                                    }
+                                }
+                            
+                                totalProgress += progIncrement;
                             }
+
+                            AndHUD.Shared.Dismiss(Activity);
+
+                            if (finalizeErrors.Count > 0)
+                            {
+                                string message =
+                                    $"The following students weren't finalized due to errors:\r\n{String.Join("\r\n", finalizeErrors)}";
+                                new AlertDialog.Builder(Activity)
+                                    .SetTitle("Finished with errors")
+                                    .SetMessage(message)
+                                    .SetPositiveButton("OK", (o,eventArgs) =>
+                                    {
+                                    })
+                                    .Show();
+                            }
+                            else if (InvoiceManager.Instance.InvoicingMonth.Month == 6 || InvoiceManager.Instance.InvoicingMonth.Month == 8) // MONTHS WHEN WE NEED TO SUBMIT ATTENDANCE SHEETS
+                            {
+                                new AlertDialog.Builder(Activity)
+                                    .SetTitle("Attendance Sheets")
+                                    .SetMessage("Remember to submit your attendance sheets!\r\nWould you like to do so now?")
+                                    .SetPositiveButton("Yes", async (o, eventArgs) =>
+                                    {
+                                        try
+                                        {
+                                            // Get periods
+                                            var attendPeriods = await AttendanceSheet.GetAttendancePeriods();
+                                            // First() throws on an empty period list; the catch below
+                                            // shows the error.
+                                            var period = attendPeriods.First();
+
+                                            // Get sheets
+                                            var attendSheets = await AttendanceSheet.GetAttendanceSheets(period.PeriodID);
+
+                                            ((MainActivity)Activity).PushFragment(
+                                                AttendanceRecordsListFragment.NewInstance(attendPeriods, attendSheets,
+                                                    period),
+                                                true);
+                                        }
+                                        catch (Exception)
+                                        {
+                                            Toast.MakeText(Activity, "Sorry something went wrong.", ToastLength.Short).Show();
+                                        }
+                                    })
+                                    .SetNegativeButton("Not now", (o, eventArgs) =>
+                                    {
+                                    })
+                                    .Show();
                             
-                            totalProgress += progIncrement;
+                            }
+                            // Reprocess runs after the dialogs are shown, not after they are closed,
+                            // so the list refreshes behind the reminder.
+                            await Reprocess();
                         }
-
-                        AndHUD.Shared.Dismiss(Activity);
-
-                        if (finalizeErrors.Count > 0)
+                        catch (Exception)
                         {
-                            string message =
-                                $"The following students weren't finalized due to errors:\r\n{String.Join("\r\n", finalizeErrors)}";
-                            new AlertDialog.Builder(Activity)
-                                .SetTitle("Finished with errors")
-                                .SetMessage(message)
-                                .SetPositiveButton("OK", (o,eventArgs) =>
-                                {
-                                })
-                                .Show();
+                            AndHUD.Shared.Dismiss(Activity);
+                            Toast.MakeText(Activity, "Sorry something went wrong.", ToastLength.Short).Show();
                         }
-                        else if (InvoiceManager.Instance.InvoicingMonth.Month == 6 || InvoiceManager.Instance.InvoicingMonth.Month == 8) // MONTHS WHEN WE NEED TO SUBMIT ATTENDANCE SHEETS
-                        {
-                            new AlertDialog.Builder(Activity)
-                                .SetTitle("Attendance Sheets")
-                                .SetMessage("Remember to submit your attendance sheets!\r\nWould you like to do so now?")
-                                .SetPositiveButton("Yes", async (o, eventArgs) =>
-                                {
-                                    // Get periods
-                                    var attendPeriods = await AttendanceSheet.GetAttendancePeriods();
-                                    // First() throws on an empty period list, and nothing inside
-                                    // this handler catches it.
-                                    var period = attendPeriods.First();
-
-                                    // Get sheets
-                                    var attendSheets = await AttendanceSheet.GetAttendanceSheets(period.PeriodID);
-
-                                    ((MainActivity)Activity).PushFragment(
-                                        AttendanceRecordsListFragment.NewInstance(attendPeriods, attendSheets,
-                                            period),
-                                        true);
-                                })
-                                .SetNegativeButton("Not now", (o, eventArgs) =>
-                                {
-                                })
-                                .Show();
-                            
-                        }
-                        // Reprocess runs after the dialogs are shown, not after they are closed,
-                        // so the list refreshes behind the reminder.
-                        await Reprocess();
-                        // Cleared only after reprocessing. If Reprocess throws, the flag stays set
-                        // and further finalize requests are ignored.
+                        // Cleared after reprocessing, or after a failure above, so further finalize
+                        // requests are not ignored.
                         finalizeIsRunning = false;
                     })
                     .Show();
@@ -435,18 +471,26 @@ namespace GartaVio.Screens
                         // yet finalized go through the finalize confirmation.
                         if (item.Finalized)
                         {
-                            AndHUD.Shared.Show(context: _context, progress: -1,
-                                maskType: MaskType.Black);
+                            try
+                            {
+                                AndHUD.Shared.Show(context: _context, progress: -1,
+                                    maskType: MaskType.Black);
 
-                            await InvoiceManager.Instance.GetInvoiceData(item);
+                                await InvoiceManager.Instance.GetInvoiceData(item);
 
-                            // Records the row so the signing screen can tell which student to
-                            // refresh.
-                            InvoiceManager.Instance.RowToRefresh = position;
+                                // Records the row so the signing screen can tell which student to
+                                // refresh.
+                                InvoiceManager.Instance.RowToRefresh = position;
 
-                            AndHUD.Shared.Dismiss(_context);
+                                AndHUD.Shared.Dismiss(_context);
 
-                            ((MainActivity)_context).PushFragment(new InvoiceSignListFragment(), true);
+                                ((MainActivity)_context).PushFragment(new InvoiceSignListFragment(), true);
+                            }
+                            catch (Exception)
+                            {
+                                AndHUD.Shared.Dismiss(_context);
+                                Toast.MakeText(_context, "Sorry something went wrong.", ToastLength.Short).Show();
+                            }
                         }
                         else
                         {
@@ -455,11 +499,12 @@ namespace GartaVio.Screens
                     };
                 }
 
-                // Removing the handler before adding it keeps exactly one subscription per row
-                // view. Each row reuses its handler from finalizeHandlers, so when a recycled view
-                // returns to the same position, a second tap does not fire twice.
-                viewHolder.FinalizeButton.Click -= finalizeHandlers[position];
-                viewHolder.FinalizeButton.Click += finalizeHandlers[position];
+                // Removing the handler the row view had before adding this position's keeps exactly
+                // one subscription per row view, so a recycled view that moves to another position
+                // no longer fires the handler of the position it showed before.
+                viewHolder.FinalizeButton.Click -= viewHolder.FinalizeHandler;
+                viewHolder.FinalizeHandler = finalizeHandlers[position];
+                viewHolder.FinalizeButton.Click += viewHolder.FinalizeHandler;
 
                 return view;
             }
@@ -473,6 +518,7 @@ namespace GartaVio.Screens
                 public Button ErrorsButton { get; set; }
                 public Button PWErrorsButton { get; set; }
                 public int Position { get; set; }
+                public EventHandler FinalizeHandler { get; set; }
             }
 
             private async void LoadSessions(int position)

@@ -14,6 +14,7 @@ using static BelneLin.BL.Models.CallLog;
 using AndroidHUD;
 using Newtonsoft.Json;
 using System.Net.Http;
+using System.Threading.Tasks;
 using BelneLin.Helpers;
 using BelneLin.Data;
 using Microsoft.AppCenter.Crashes;
@@ -139,8 +140,8 @@ namespace GartaVio.Screens
                 }
 
                 AndHUD.Shared.Show(this.Activity, "Saving...", -1, MaskType.Clear, null, null, true, null);
-                // ContinueWith gives no guarantee of running on the UI thread. The dialogs and the
-                // fragment pop below are Android view work done from this callback.
+                // The continuation is scheduled on the UI thread's context, since the dialogs and
+                // the fragment pop below are Android view work done from this callback.
                 _logsManager.SaveLogRecord(_tmpLogRecord).ContinueWith((x) =>
                 {
                     AndHUD.Shared.Dismiss();
@@ -171,7 +172,7 @@ namespace GartaVio.Screens
                         _confirmAttent.Show();
                         return;
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
 
             }else if(e.Item.ItemId == Resource.Id.delete_item)
             {
@@ -180,13 +181,19 @@ namespace GartaVio.Screens
         }
 
         /// <summary>
-        /// The views are refilled from the working copy each time the screen resumes. Any text
-        /// typed but not serialized is replaced.
+        /// The views are refilled from the working copy each time the screen resumes. Text typed
+        /// before a pause was copied into it by OnPause, so it is shown again.
         /// </summary>
         public override void OnResume()
         {
             base.OnResume();
             SetFieldValues();
+        }
+
+        public override void OnPause()
+        {
+            base.OnPause();
+            SerializeRecord();
         }
 
 

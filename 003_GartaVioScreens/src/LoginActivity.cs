@@ -253,18 +253,32 @@ namespace GartaVio.Screens
                             .SetMessage("Do you want to activate the support login?")
                             .SetPositiveButton("Yes", async (se, ev) =>
                             {
-                                // The employee list and the typed credentials go to
-                                // SupportLoginActivity through a shared container rather than the
-                                // intent, with the list serialized to JSON first.
-                                Intent intent = new Intent(this, typeof(SupportLoginActivity));
-                                var empArray = await GalbeliaService.Instance.GetEmployees();
-                                SupportLoginActivity.SupportEmployeeListContainer.Instance.Employees = JsonConvert.SerializeObject(empArray);
-                                SupportLoginActivity.SupportEmployeeListContainer.Instance.Password = password;
-                                SupportLoginActivity.SupportEmployeeListContainer.Instance.Username = username;
-                                // Its result comes back in OnActivityResult; only a result of Ok
-                                // closes this screen, so backing out of support login leaves the
-                                // user here.
-                                StartActivityForResult(intent, 0);
+                                try
+                                {
+                                    // The employee list and the typed credentials go to
+                                    // SupportLoginActivity through a shared container rather than the
+                                    // intent, with the list serialized to JSON first.
+                                    Intent intent = new Intent(this, typeof(SupportLoginActivity));
+                                    var empArray = await GalbeliaService.Instance.GetEmployees();
+                                    SupportLoginActivity.SupportEmployeeListContainer.Instance.Employees = JsonConvert.SerializeObject(empArray);
+                                    SupportLoginActivity.SupportEmployeeListContainer.Instance.Password = password;
+                                    SupportLoginActivity.SupportEmployeeListContainer.Instance.Username = username;
+                                    // Its result comes back in OnActivityResult; only a result of Ok
+                                    // closes this screen, so backing out of support login leaves the
+                                    // user here.
+                                    StartActivityForResult(intent, 0);
+                                }
+                                catch (Exception exception)
+                                {
+                                    AndHUD.Shared.Dismiss();
+                                    RunOnUiThread(() =>
+                                    {
+                                        Toast.MakeText(this, $"Error {exception.Message}", ToastLength.Short).Show();
+                                    });
+                                    Crashes.TrackError(exception, new Dictionary<string, string>{
+                                        {"UserID", Settings.EmpID.ToString()},
+                                    });
+                                }
 
                             })
                         .SetNegativeButton("No", (se, ev) =>

@@ -12,6 +12,7 @@ using BelneLin.Data;
 using BelneLin.Helpers;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Android.Net;
 using AndroidHUD;
 using Geocoder = Android.Locations.Geocoder;
@@ -291,8 +292,8 @@ namespace GartaVio.Screens
             // prompts above check LoggedIn too.
             if (!Settings.LoggedIn) return;
 
-            // This continuation may run off the UI thread. Only the branch that shows the count
-            // posts its work to the UI thread.
+            // This continuation is scheduled on the UI thread's context, as both branches change
+            // views.
             IEPStatusManager.Instance.AssignedStudents().ContinueWith(x =>
             {
                 var students = x.Result;
@@ -313,7 +314,7 @@ namespace GartaVio.Screens
                 {
                     _assignedStudsCnt.Visibility = ViewStates.Gone;
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
 
 
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using AndroidHUD;
 using Android.App;
 using Android.Content;
@@ -153,6 +154,13 @@ namespace GartaVio.Screens
             UpdateFieldValues();
         }
 
+        // Keeps the typed duration and comments in the record, so the refill on resume shows them.
+        public override void OnPause()
+        {
+            base.OnPause();
+            SerlializeRecord();
+        }
+
         void Toolbar_MenuItemClick(object sender, global::AndroidX.AppCompat.Widget.Toolbar.MenuItemClickEventArgs e)
         {
             if (e.Item.ItemId == Resource.Id.other_activity_save)
@@ -184,8 +192,8 @@ namespace GartaVio.Screens
                 _otherActivitiesManager.SaveOtherActivity(this.tmpOtherActivity)
                     .ContinueWith(x =>
                     {
-                        // ContinueWith runs off the UI thread, which is why the error dialog is
-                        // marshalled with RunOnUiThread.
+                        // The continuation is scheduled on the UI thread's context, as it dismisses
+                        // the HUD, pops the fragment and shows the error dialog.
                         AndHUD.Shared.Dismiss();
 
                         if (x.Result.Item1 == "Success")
@@ -216,7 +224,7 @@ namespace GartaVio.Screens
                             });
 
                         }
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             else if (e.Item.ItemId == Resource.Id.other_activity_delete)
             {

@@ -48,7 +48,7 @@ namespace GartaVio.Screens
         view.FindViewById<TextView>(Resource.Id.textView1).Text = $"{profile.FirstName} {profile.LastName}";
         view.FindViewById<TextView>(Resource.Id.textView5).Text = $"H: {profile.HomeNumber}";
         view.FindViewById<TextView>(Resource.Id.textView6).Text = $"C: {profile.CellNumber}";
-        view.FindViewById<TextView>(Resource.Id.textView7).Text = $"E: {profile.CellNumber}";
+        view.FindViewById<TextView>(Resource.Id.textView7).Text = $"E: {profile.Email}";
         view.FindViewById<TextView>(Resource.Id.textView8).Text = profile.Address;
 
         var btnSignAgreement = view.FindViewById<Button>(Resource.Id.btnSignAgreement);
@@ -103,8 +103,8 @@ namespace GartaVio.Screens
 
     /// <summary>
     /// Generic loader behind the four online buttons: fetches an array from the service, then
-    /// pushes the fragment built from it. Being async void, an exception rethrown here is not
-    /// observed by the click handler and reaches the synchronization context instead.
+    /// pushes the fragment built from it. Being async void, it handles its own failures: the catch
+    /// below shows a toast and does not rethrow, as nothing could observe the exception.
     /// </summary>
     private async void LoadItem<T>(Func<System.Threading.Tasks.Task<T[]>> serviceMethodFunc, Func<T[], AndroidX.Fragment.App.Fragment> newFrag)
     {
@@ -146,7 +146,6 @@ namespace GartaVio.Screens
         {
           Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Long).Show();
         });
-        throw;
       }
     }
   }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Android.Content;
 using Android.Widget;
@@ -64,17 +65,25 @@ namespace GartaVio.Screens
           return view;
         }
         info.Visibility = ViewStates.Visible;
-        // Each GetView call adds another handler to a recycled view's button, so one tap can raise
-        // several toasts and the earlier ones carry older rows' instructions.
-        info.Click += (s, e) =>
+        // The handler of the button's previous bind is kept in its Tag and removed first, so one tap
+        // on a recycled view raises one toast with this row's instructions.
+        if (info.Tag is InfoClick previous) info.Click -= previous.Handler;
+        EventHandler handler = (s, e) =>
         {
           _context.RunOnUiThread(() =>
           {
             Toast.MakeText(_context, item.Instructions, ToastLength.Short).Show();
           });
         };
+        info.Tag = new InfoClick { Handler = handler };
+        info.Click += handler;
 
         return view;
+      }
+
+      class InfoClick : Java.Lang.Object
+      {
+        public EventHandler Handler { get; set; }
       }
     }
     public static RequiredDocsFragment NewInstance(ReqDoc[] models)

@@ -98,7 +98,7 @@ namespace GartaVio.Tests
             var s = Run(new DeviceProcess(), "tap main_view_profile", "tap btnAlerts", "back", "tap btnCertifications", "back",
                 "tap btnReqDocs", "tap infoImageButton 0", "back", "tap btnSupportStaff", "back", "offline on", "tap btnCertifications");
 
-            foreach (var line in new[] { "textView1 TextView \"Dana Whitfield\"", "textView5 TextView \"H: (555) 010-0117\"", "textView6 TextView \"C: (555) 010-0107\"", "textView8 TextView \"19 Birch Lane, Springfield\"" })
+            foreach (var line in new[] { "textView1 TextView \"Dana Whitfield\"", "textView5 TextView \"H: (555) 010-0117\"", "textView6 TextView \"C: (555) 010-0107\"", "textView7 TextView \"E: dana.whitfield@mail.example\"", "textView8 TextView \"19 Birch Lane, Springfield\"" })
                 Assert.Contains(line, s[1]);
             Assert.Contains("[0] \"CPR card expires soon\"", s[2]);
             Assert.Contains("lblName \"CPR and First Aid\" | lblService \"Expiring\" | lblLastDOS \"English\"", s[4]);
@@ -114,6 +114,13 @@ namespace GartaVio.Tests
             Assert.Contains("textView1 TextView \"Marcus Osei\"", marcus[4]);
             Assert.Contains("toast: No data found", marcus[5]);
             Assert.Contains("fragment ProfileFragment", marcus[5]);
+
+            // With the back end out of reach (home's screening check fails and asks), a list shows the error and the app runs on.
+            var device = new DeviceProcess();
+            Run(device);
+            var down = device.Run("http://127.0.0.1:9", "button Not now", "tap main_view_profile", "tap btnCertifications");
+            Assert.Contains("toast: Sorry an error has occurred.", down[3]);
+            Assert.DoesNotContain("crash", down[3]);
         }
 
         [Fact]

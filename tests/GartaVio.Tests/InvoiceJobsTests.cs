@@ -84,7 +84,7 @@ namespace GartaVio.Tests
         public void A_month_is_processed_a_clean_student_finalized_and_the_invoice_signed()
         {
             var screens = Run(new DeviceProcess(), SignIn, new[] { "tap main_view_invoicing", "pick invoiceMonthSpinner 1", "offline on", "tap fetchStudentsButton",
-                "offline off", "tap fetchStudentsButton", "tap mSessionsButton 4", "back", "tap mFinalize", "button Yes", "button OK",
+                "offline off", "tap fetchStudentsButton", "tap mSessionsButton 4", "back", "tap mFinalize", "back", "button Yes", "button OK",
                 "tap mFinalizeButton 4", "tap submit_button", "check chk_confirmation", "tap submit_button", "tap btnSave", "back",
                 "tap mFinalizeButton 4", "check chk_confirmation", "tap submit_button", "sign captureSignatureView", "tap btnSave", "tap mReprocess" });
 
@@ -105,6 +105,8 @@ namespace GartaVio.Tests
             Assert.Contains("fragment IndirectServicesListFragment", sessions);
             Assert.Contains("[2] ", sessions);
             Assert.Contains("title \"Finalize?\"", Print(screens, "tap mFinalize"));
+            // Back does not drop the question, which would leave every later finalize ignored.
+            Assert.Contains("title \"Finalize?\"", Print(screens, "back", 1));
             var finalized = Print(screens, "button Yes");
             Assert.Contains("title \"Finished with errors\"", finalized);
             Assert.Contains("Alvarez, Sofia\\nBrooks, Ethan\\nChen, Lily\\nDiaz, Mateo\"", finalized);

@@ -36,6 +36,9 @@ namespace GartaVio
     [Activity(Label = "", MainLauncher = true, Icon = "@drawable/GalbeliaDroidIcon", ConfigurationChanges = Android.Content.PM.ConfigChanges.ScreenSize | Android.Content.PM.ConfigChanges.Orientation)]
     public class MainActivity : AppCompatActivity, INavigationController
     {
+        // The handler the newest instance subscribed to the service's singleton event.
+        static Action unauthorizedResponse;
+
         protected override async void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -65,8 +68,10 @@ namespace GartaVio
             GalbeliaService.Instance.SetAppBuildNumber(buildNumber);
 
             // The dialog cannot be dismissed without OK, so the user always lands on
-            // LoginActivity.
-            GalbeliaService.Instance.UnauthorizedResponse += () =>
+            // LoginActivity. A new instance (e.g. recreated for the theme) replaces the handler of
+            // the one before, so the singleton keeps no old activity and one dialog shows.
+            GalbeliaService.Instance.UnauthorizedResponse -= unauthorizedResponse;
+            unauthorizedResponse = () =>
             {
                 new AlertDialog.Builder(this)
                     .SetTitle("Authentication Expired")
@@ -77,6 +82,7 @@ namespace GartaVio
                         StartActivity(new Intent(this, typeof(LoginActivity)));
                     }).Show();
             };
+            GalbeliaService.Instance.UnauthorizedResponse += unauthorizedResponse;
 
             // Login opens on top, but startup below still continues and MainFragment is still
             // shown beneath it.
