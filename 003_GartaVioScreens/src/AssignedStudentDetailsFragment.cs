@@ -207,10 +207,6 @@ namespace GartaVio.Screens
                         {
                             Toast.MakeText(Activity, "Sorry something went wrong\r\n" + err.Message, ToastLength.Short).Show();
                         });
-                        // The error is rethrown after the toast. Because this is an async void
-                        // handler, the exception then reaches the app's unhandled-exception path;
-                        // the finally block still dismisses the HUD first.
-                        throw;
                     }
                     finally
                     {

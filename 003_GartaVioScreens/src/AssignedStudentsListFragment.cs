@@ -39,7 +39,7 @@ namespace GartaVio.Screens
             // Accepted cases ("2") are filtered out, so the "Accepted" case in the switch below is
             // never hit. Sections are ordered by status string descending, for example "5", then
             // "3", then any other status.
-            foreach (var kvp in _studs.Where(x => x.IEPStatus != "2").GroupBy(x => x.IEPStatus).ToDictionary(g => g.Key, g => g.ToArray()).OrderByDescending(de => de.Key))
+            foreach (var kvp in _studs.Where(x => x.IEPStatus != "2").GroupBy(x => x.IEPStatus ?? "").ToDictionary(g => g.Key, g => g.ToArray()).OrderByDescending(de => de.Key))
             {
                 // Any status without a case below, including null or unknown codes, falls under
                 // "Assigned".

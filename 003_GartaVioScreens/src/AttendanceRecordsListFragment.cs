@@ -62,12 +62,26 @@ namespace GartaVio.Screens
                     _semestersSpinner.ItemSelected += async delegate(object s, AdapterView.ItemSelectedEventArgs e)
                     {
                         var period = _attendancePeriods[e.Position];
-                        _selectedPeriod = period;
-                        // LoadData only runs after this await, so the list keeps showing the
-                        // previous period's sheets until the fetch returns.
-                        _attendanceRecords = await AttendanceSheet.GetAttendanceSheets(_selectedPeriod.PeriodID);
+                        try
+                        {
+                            // LoadData only runs after this await, so the list keeps showing the
+                            // previous period's sheets, with their period, until the fetch returns.
+                            _attendanceRecords = await AttendanceSheet.GetAttendanceSheets(period.PeriodID);
+                            _selectedPeriod = period;
 
-                        LoadData();
+                            LoadData();
+                        }
+                        catch (Exception ex)
+                        {
+                            if (GalbeliaService.IsConnectionException(ex))
+                            {
+                                Activity.RunOnUiThread(() => {Toast.MakeText(Activity, "You must be online to use this feature", ToastLength.Long).Show(); });
+                            }
+                            else
+                            {
+                                Activity.RunOnUiThread(() => { Toast.MakeText(Activity, "Sorry something went wrong", ToastLength.Short).Show(); });
+                            }
+                        }
                     };
                 }
                 else

@@ -512,7 +512,7 @@ namespace GartaVio.Screens
         {
             // EI students get every EI title, minus TitleID 9 at home. Everyone else is filtered
             // by site location to a fixed set of SPED titles. If the location matches none of
-            // these, _filteredTitles keeps its earlier value and may still be null.
+            // these, no title is offered.
             if (_selectedStud?.Dept == "EI")
             {
                 if (_selectedSite.Location == "Home")
@@ -529,6 +529,8 @@ namespace GartaVio.Screens
                 _filteredTitles = _contactsManager.Titles.Where(x => x.SPED && x.Title.IsIn("Parent or Guardian", "Secretary", "School Rep.", "Principal")).ToArray();
             else if (_selectedSite.Location == "Summer Location")
                 _filteredTitles = _contactsManager.Titles.Where(x => x.SPED && x.Title.IsIn("Teacher", "Parent or Guardian", "Secretary", "School Rep.", "Principal")).ToArray();
+            else
+                _filteredTitles = new ContactTitle[0];
         }
 
         void UpdateContactLists()

@@ -20,7 +20,7 @@ namespace GartaVio.Screens
         {
             base.OnCreate(savedInstanceState);
             
-            SetTheme(Settings.DarkTheme ? Resource.Style.LightTheme : Resource.Style.DarkTheme);
+            SetTheme(Settings.DarkTheme ? Resource.Style.DarkTheme : Resource.Style.LightTheme);
             
             SetContentView(Resource.Layout.activity_forceupdate);
 

@@ -176,7 +176,6 @@ namespace GartaVio.Screens
                     {
                         AndHUD.Shared.Dismiss();
                         Activity.RunOnUiThread(() => Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Long).Show());
-                        throw;
                     }
                 };
             }
@@ -212,7 +211,6 @@ namespace GartaVio.Screens
                 {
                     AndHUD.Shared.Dismiss();
                     Activity.RunOnUiThread(() => Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Long).Show());
-                    throw;
                 }
             };
 
@@ -246,7 +244,6 @@ namespace GartaVio.Screens
                 {
                     AndHUD.Shared.Dismiss();
                     Activity.RunOnUiThread(() => Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Long).Show());
-                    throw;
                 }
             };
 

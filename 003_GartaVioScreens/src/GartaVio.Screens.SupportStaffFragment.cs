@@ -24,8 +24,8 @@ namespace GartaVio.Screens
             base.OnCreate(savedInstanceState);
             var adapter = new SeparatedListAdapter(Activity, Resource.Layout.SeperatedListItem);
             // Models must be set through NewInstance before OnCreate runs, otherwise GroupBy
-            // throws. Staff with a null Task make ToDictionary throw.
-            var dict = models.GroupBy(x => x.Task).ToDictionary(g => g.Key, g => g.ToArray()).OrderByDescending(de => de.Key);
+            // throws. Staff with a null Task go under an empty header.
+            var dict = models.GroupBy(x => x.Task ?? "").ToDictionary(g => g.Key, g => g.ToArray()).OrderByDescending(de => de.Key);
             foreach (var section in dict)
             {
                 string header = section.Key;
@@ -62,14 +62,18 @@ namespace GartaVio.Screens
             {
                 var worker = this[position];
                 View view = convertView ?? _context.LayoutInflater.Inflate(Resource.Layout.list_item_support_worker, null);
-                // With no picture, a recycled row keeps its previous bitmap, because the image is
-                // never cleared.
+                // With no picture, the image is cleared so a recycled row does not keep its
+                // previous bitmap.
                 if (!string.IsNullOrEmpty(worker.Pic))
                 {
                     // Pic is a Base64-encoded image, decoded on every GetView call with no
                     // caching.
                     var bitmap = BitmapFactory.DecodeStream(new MemoryStream(Convert.FromBase64String(worker.Pic)));
                     view.FindViewById<ImageView>(Resource.Id.profilePicture).SetImageBitmap(bitmap);
+                }
+                else
+                {
+                    view.FindViewById<ImageView>(Resource.Id.profilePicture).SetImageBitmap(null);
                 }
 
                 // The name is joined with a char literal. Because string + char concatenates, the

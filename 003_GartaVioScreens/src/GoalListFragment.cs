@@ -194,11 +194,41 @@ namespace GartaVio.Screens
                         SaveButton = view.FindViewById<Button>(Resource.Id.btnSave)
                     };
                     view.Tag = holder;
+
+                    // These handlers are added once, when the row is inflated, and act on the
+                    // goal the row shows at the time, kept in the holder.
+                    holder.RatingBar.ProgressChanged += (sender, args) =>
+                    {
+                        var tmpProgress = args.Progress * RatingStep;
+                        holder.Accuracy.Text = tmpProgress > 0 ? (tmpProgress / 100f).ToString("##%") : "";
+                    };
+
+                    holder.SaveButton.Click += (sender, args) =>
+                    {
+                        // Saving rounds the rating down to a multiple of RatingStep.
+                        holder.Item.Accuracy = holder.RatingBar.Progress * RatingStep;
+                        
+                        holder.Item.Expanded = false;
+                        this.NotifyDataSetChanged();
+                    };
+                    holder.CancelButton.Click += (sender, args) =>
+                    {
+                        holder.Item.Expanded = false;
+                        this.NotifyDataSetChanged();
+                    };
+                    holder.ClearButton.Click += (sender, args) =>
+                    {
+                        holder.Item.Accuracy = 0;
+                        holder.Item.Expanded = false;
+                        this.NotifyDataSetChanged();
+                    };
                 }
                 else
                 {
                     holder = view.Tag as GoalViewHolder;
                 }
+
+                holder.Item = item;
 
                 holder.Descrption.Text = item.Description;
                 // Accuracy is stored as a whole percent. For example, 70 becomes 0.7 and is shown
@@ -211,35 +241,6 @@ namespace GartaVio.Screens
                     // integer division, so it shows as 70 percent.
                     holder.RatingBar.Progress = item.Accuracy > 0 ? item.Accuracy / RatingStep : 0;
                     holder.GoalRatingArea.Visibility = ViewStates.Visible;
-
-                    // These handlers are added each time an expanded row is bound, and they
-                    // capture this item. A recycled view gathers handlers from earlier items as
-                    // well.
-                    holder.RatingBar.ProgressChanged += (sender, args) =>
-                    {
-                        var tmpProgress = args.Progress * RatingStep;
-                        holder.Accuracy.Text = tmpProgress > 0 ? (tmpProgress / 100f).ToString("##%") : "";
-                    };
-
-                    holder.SaveButton.Click += (sender, args) =>
-                    {
-                        // Saving rounds the rating down to a multiple of RatingStep.
-                        item.Accuracy = holder.RatingBar.Progress * RatingStep;
-                        
-                        item.Expanded = false;
-                        this.NotifyDataSetChanged();
-                    };
-                    holder.CancelButton.Click += (sender, args) =>
-                    {
-                        item.Expanded = false;
-                        this.NotifyDataSetChanged();
-                    };
-                    holder.ClearButton.Click += (sender, args) =>
-                    {
-                        item.Accuracy = 0;
-                        item.Expanded = false;
-                        this.NotifyDataSetChanged();
-                    };
                 }
                 else
                 {
@@ -280,6 +281,7 @@ namespace GartaVio.Screens
                 public Button ClearButton { get; set; }
                 public Button CancelButton { get; set; }
                 public Button SaveButton { get; set; }
+                public Goal Item { get; set; }
             }
         }
     }

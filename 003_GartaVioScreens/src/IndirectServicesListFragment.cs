@@ -32,6 +32,7 @@ namespace GartaVio.Screens
         Student _student;
         ListView _listView;
         IndirectServicesManager _indirectServicesManager;
+        bool _invoiceMode;
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -45,7 +46,7 @@ namespace GartaVio.Screens
             View view = inflater.Inflate(Resource.Layout.indirect_services_list_layout, container, false);
             view.FindViewById<Google.Android.Material.FloatingActionButton.FloatingActionButton>(Resource.Id.addIndirectServiceNoteButton).Click += (object s, EventArgs e) => {
                 // A fresh IndirectService marks this as a new note for the same student.
-                var instance = IndirectServicesDetailFragment.IndirectServicesDetailFragmentInstance(new IndirectService(), _student);
+                var instance = IndirectServicesDetailFragment.IndirectServicesDetailFragmentInstance(new IndirectService(), _student, _invoiceMode);
                 ((MainActivity)Activity).PushFragment(instance, true);
             };
             _listView = view.FindViewById<ListView>(Resource.Id.listView);
@@ -61,16 +62,16 @@ namespace GartaVio.Screens
             // Flags the tapped row before the detail screen is pushed. OnResume rebuilds the
             // adapter on return, so the highlight does not persist.
             e.View.SetBackgroundColor(Color.LightGray);
-            var instance = IndirectServicesDetailFragment.IndirectServicesDetailFragmentInstance(((IndirectServicesListAdapter)_listView.Adapter)[e.Position], _student);
+            var instance = IndirectServicesDetailFragment.IndirectServicesDetailFragmentInstance(((IndirectServicesListAdapter)_listView.Adapter)[e.Position], _student, _invoiceMode);
             ((MainActivity)Activity).PushFragment(instance, true);
 
         }
         public override void OnResume()
         {
             base.OnResume();
-            // Always reads from ItemStore's manager, not _indirectServicesManager. In invoice mode
-            // the list built in OnCreateView is replaced here with ItemStore data.
-            var indirectServices = ItemStore.Instance.IndirectServicesManager.GetIndirectServices(_student);
+            // Reads through the same manager as OnCreateView, so invoice mode keeps showing the
+            // invoice manager's sessions.
+            var indirectServices = _indirectServicesManager.GetIndirectServices(_student);
             _listView.Adapter = new IndirectServicesListAdapter(Activity, indirectServices.ToList());
         }
         public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
@@ -87,7 +88,8 @@ namespace GartaVio.Screens
             var instance = new IndirectServicesListFragment()
             {
                 _student = student,
-                _indirectServicesManager= invoiceMode ? InvoiceManager.Instance.IndirectSessionsManager : ItemStore.Instance.IndirectServicesManager
+                _indirectServicesManager= invoiceMode ? InvoiceManager.Instance.IndirectSessionsManager : ItemStore.Instance.IndirectServicesManager,
+                _invoiceMode = invoiceMode
             };
             return instance;
         }

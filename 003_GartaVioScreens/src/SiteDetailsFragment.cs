@@ -103,12 +103,9 @@ namespace GartaVio.Screens
                 }
                 catch (Exception)
                 {
-                    // Dismisses the progress overlay before rethrowing; otherwise it would stay up
-                    // over the screen. Rethrowing from an async void handler still ends up as an
-                    // unhandled exception.
+                    // Dismisses the progress overlay; otherwise it would stay up over the screen.
                     AndHUD.Shared.Dismiss();
                     Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Long).Show();
-                    throw;
                 }
             };
             // The details panel starts collapsed, matching the "+" the header shows at first.

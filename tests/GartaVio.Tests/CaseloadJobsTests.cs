@@ -7,6 +7,8 @@ namespace GartaVio.Tests
 {
     // The seed with one more current SE student, first on Dana's caseload, who is another employee's (4122),
     // Marcus signing in with his password alone (he has no alerts on file), and neither asked to screen.
+    // Dana also has an assigned case with no status yet, a support staff member with no task, and Maple Street
+    // School is a remote site.
     public class CaseloadServer : ServerProcess
     {
         public CaseloadServer() : base(seed =>
@@ -16,6 +18,14 @@ namespace GartaVio.Tests
             var other = (JObject)students.First(s => (string)s["StdID"] == "51002").DeepClone();
             other["StdID"] = "51011"; other["SName"] = "Lopez, Emma"; other["EmpID"] = "4122"; other["IEPSCounter"] = "880111";
             students.Insert(0, other);
+            var assigned = (JArray)dana["data"]["AssignedStudents"];
+            var unset = (JObject)assigned[1].DeepClone();
+            unset["IepID"] = "880112"; unset["SName"] = "Jones, Ada"; unset["IEPStatus"] = null;
+            assigned.Add(unset);
+            var staff = (JObject)dana["data"]["SupportStaff"][0].DeepClone();
+            staff["FirstName"] = "Owen"; staff["LastName"] = "Reyes"; staff["Task"] = null; staff["Pic"] = null;
+            ((JArray)dana["data"]["SupportStaff"]).Add(staff);
+            dana["data"]["Sites"].First(x => (string)x["id"] == "S302")["Location"] = "Remote";
             seed["employees"].First(e => (int)e["EmpID"] == 4122)["TwoFactor"] = false;
             foreach (var e in seed["employees"]) e["ScreeningExempt"] = true;
         }) { }
@@ -106,6 +116,7 @@ namespace GartaVio.Tests
             Assert.Contains("[1] textViewTitle \"Annual Health Assessment\"", s[6]);
             Assert.Contains("toast: Upload the certificate from the state training site.", s[7]);
             Assert.Matches("\\[0\\] \\(disabled\\) \"Clinical\"\n.*Irene Novak.*\n.*\\[2\\] \\(disabled\\) \"Billing\"\n.*Paula Mendes.*\n.*Jerome Baptiste", s[9]);
+            Assert.Matches("Jerome Baptiste.*\n.*\\(disabled\\) \"\"\n.*Owen Reyes", s[9]);
             Assert.Contains("toast: Unable to connect to the internet, to use this feature you must be online.", s[12]);
             Assert.Contains("fragment ProfileFragment", s[12]);
 
@@ -189,6 +200,7 @@ namespace GartaVio.Tests
 
             Assert.Contains("Main_Lbl_AssignedStudents TextView \"2 Assigned Cases\"", s[0]);
             Assert.Matches("\\[0\\] \\(disabled\\) \"Snoozed\"\n.*Ito, Ren.*\n.*\\(disabled\\) \"Rejected\"\n.*Hughes, Mia.*\n.*\\(disabled\\) \"Assigned\"\n.*Foster, Ava.*\n.*Garcia, Liam", s[1]);
+            Assert.Matches("Garcia, Liam.*\n.*\\(disabled\\) \"Assigned\"\n.*Jones, Ada", s[1]);
             Assert.Contains("message \"Select reason you aren't accepting the case at this time\\nSelect when you anticipate starting the case\\n\"", s[4]);
             Assert.Contains("message \"Select when you anticipate starting the case\\n\"", s[7]);
             Assert.Matches("\"Snoozed\"\n.*Foster, Ava.*\n.*Ito, Ren", s[11]);
@@ -233,6 +245,37 @@ namespace GartaVio.Tests
             Assert.Contains("sName TextView \"Alvarez, Sofia\"", s[22]);
             Assert.Contains("fragment StudentDetailsFragment", s[23]);
             Assert.Contains("fragment SubstitutionOfferFormFragment", s[24]);
+        }
+
+        // With the back end unreachable (the screening check at start fails too), the schedule, team cases, signature
+        // requests and a site's contacts show the error and the screen stays.
+        [Fact]
+        public void Student_and_site_details_show_an_unreachable_back_end_as_an_error()
+        {
+            var device = new DeviceProcess();
+            Run(device);
+            var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            closed.Start();
+            var url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            var s = device.Run(url, "button Not now", "tap main_view_students", "pick studentList 1", "tap scheduleButton", "tap teamCasesButton",
+                "tap requestSignaturesButton", "back", "back", "tap main_view_sites", "pick android:List 1", "tap myContactsLayout");
+
+            foreach (var i in new[] { 4, 5, 6, 11 })
+            {
+                Assert.Contains("toast: Sorry an error has occurred.", s[i]);
+                Assert.DoesNotContain("crash:", s[i]);
+            }
+            Assert.Contains("fragment SiteDetailsFragment", s[11]);
+        }
+
+        [Fact]
+        public void A_new_contact_at_a_remote_site_is_offered_no_title()
+        {
+            var s = Run(new DeviceProcess(), "tap main_view_contactBooklet", "pick contacts_sites 2", "pick contacts_students 1", "tap addNewContact_btn");
+
+            Assert.DoesNotContain("crash:", s[4]);
+            Assert.Matches("contacts_titles Spinner\n\\s*contacts_btnCancelNewContact", s[4]);
         }
     }
 

@@ -86,7 +86,8 @@ namespace GartaVio.Tests
             var screens = Run(new DeviceProcess(), SignIn, new[] { "tap main_view_invoicing", "pick invoiceMonthSpinner 1", "offline on", "tap fetchStudentsButton",
                 "offline off", "tap fetchStudentsButton", "tap mSessionsButton 4", "back", "tap mFinalize", "back", "button Yes", "button OK",
                 "tap mFinalizeButton 4", "tap submit_button", "check chk_confirmation", "tap submit_button", "tap btnSave", "back",
-                "tap mFinalizeButton 4", "check chk_confirmation", "tap submit_button", "sign captureSignatureView", "tap btnSave", "tap mReprocess" });
+                "tap mFinalizeButton 4", "check chk_confirmation", "tap submit_button", "sign captureSignatureView", "tap btnSave", "tap mReprocess",
+                "back", "pick invoiceMonthSpinner 0", "tap fetchStudentsButton", "tap mSessionsButton 4" });
 
             // The month choice: this month back to the last 1st within 15 months; this month chosen after the 20th, else last month.
             var launch = Print(screens, "tap main_view_invoicing");
@@ -125,6 +126,10 @@ namespace GartaVio.Tests
             Assert.Contains("fragment InvoiceStudentListFragment", signed);
             Assert.Contains("mStudNameLabel \"Evans, Noah (RC)\" | mHoursLabel \"Hours Done: 2.00\" | mFinalizeButton \"Signed\" (disabled)", signed);
             Assert.Contains("mFinalizeButton \"Signed\" (disabled)", Print(screens, "tap mReprocess"));
+            // This month's sessions of the RC student: none (the seed's notes are all last month's).
+            var none = Print(screens, "tap mSessionsButton 4", 1);
+            Assert.Contains("fragment IndirectServicesListFragment", none);
+            Assert.DoesNotContain("[0] ", none);
         }
 
         [Fact]

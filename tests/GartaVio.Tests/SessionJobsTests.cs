@@ -84,6 +84,19 @@ namespace GartaVio.Tests
             Assert.Contains(store, x => x.Progress == "Mateo used three new words in play today." && x.Synced);
         }
 
+        // A goal's rating row, closed, then reused for another goal once the list is filtered, rates that goal alone.
+        [Fact]
+        public void A_goal_rated_in_a_filtered_list_is_the_only_one_rated()
+        {
+            var s = SessionScripts.Run(server, new DeviceProcess(), "tap main_view_sessions", "menu miAddSession", "pick sessionDetailFragment_studentSpinner 1",
+                "tap sessionDetailFragment_goalCell", "pick listView 0", "tap btnCancel", "type action_search turns", "pick listView 0", "pick seekBar 6",
+                "tap btnSave", "type action_search", "menu action_save");
+
+            Assert.Contains("textViewDescription \"Will follow two-step directions in class routines\" | textViewAccuracy \"\"", s[10]);
+            Assert.Contains("textViewDescription \"Will take turns with a peer during play\" | textViewAccuracy \"60%\"", s[10]);
+            Assert.Contains("Goals Selected: 1", s[11]);
+        }
+
         [Fact]
         public void An_absence_is_checked_saved_and_deleted()
         {
@@ -153,11 +166,15 @@ namespace GartaVio.Tests
         {
             var device = new DeviceProcess();
             var s = SessionScripts.Run(server, device, "tap main_view_students", "pick studentList 0", "tap substitutionButton", "menu menu_save", "back",
+                "tap na_date_of_shift", $"type datePicker {SessionScripts.Day(-1)}", "button OK", "menu menu_save", "back", "menu menu_save", "back",
                 "tap na_date_of_shift", $"type datePicker {SessionScripts.Day(4)}", "button OK", "type numberStepperValue 0", "menu menu_save", "back",
                 "type numberStepperValue 60", "pick swab_reason_spinner 3", "pick swabsR_reason_spinner 1", "menu menu_save");
 
             Assert.Contains("Select date of absence or an existing absence", s[3]);
-            Assert.Contains("Enter number of minutes", s[9]);
+            // A new absence the back end refuses is not kept: sent again, it is refused again.
+            Assert.Contains("message \"Future sessions are not allowed.\"", s[8]);
+            Assert.Contains("message \"Future sessions are not allowed.\"", s[10]);
+            Assert.Contains("Enter number of minutes", s[16]);
             Assert.Contains("toast: Galbelia has been notified", s.Last());
             Assert.Contains("StudentDetailsFragment", s.Last());
             var offered = SessionScripts.Sessions(device).Single(x => x.ServiceRendered == "N" && x.OfferedForSub && x.DOS == DateTime.Today.AddDays(-4));

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using AndroidHUD;
 using AndroidX.AppCompat.App;
 using AndroidX.AppCompat.Widget;
@@ -105,7 +106,7 @@ namespace GartaVio
                     {
                         new AlertDialog.Builder(Activity).SetTitle("Error")
                             .SetMessage(errMsg)
-                            .SetPositiveButton("OK", (object s, DialogClickEventArgs args) => { Dispose(); })
+                            .SetPositiveButton("OK", (object s, DialogClickEventArgs args) => { })
                             .SetCancelable(true).Show();
                     });
                     return;
@@ -123,10 +124,10 @@ namespace GartaVio
                         reasonCode, makeupIntended: _mMakeupOption.Checked, 
                         _pwErr.ErrorID == InvoicePWErr.ErrorIDCode.NonMakeupJustificationRequired).ContinueWith(taskResult =>
                         {
-                            // The continuation runs on a pool thread, not necessarily the UI
-                            // thread.
+                            // The continuation runs on the UI thread; a failed save shows the
+                            // error toast.
                             AndHUD.Shared.Dismiss();
-                            if (taskResult.Result)
+                            if (taskResult.IsCompletedSuccessfully && taskResult.Result)
                             {
                                 InvoiceManager.Instance.RefreshPWRow = true; // refresh the main invoice view
                                 InvoiceManager.Instance.RefreshStudentRow = true; // refresh the invoice row for student on main view
@@ -137,7 +138,7 @@ namespace GartaVio
                             {
                                 Toast.MakeText(Activity, "Sorry something went wrong", ToastLength.Short).Show();
                             }
-                        });
+                        }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
                 catch (Exception ex)
                 {

@@ -211,12 +211,13 @@ namespace GartaVio.Screens
                     {
                         absenceReason = _mAbsentReasonSpinner.SelectedItem.ToString();
                     }
-                    absenceSession = new StdSession { DOS = dos, strDOS = dos.ToShortDateString(), StudentName = stud.SName, EmpID = BelneLin.Helpers.Settings.EmpID.ToString(), MissedTime = stpDuration.NumberValue, StdID = stud.StdID, SiteID = stud.SiteID, ServiceType = stud.ServiceType, ServiceRendered = "N", AbsenceReason = absenceReason, WhoWasAbsent = whoWasAbsent };
-                    var sessResult = await InvoiceManager.Instance.SessionsManager.SaveSession(absenceSession, confirm: false, process: true);
+                    var newSession = new StdSession { DOS = dos, strDOS = dos.ToShortDateString(), StudentName = stud.SName, EmpID = BelneLin.Helpers.Settings.EmpID.ToString(), MissedTime = stpDuration.NumberValue, StdID = stud.StdID, SiteID = stud.SiteID, ServiceType = stud.ServiceType, ServiceRendered = "N", AbsenceReason = absenceReason, WhoWasAbsent = whoWasAbsent };
+                    var sessResult = await InvoiceManager.Instance.SessionsManager.SaveSession(newSession, confirm: false, process: true);
                     // The session is stored locally only after the server reports "Success".
                     // Otherwise Item2 carries the message shown to the user.
                     if (sessResult.Item1 == "Success")
                     {
+                        absenceSession = newSession;
                         ItemStore.Instance.SessionsManager.SaveModels(new StdSession[] { absenceSession });
                     }
                     else
