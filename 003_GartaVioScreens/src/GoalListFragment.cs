@@ -77,7 +77,7 @@ namespace GartaVio.Screens
                 };
                 _searchView.QueryTextSubmit += (s, e) =>
                 {
-                    _adapter.Filter(e.NewText.ToString());
+                    _adapter.Filter(e.Query.ToString());
                 };
 
                 toolBar.MenuItemClick += (s, e) => {
