@@ -217,6 +217,9 @@ namespace Com.Taltetix.Weekview
                 if (__v == null) {
                     __v = __CreateIMonthChangeListenerImplementor ();
                     ImplMonthChange = __v;
+                    // The Java loader holds the implementor as its listener, which keeps it alive
+                    // and has onMonthChange reach the handler.
+                    OnMonthChangeListener = __v;
                 }
                 // Setting null leaves the implementor in place with no handler, so OnMonthChange
                 // then returns null.

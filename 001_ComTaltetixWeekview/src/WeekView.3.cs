@@ -141,11 +141,10 @@ namespace Com.Taltetix.Weekview
                     JNIEnv.CallVoidMethod (  Handle, id_setEventLongPressListener_Lcom_taltetix_weekview_WeekView_EventLongPressListener_, __args);
                 else {
                     JNIEnv.CallNonvirtualVoidMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setEventLongPressListener", "(Lcom/taltetix/weekview/WeekView$EventLongPressListener;)V"), __args);
-                    // The managed listener is kept reachable until the non-virtual call has
-                    // returned, so it cannot be collected while Java is still taking the reference
-                    // from __args.
-                    GC.KeepAlive (value);
                 }
+                // The managed listener is kept reachable until either call has returned, so it
+                // cannot be collected while Java is still taking the reference from __args.
+                GC.KeepAlive (value);
             }
         }
 

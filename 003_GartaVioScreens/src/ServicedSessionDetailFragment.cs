@@ -449,14 +449,14 @@ namespace GartaVio.Screens
                         err.SetTitle("Error").SetMessage(validationResult.Item2).SetCancelable(true).Show();
                         return;
                     }
-                    // The continuation runs on a pool thread, and on success it pops the fragment
-                    // without switching back to the UI thread.
+                    // The continuation runs on the UI thread, so on success it pops the fragment
+                    // there.
                     SaveSession(true).ContinueWith((result) =>
                     {
                         if (result.Result)
                             ((MainActivity)Activity).PopFragment(null);
                         else Activity.RunOnUiThread(() => Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Short).Show());
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                     return;
                 case Resource.Id.rbtnSign:
                     SignSession();
@@ -526,7 +526,7 @@ namespace GartaVio.Screens
                         if (result.Result)
                             ((MainActivity)Activity).PopFragment(null);
                         else Activity.RunOnUiThread(() => Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Short).Show());
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                     break;
                 case Resource.Id.rbtnSign:
                     SignSession();
@@ -628,7 +628,17 @@ namespace GartaVio.Screens
                 alert.SetPositiveButton("Yes", async (o, eventArgs) =>
                  {
                      AndHUD.Shared.Show(Activity, "Deleting session...", -1, MaskType.Clear);
-                     var result = await _sessionsManager.DeleteSession(tmpSession, true);
+                     Tuple<string, string> result;
+                     try
+                     {
+                         result = await _sessionsManager.DeleteSession(tmpSession, true);
+                     }
+                     catch (Exception)
+                     {
+                         AndHUD.Shared.Dismiss();
+                         Activity.RunOnUiThread(() => Toast.MakeText(Activity, $"Sorry an error has occurred.", ToastLength.Long).Show());
+                         return;
+                     }
                      // The result of DeleteSession is checked by comparing Item1 with the literal
                      // "Success". Absence links are reconciled before the fragment is popped.
                      if (result.Item1 == "Success")
@@ -678,12 +688,11 @@ namespace GartaVio.Screens
                 if (task.IsCompleted)
                 {
                     AndHUD.Shared.Dismiss();
-                    // Absence links are updated for every result, including errors, before the
-                    // switch looks at it.
-                    UpdateParentAbsence();
                     switch (task.Result.Item1)
                     {
                         case "Success":
+                            // Absence links are updated only once the session itself is stored.
+                            UpdateParentAbsence();
                             if (invoiceMode)
                                 InvoiceManager.Instance.RefreshStudentRow = true;
                             return true;
@@ -712,6 +721,7 @@ namespace GartaVio.Screens
             }
             catch (Exception e)
             {
+                AndHUD.Shared.Dismiss();
                 Dictionary<string, string> properties = new Dictionary<string, string>();
                 properties.Add("UserID", Settings.EmpID.ToString());
                 properties.Add("RecordID", tmpSession.RecNum.ToString());

@@ -210,7 +210,7 @@ namespace GartaVio.Screens
                         }
                         // The screen is popped only when the save returns true. A "NonCritError"
                         // save returns false here and pops through its own dialog instead.
-                        SaveSession(true).ContinueWith(result => { if (result.Result) ((MainActivity)Activity).PopFragment(); });
+                        SaveSession(true).ContinueWith(result => { if (result.Result) ((MainActivity)Activity).PopFragment(); }, TaskScheduler.FromCurrentSynchronizationContext());
                         break;
                     }
                 case Resource.Id.menu_sign:
@@ -264,7 +264,17 @@ namespace GartaVio.Screens
                     async(o, eventArgs) =>
                     {
                         AndHUD.Shared.Show(Activity, "Deleting session...");
-                        var deleteResult = await _sessionsManager.DeleteSession(tmpSession);
+                        Tuple<string, string> deleteResult;
+                        try
+                        {
+                            deleteResult = await _sessionsManager.DeleteSession(tmpSession);
+                        }
+                        catch (Exception)
+                        {
+                            AndHUD.Shared.Dismiss();
+                            Activity.RunOnUiThread(() => Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Long).Show());
+                            return;
+                        }
                         // Only the exact string "Success" in Item1 counts as a deleted record. Any
                         // other value shows Item2 in a toast.
                         if (deleteResult.Item1 == "Success")
@@ -477,8 +487,9 @@ namespace GartaVio.Screens
             tmpSession.StudStatus = _student.StudStatus;
             tmpSession.StudentName = _student.SName;
             tmpSession.MissedTime = _mMissedTimeStepper.NumberValue;
-            // A missing title spinner or no selection stores an empty string, never null.
-            tmpSession.SigneeTitle = _mSpinnerSigneeTitle?.SelectedItem?.ToString() ?? "";
+            // A missing title spinner or no selection keeps the session's title, or an empty
+            // string, never null.
+            tmpSession.SigneeTitle = _mSpinnerSigneeTitle?.SelectedItem?.ToString() ?? tmpSession.SigneeTitle ?? "";
         }
 
         /// <summary>
@@ -502,7 +513,7 @@ namespace GartaVio.Screens
                             magr.SetTitle("Error").SetMessage(validationResult.Item2).SetCancelable(true).Show();
                             return true;
                         }
-                        SaveSession(true).ContinueWith(result => { if (result.Result) ((MainActivity)Activity).PopFragment(); });
+                        SaveSession(true).ContinueWith(result => { if (result.Result) ((MainActivity)Activity).PopFragment(); }, TaskScheduler.FromCurrentSynchronizationContext());
                         break;
                     }
                 case Resource.Id.menu_sign:

@@ -115,11 +115,12 @@ namespace GartaVio.Screens
             {
                 // This handler also runs for the selection made in UpdateFieldValues, not only for
                 // user picks. It copies the site's IDs and name into the sheet and then reloads
-                // the session times and the signer list for that site.
-                site = sites[args.Position];
-                tmpSignInSheet.SiteID = site.SiteID;
-                tmpSignInSheet.SiteName = site.SiteName;
-                tmpSignInSheet.NSiteID = site.NSiteID;
+                // the session times and the signer list for that site. The "Select site"
+                // placeholder is no site, so site stays null for it.
+                site = string.IsNullOrEmpty(sites[args.Position].SiteID) ? null : sites[args.Position];
+                tmpSignInSheet.SiteID = sites[args.Position].SiteID;
+                tmpSignInSheet.SiteName = sites[args.Position].SiteName;
+                tmpSignInSheet.NSiteID = sites[args.Position].NSiteID;
 
                 UpdateEarliestTimeInAndOut();
 
@@ -308,12 +309,17 @@ namespace GartaVio.Screens
                     else
                     {
                         // The screen is left only if the save reported success. On failure
-                        // SaveSignInSheet has already shown the error.
+                        // SaveSignInSheet has already shown the error; a save that threw has not.
                         SaveSignInSheet().ContinueWith(result =>
                             {
-                                if (result.Result)
+                                if (result.IsFaulted)
+                                {
+                                    AndHUD.Shared.Dismiss();
+                                    Toast.MakeText(Activity, "Sorry an error has occurred", ToastLength.Short).Show();
+                                }
+                                else if (result.Result)
                                     ((MainActivity)Activity).PopFragment();
-                            }
+                            }, TaskScheduler.FromCurrentSynchronizationContext()
                         );
                     }
 
@@ -386,9 +392,14 @@ namespace GartaVio.Screens
 
                     SaveSignInSheet().ContinueWith(result =>
                         {
-                            if (result.Result)
+                            if (result.IsFaulted)
+                            {
+                                AndHUD.Shared.Dismiss();
+                                Toast.MakeText(Activity, "Sorry an error has occurred", ToastLength.Short).Show();
+                            }
+                            else if (result.Result)
                                 ((MainActivity)Activity).PopFragment();
-                        }
+                        }, TaskScheduler.FromCurrentSynchronizationContext()
                     );
 
                     break;
@@ -476,7 +487,17 @@ namespace GartaVio.Screens
                 {
                     AndHUD.Shared.Show(Activity, "Deleting sign in sheet...", -1, MaskType.Clear);
 
-                    var result = await _signInSheetManager.DeleteSignSheet(tmpSignInSheet);
+                    Tuple<string, string> result;
+                    try
+                    {
+                        result = await _signInSheetManager.DeleteSignSheet(tmpSignInSheet);
+                    }
+                    catch (Exception)
+                    {
+                        AndHUD.Shared.Dismiss();
+                        Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Long).Show();
+                        return;
+                    }
 
                     // The manager reports success with the literal string "Success" in Item1.
                     // Anything else is shown to the user as an error, with Item2 as the message.

@@ -349,11 +349,13 @@ namespace GartaVio.Screens
         }
 
         /// <summary>
-        /// Runs after layout so the pad has its final size before the image is set. It stays
-        /// attached, so every later layout pass reloads the image.
+        /// Runs after layout so the pad has its final size before the image is set. It detaches
+        /// itself, so a later layout pass does not undo a clear or a download; OnResume attaches
+        /// it again.
         /// </summary>
         private void ViewTreeObserver_GlobalLayout(object sender, EventArgs e)
         {
+            sv.ViewTreeObserver.GlobalLayout -= ViewTreeObserver_GlobalLayout;
             try
             {
                 if (Arguments != null)
@@ -439,7 +441,8 @@ namespace GartaVio.Screens
                 Android.Resource.Layout.SimpleListItem1, names);
 
             // Selection is applied again because the new adapter replaces the earlier selection.
-            _mSpinnerSigneeTitle.SetSelection(index);
+            // A signer not found (-1) selects the placeholder.
+            _mSpinnerSigneeTitle.SetSelection(Math.Max(index, 0));
         }
 
         /// <summary>
@@ -468,13 +471,17 @@ namespace GartaVio.Screens
         }
 
         /// <summary>
-        /// Sets the session directly with no Arguments, so OnCreateView would fail reading them;
-        /// _backStackTag is not used by any code in this file.
+        /// Sets the session directly; its Arguments carry the signer title, which shows the signer
+        /// picker, and the student. _backStackTag is not used by any code in this file.
         /// </summary>
         public static SignatureFragment SignatureFragmentForSession(StdSession session, string backStackTag = null)
         {
+            var args = new Bundle();
+            args.PutString(ExtraTitleOfSigner, session.SigneeTitle ?? "");
+            args.PutString(ExtraStdID, session.StdID);
             return new SignatureFragment
             {
+                Arguments = args,
                 session = session,
                 _backStackTag = backStackTag
             };

@@ -57,6 +57,16 @@ namespace GartaVio.Tests
         }
 
         [Fact]
+        public void A_new_sheet_needs_a_site_for_its_signer_contacts_and_a_cleared_signature_can_be_saved_again()
+        {
+            var s = Run("tap main_view_schoolattendance", "tap newFab", "tap signature_contacts", "button OK", "back",
+                "pick listView 3", "menu rep_sign", "tap btnClear", "button Yes");
+
+            Assert.Contains("message \"Please select a site first.\"", s[2]);
+            Assert.Contains("btnSave Button \"Save\"\n", s[8]);
+        }
+
+        [Fact]
         public void A_sites_sheets_send_a_request_warn_on_back_delete_and_collect_the_rep_signature()
         {
             var s = Run("tap main_view_sites", "pick android:List 1", "tap signInSheetLayout", "pick listView 1", "menu sig_request",

@@ -2,6 +2,7 @@ using System.Text.RegularExpressions;
 using BelneLin.BL.Managers;
 using BelneLin.BL.Models;
 using BelneLin.DL;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace GartaVio.Tests
@@ -153,6 +154,38 @@ namespace GartaVio.Tests
             Assert.Contains("SessionListFragment", t.Last());
             Assert.DoesNotContain("lvw_session_item_dos", t.Last());
             Assert.DoesNotContain(SessionScripts.Sessions(site), x => x.SiteID == "S301" && x.RequiresSig && string.IsNullOrEmpty(x.Signature));
+        }
+    }
+
+    // The back end with Alvarez's (SE) month of two days ago finalized and Brooks's absence of the seed signed for by a teacher.
+    public class FinalizedMonthServer : ServerProcess
+    {
+        public FinalizedMonthServer() : base(seed =>
+        {
+            var data = seed["employees"].First(x => (string)x["UserName"] == "dwhitfield")["data"];
+            data["Invoices"] = new JArray(new JObject { ["Month"] = $"{DateTime.Today.AddDays(-2):yyyy-MM}", ["StdID"] = "51001", ["ServiceType"] = "SE", ["Finalized"] = true });
+            data["Sessions"].First(x => (int)x["RecNum"] == 70058)["SigneeTitle"] = "Teacher";
+        }) { }
+    }
+
+    public class SessionSavedJobsTests : IClassFixture<FinalizedMonthServer>
+    {
+        readonly FinalizedMonthServer server;
+        public SessionSavedJobsTests(FinalizedMonthServer server) => this.server = server;
+
+        [Fact]
+        public void A_makeup_the_back_end_refuses_links_no_absence_and_a_saved_absence_keeps_its_signer_title()
+        {
+            var device = new DeviceProcess();
+            var s = SessionScripts.Run(server, device, new[] { "tap main_view_sessions" }
+                .Concat(SessionScripts.NewSession(1, 2, "16:00", "Sofia matched four colours.", "check sessionDetailFragment_makeupOption", "pick sessionDetailFragment_absenceDateSpinner 1"))
+                .Concat(new[] { "pick sessionDetailFragment_MakeupReason 2", "menu menu_save" }).ToArray());
+            Assert.Contains("This month has been finalized for this student.", s.Last());
+            Assert.True(string.IsNullOrEmpty(SessionScripts.Sessions(device).Single(x => x.RecNum == 70085).MakeupDate));
+
+            var later = new DeviceProcess();
+            SessionScripts.Run(server, later, "tap main_view_sessions", $"pick cntSessionList {SessionScripts.Row(s[0], "Brooks, Ethan", "Absent")}", "menu menu_save");
+            Assert.Equal("Teacher", SessionScripts.Sessions(later).Single(x => x.RecNum == 70058).SigneeTitle);
         }
     }
 
