@@ -232,8 +232,13 @@ namespace BelneLin.Data
                     await ReloadDataItem<Site>(GalbeliaService.Instance.GetSites);
                     break;
                 case DataItems.ProgressHelper:
-                    _progressHelper = await GalbeliaService.Instance.GetProgressTemplates();
-                    _progressHelper.Save();
+                    var progressHelper = await GalbeliaService.Instance.GetProgressTemplates();
+                    // A null answer keeps the templates in memory and on disk.
+                    if (progressHelper.ProgressTemplates != null)
+                    {
+                        _progressHelper = progressHelper;
+                        _progressHelper.Save();
+                    }
                     break;
                 // Clearing first forces LoadDataItem to fetch, because it skips tables that
                 // already have rows. If the fetch then fails, the table stays empty.
