@@ -116,11 +116,12 @@ namespace GartaVio.Screens
                 // This handler also runs for the selection made in UpdateFieldValues, not only for
                 // user picks. It copies the site's IDs and name into the sheet and then reloads
                 // the session times and the signer list for that site. The "Select site"
-                // placeholder is no site, so site stays null for it.
-                site = string.IsNullOrEmpty(sites[args.Position].SiteID) ? null : sites[args.Position];
-                tmpSignInSheet.SiteID = sites[args.Position].SiteID;
-                tmpSignInSheet.SiteName = sites[args.Position].SiteName;
-                tmpSignInSheet.NSiteID = sites[args.Position].NSiteID;
+                // placeholder is no site, so site is null for it.
+                site = sites[args.Position];
+                tmpSignInSheet.SiteID = site.SiteID;
+                tmpSignInSheet.SiteName = site.SiteName;
+                tmpSignInSheet.NSiteID = site.NSiteID;
+                if (string.IsNullOrEmpty(site.SiteID)) site = null;
 
                 UpdateEarliestTimeInAndOut();
 

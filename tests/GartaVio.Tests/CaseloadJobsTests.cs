@@ -254,11 +254,7 @@ namespace GartaVio.Tests
         {
             var device = new DeviceProcess();
             Run(device);
-            var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            closed.Start();
-            var url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
-            closed.Stop();
-            var s = device.Run(url, "button Not now", "tap main_view_students", "pick studentList 1", "tap scheduleButton", "tap teamCasesButton",
+            var s = device.Run("http://127.0.0.1:9", "button Not now", "tap main_view_students", "pick studentList 1", "tap scheduleButton", "tap teamCasesButton",
                 "tap requestSignaturesButton", "back", "back", "tap main_view_sites", "pick android:List 1", "tap myContactsLayout");
 
             foreach (var i in new[] { 4, 5, 6, 11 })
