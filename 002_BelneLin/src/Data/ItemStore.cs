@@ -383,7 +383,7 @@ namespace BelneLin.Data
             get
             {
                 if (this._calLogsManager != null) return this._calLogsManager;
-                this._calLogsManager = new LogsManager(true, 'C', false);
+                this._calLogsManager = new LogsManager(true, LogRecord.CallLogType, false);
                 this._calLogsManager.Models.AddRange(YMDatabase.GetItems<CallLog>());
                 return this._calLogsManager;
             }
@@ -393,7 +393,7 @@ namespace BelneLin.Data
             get
             {
                 if (this._seitLogsManager != null) return this._seitLogsManager;
-                this._seitLogsManager = new LogsManager(true, 'S', false);
+                this._seitLogsManager = new LogsManager(true, LogRecord.SeitLogType, false);
                 this._seitLogsManager.Models.AddRange(YMDatabase.GetItems<SeitLog>());
                 return this._seitLogsManager;
             }

@@ -60,7 +60,7 @@ namespace BelneLin.BL.Managers
             string uri = null;
             // 'S' records are sent as "record"; every other type is sent as "callLog" to the C
             // endpoint.
-            if (record.LogType == 'S')
+            if (record.LogType == LogRecord.SeitLogType)
             {
                 data = new { record, udid = Settings.WebID };
                 uri = "/saveSLogRecord";
@@ -147,7 +147,7 @@ namespace BelneLin.BL.Managers
 
             object data = null;
             string uri = null;
-            if (record.LogType == 'S')
+            if (record.LogType == LogRecord.SeitLogType)
             {
                 data = new { record, udid = Settings.WebID };
                 uri = "/saveSLogRecord";
@@ -208,7 +208,7 @@ namespace BelneLin.BL.Managers
             // any type other than 'C' is treated as SeitLog.
             if (SaveToDisk && record.ID > 0)
             {
-                if (record.LogType == 'C')
+                if (record.LogType == LogRecord.CallLogType)
                 {
                     YMDatabase.DeleteItem(record as CallLog);
                 }

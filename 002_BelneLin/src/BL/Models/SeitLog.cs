@@ -17,6 +17,6 @@ namespace BelneLin.BL.Models
             return copy;
         }
 
-        public override char LogType => 'S';
+        public override char LogType => SeitLogType;
     }
 }
