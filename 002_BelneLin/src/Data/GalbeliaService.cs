@@ -103,9 +103,7 @@ namespace BelneLin.Data
 
         public async Task<YMModelBase[]> GetHoldiays()
         {
-            var response = await PostData<Holiday[]>(SPEDServiceURL, "Holidays", new { }, true);
-
-            return response;
+            return await PostData<Holiday[]>(SPEDServiceURL, "Holidays", new { }, true);
         }
 
         public async Task<Dictionary<string, int>> GetMakeupDatesAllowed()
@@ -115,54 +113,38 @@ namespace BelneLin.Data
 
         public async Task<YMModelBase[]> GetSessions()
         {
-            var response = await PostData<StdSession[]>(SPEDServiceURL, "Sessions", new { }, true);
-
-            return response;
+            return await PostData<StdSession[]>(SPEDServiceURL, "Sessions", new { }, true);
         }
         public async Task<YMModelBase[]> GetSignerContacts()
         {
-            var response = await PostData<ContactStudent[]>(SPEDServiceURL, "SignerContacts", new { }, true);
-
-            return response;
+            return await PostData<ContactStudent[]>(SPEDServiceURL, "SignerContacts", new { }, true);
         }
         public async Task<YMModelBase[]> GetSiteSignerContacts()
         {
-            var response = await PostData<RSigSite[]>(SPEDServiceURL, "SiteSignerContacts", new { }, true);
-
-            return response;
+            return await PostData<RSigSite[]>(SPEDServiceURL, "SiteSignerContacts", new { }, true);
         }
 
         public async Task<YMModelBase[]> GetSignatureRequests()
         {
-            var response = await PostData<SignatureRequest[]>(SPEDServiceURL, "OpenSignatureRequests", new { }, true);
-
-            return response;
+            return await PostData<SignatureRequest[]>(SPEDServiceURL, "OpenSignatureRequests", new { }, true);
         }
         public async Task<YMModelBase[]> GetSignInSheets()
         {
-            var response = await PostData<SignInSheet[]>(SPEDServiceURL, "SignSheets", new { }, true);
-
-            return response;
+            return await PostData<SignInSheet[]>(SPEDServiceURL, "SignSheets", new { }, true);
         }
 
         public async Task<YMModelBase[]> GetCallLogs()
         {
-            var response = await GetItem<CallLog[]>(ServiceURL + "/getCallLogs", true);
-
-            return response;
+            return await GetItem<CallLog[]>(ServiceURL + "/getCallLogs", true);
         }
 
         public async Task<YMModelBase[]> GetSeitLogs()
         {
-            var response = await GetItem<SeitLog[]>(ServiceURL + "/getSeitLogs", true);
-
-            return response;
+            return await GetItem<SeitLog[]>(ServiceURL + "/getSeitLogs", true);
         }
         public async Task<YMModelBase[]> GetStudents()
         {
-            var response = await PostData<Student[]>(SPEDServiceURL, "Students", new { }, false);
-
-            return response;
+            return await PostData<Student[]>(SPEDServiceURL, "Students", new { }, false);
         }
 
         public async Task<Certification[]> Certifications()
@@ -187,21 +169,15 @@ namespace BelneLin.Data
 
         public async Task<YMModelBase[]> GetGoals()
         {
-            var response = await PostData<Goal[]>(SPEDServiceURL, "Goals", new { }, true);
-
-            return response;
+            return await PostData<Goal[]>(SPEDServiceURL, "Goals", new { }, true);
         }
         public async Task<YMModelBase[]> GetSites()
         {
-            var response = await PostData<Site[]>(SPEDServiceURL, "Sites", new { }, true);
-
-            return response;
+            return await PostData<Site[]>(SPEDServiceURL, "Sites", new { }, true);
         }
         public async Task<YMModelBase[]> GetSchedule()
         {
-            var response = await PostData<Schedule[]>(SPEDServiceURL, "GetSchedule", new { }, true);
-
-            return response;
+            return await PostData<Schedule[]>(SPEDServiceURL, "GetSchedule", new { }, true);
         }
         public async Task<(Schedule[], Student[])?> GetStudentSchedule(string stdID)
         {
@@ -222,9 +198,7 @@ namespace BelneLin.Data
 
         public async Task<YMModelBase[]> GetIndirectServices()
         {
-            var response = await PostData<IndirectService[]>(SPEDServiceURL, "IndirectServices", new { }, true);
-
-            return response;
+            return await PostData<IndirectService[]>(SPEDServiceURL, "IndirectServices", new { }, true);
         }
 
         public async Task<PickerOption[]> GetIndirectServiceOptions()
@@ -234,9 +208,7 @@ namespace BelneLin.Data
 
         public async Task<YMModelBase[]> GetOtherActivities()
         {
-            var response = await PostData<OtherActivity[]>(SPEDServiceURL, "GetOtherActivities", new { }, true);
-
-            return response;
+            return await PostData<OtherActivity[]>(SPEDServiceURL, "GetOtherActivities", new { }, true);
         }
         public async Task<Dictionary<string, OtherActivitiesBank>> GetOtherActivitiesBank()
         {
@@ -722,9 +694,7 @@ namespace BelneLin.Data
         /// </summary>
         public Task<JsonResponseWrapperObj> PostWrappedItem(string url, object d)
         {
-            object iD = new { data = d };
-
-            return GetWrappedItem(ServiceURL + url, iD);
+            return GetWrappedItem(ServiceURL + url, new { data = d });
         }
         public Task<JsonResponseWrapperObj> PostItem(string url, object d)
         {
@@ -842,9 +812,7 @@ namespace BelneLin.Data
 
                     var encodedContent = new FormUrlEncodedContent(data);
 
-                    string AuthURL = "https://www.service-host.example/Auth/";
-
-                    using (var response = await client.PostAsync(ServerUri(AuthURL + "/token"), encodedContent))
+                    using (var response = await client.PostAsync(ServerUri(AuthPath + "/token"), encodedContent))
                     {
                         var resultText = await response.Content.ReadAsStringAsync();
 
@@ -937,9 +905,7 @@ namespace BelneLin.Data
         }
         public async Task<YMModelBase[]> RejectReasons()
         {
-            var response = await PostData<RejectReason[]>(IEPStatusURL, "RejectReasons", new { }, true);
-
-            return response;
+            return await PostData<RejectReason[]>(IEPStatusURL, "RejectReasons", new { }, true);
         }
         /// <summary>
         /// Expect100Continue is switched off process-wide, so POST bodies go out at once without
