@@ -27,10 +27,9 @@ namespace BelneLin.BL.Managers
             {
                 foreach (var goal in goalsSelected)
                 {
-                    var goalA = goal;
                     // Matched by RecNum against GoalAccuracy.GoalID; if several entries match, the
                     // last one wins.
-                    var goalAccs = selectedGoals.Where(selectedGoal => goalA.RecNum == selectedGoal.GoalID);
+                    var goalAccs = selectedGoals.Where(selectedGoal => goal.RecNum == selectedGoal.GoalID);
                     
                     foreach (var goalAcc in goalAccs)
                     {

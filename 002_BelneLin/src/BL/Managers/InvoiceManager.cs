@@ -161,8 +161,7 @@ namespace BelneLin.BL.Managers
             // The last day of the billing month, for example 2/29 for a February in a leap year.
             // The format follows the device's current culture.
             string dateString = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToShortDateString();
-            string[] results = await GalbeliaService.Instance.PostData<string[]>(IEPStatusUrl, "StudentsWithNotServicedReason", new { date, dateString }, true);
-            _studentsWithNotServicingReasons = results;
+            _studentsWithNotServicingReasons = await GalbeliaService.Instance.PostData<string[]>(IEPStatusUrl, "StudentsWithNotServicedReason", new { date, dateString }, true);
             return true;
         }
 
@@ -215,8 +214,7 @@ namespace BelneLin.BL.Managers
             // month and year are never assigned in this class, so they go out as null; the server
             // relies on datex for the month.
             var args = new { month, year, datex = InvoicingMonth.ToShortDateString(), stdID, serviceType, sname = sName, udid = Settings.WebID };
-            string status = await GalbeliaService.Instance.PostData<string>(MobileServicesUrl, "FinalizeStudent", args, true);
-            return status;
+            return await GalbeliaService.Instance.PostData<string>(MobileServicesUrl, "FinalizeStudent", args, true);
         }
 
         public async Task<bool> GetInvoiceData(InvoiceStudent student)

@@ -293,8 +293,7 @@ namespace BelneLin.BL.Managers
         /// </summary>
         private string GetSemester()
         {
-            var retVal = SemesterFromDate(DOS.HasValue ? DOS.Value : DateTime.Today);
-            return retVal;
+            return SemesterFromDate(DOS.HasValue ? DOS.Value : DateTime.Today);
         }
 
         private string SemesterFromDate(DateTime date)

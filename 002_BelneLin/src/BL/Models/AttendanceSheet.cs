@@ -25,13 +25,11 @@ namespace BelneLin.BL.Models
         /// </summary>
         public static async Task<AttendanceDOS[]> GetAttendanceDates(string periodID, string std, string serviceType)
         {
-            var items = await GalbeliaService.Instance.PostData<AttendanceDOS[]>("https://www.billing-portal.example/Billing/api/MobileSPED/", "AttendanceDates", new {
+            return await GalbeliaService.Instance.PostData<AttendanceDOS[]>("https://www.billing-portal.example/Billing/api/MobileSPED/", "AttendanceDates", new {
                 PeriodID = periodID,
                 Std = std,
                 ServiceType = serviceType
             });
-
-            return items;
         }
     }
     public class AttendanceSheet
@@ -52,20 +50,16 @@ namespace BelneLin.BL.Models
         /// </summary>
         public static async Task<AttendancePeriod[]> GetAttendancePeriods()
         {
-            var items = await GalbeliaService.Instance.PostData<AttendancePeriod[]>("https://www.billing-portal.example/Billing/api/MobileSPED/", "AttendancePeriods", new {});
-
-            return items;
+            return await GalbeliaService.Instance.PostData<AttendancePeriod[]>("https://www.billing-portal.example/Billing/api/MobileSPED/", "AttendancePeriods", new {});
         }
 
 
         public static async Task<AttendanceSheet[]> GetAttendanceSheets(string periodID)
         {
-            var items = await GalbeliaService.Instance.PostData<AttendanceSheet[]>("https://www.billing-portal.example/Billing/api/MobileSPED/", "AttendanceRecords", new
+            return await GalbeliaService.Instance.PostData<AttendanceSheet[]>("https://www.billing-portal.example/Billing/api/MobileSPED/", "AttendanceRecords", new
             {
                 PeriodID = periodID
             });
-
-            return items;
         }
         /// <summary>
         /// Item1 is true only when the response "status" equals "Success". On failure Item2 holds
