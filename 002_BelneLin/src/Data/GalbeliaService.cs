@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using BelneLin.BL.Contracts;

@@ -172,7 +172,7 @@ namespace BelneLin.BL.Managers
             // goes to the direct session list.
             if (serviceType.Contains("RC"))
             {
-                IndirectService[] results = await GalbeliaService.Instance.PostData<IndirectService[]>(MobileServicesUrl, "InvoiceIndirectSessions", args, true); ;
+                IndirectService[] results = await GalbeliaService.Instance.PostData<IndirectService[]>(MobileServicesUrl, "InvoiceIndirectSessions", args, true);
                 // The list is cleared before results are added, so it holds only this student and
                 // service. A null reply throws after the clear and leaves the list empty.
                 IndirectSessionsManager.Models.Clear();
@@ -199,13 +199,13 @@ namespace BelneLin.BL.Managers
             var args = new { _invoicingMonth, stdID, serviceType };
             // A jagged array with one inner array per group of errors. PWErrorToRefresh uses a
             // pair of indexes into it.
-            PWErrs = await GalbeliaService.Instance.PostData<InvoicePWErr[][]>(MobileServicesUrl, "InvoicePWErrors", args, true); ;
+            PWErrs = await GalbeliaService.Instance.PostData<InvoicePWErr[][]>(MobileServicesUrl, "InvoicePWErrors", args, true);
             return true;
         }
 
         public async Task<bool> FetchSignSheetErrors()
         {
-            SignSheetErrs = await GalbeliaService.Instance.PostData<InvoiceSignSheetErr[]>(MobileServicesUrl, "InvoiceSignSheetErrors", new { _invoicingMonth }, true); ;
+            SignSheetErrs = await GalbeliaService.Instance.PostData<InvoiceSignSheetErr[]>(MobileServicesUrl, "InvoiceSignSheetErrors", new { _invoicingMonth }, true);
             return true;
         }
 
