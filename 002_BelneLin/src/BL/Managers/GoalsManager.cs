@@ -21,11 +21,11 @@ namespace BelneLin.BL.Managers
             var goals = Models.Where(x => x.StdID == stdID && x.ServiceType == serviceType);
 
             goals = JsonConvert.DeserializeObject<Goal[]>(JsonConvert.SerializeObject(goals));
-            var goalsSelected = goals as Goal[] ?? goals.ToArray();
+            var goalCopies = goals as Goal[] ?? goals.ToArray();
 
             if (selectedGoals != null)
             {
-                foreach (var goal in goalsSelected)
+                foreach (var goal in goalCopies)
                 {
                     // Matched by RecNum against GoalAccuracy.GoalID; if several entries match, the
                     // last one wins.
@@ -39,7 +39,7 @@ namespace BelneLin.BL.Managers
             }
             // Selected goals with higher accuracy come first, and ties are ordered by ascending
             // GoalFreq, unlike the overload above.
-            return goalsSelected.OrderByDescending(x => x.Accuracy).ThenBy(x => x.GoalFreq);
+            return goalCopies.OrderByDescending(x => x.Accuracy).ThenBy(x => x.GoalFreq);
         }
     }
 }

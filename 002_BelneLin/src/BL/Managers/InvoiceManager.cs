@@ -111,11 +111,11 @@ namespace BelneLin.BL.Managers
             // The month is stored before the request, so it changes even when processing fails or
             // throws. Every later fetch sends this value.
             _invoicingMonth = billingMonth;
-            JObject status = await GalbeliaService.Instance.PostData<JObject>(MobileServicesUrl, "ProcessInvoicesStudents", new { billingMonth, udid = "" }, true);
-            (string, string) msg = (status["status"].ToString(), status["msg"].ToString());
+            JObject response = await GalbeliaService.Instance.PostData<JObject>(MobileServicesUrl, "ProcessInvoicesStudents", new { billingMonth, udid = "" }, true);
+            (string, string) result = (response["status"].ToString(), response["msg"].ToString());
             // Only the exact status text "Success" counts as success. The msg value is read but
             // never returned.
-            return msg.Item1 == "Success";
+            return result.Item1 == "Success";
         }
 
         public async Task<bool> GetBillingDateForMonth()

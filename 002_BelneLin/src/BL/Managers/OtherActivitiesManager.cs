@@ -19,8 +19,8 @@ namespace BelneLin.BL.Managers
     {
         private const string MobileServicesUrl = "https://www.billing.example/Billing/api/MobileSPED/";
 
-        public OtherActivitiesManager(bool pathToDisk, bool invoiceMode = false)
-            : base(pathToDisk)
+        public OtherActivitiesManager(bool saveToDisk, bool invoiceMode = false)
+            : base(saveToDisk)
         {
             this.invoiceMode = invoiceMode;
         }
@@ -46,22 +46,22 @@ namespace BelneLin.BL.Managers
                     otherActivity
                 };
 
-                JObject status = await GalbeliaService.Instance.PostData<JObject>(MobileServicesUrl, "SaveOtherActivity", args, true);
+                JObject response = await GalbeliaService.Instance.PostData<JObject>(MobileServicesUrl, "SaveOtherActivity", args, true);
 
-                (string, int, string) message = (status["status"].ToString(),
-                                                status["recNum"].ToObject<int>(),
-                                                status["msg"].ToString());
+                (string, int, string) result = (response["status"].ToString(),
+                                                response["recNum"].ToObject<int>(),
+                                                response["msg"].ToString());
 
-                if (message.Item1 == "Success")
+                if (result.Item1 == "Success")
                 {
                     otherActivity.Synced = true;
-                    otherActivity.RecNum = message.Item2;
+                    otherActivity.RecNum = result.Item2;
                     SaveModel(otherActivity);
                     return Tuple.Create("Success", "");
                 }
                 else
                 {
-                    return Tuple.Create("Error", message.Item3);
+                    return Tuple.Create("Error", result.Item3);
                 }
             }
             catch (Exception ex)
@@ -121,16 +121,16 @@ namespace BelneLin.BL.Managers
                 };
                 // A delete goes to the same save endpoint; the Deleted flag set above tells the
                 // server it is a delete.
-                JObject status = await GalbeliaService.Instance.PostData<JObject>(MobileServicesUrl, "SaveOtherActivity", args, true);
+                JObject response = await GalbeliaService.Instance.PostData<JObject>(MobileServicesUrl, "SaveOtherActivity", args, true);
 
-                (string, int, string) message = (status["status"].ToString(),
-                                                status["recNum"].ToObject<int>(),
-                                                status["msg"].ToString());
+                (string, int, string) result = (response["status"].ToString(),
+                                                response["recNum"].ToObject<int>(),
+                                                response["msg"].ToString());
 
-                if (message.Item1 == "Success")
+                if (result.Item1 == "Success")
                 {
                     otherActivity.Synced = true;
-                    otherActivity.RecNum = message.Item2;
+                    otherActivity.RecNum = result.Item2;
                     otherActivity.Deleted = true;
                     DeleteModel(otherActivity);
                     return Tuple.Create("Success", "");
@@ -140,7 +140,7 @@ namespace BelneLin.BL.Managers
                     // The server refused the delete, so the flag is cleared and the activity stays
                     // listed.
                     otherActivity.Deleted = false;
-                    return Tuple.Create("Error", message.Item3);
+                    return Tuple.Create("Error", result.Item3);
                 }
             }
             catch (Exception ex)

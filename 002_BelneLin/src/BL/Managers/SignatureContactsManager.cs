@@ -263,10 +263,10 @@ namespace BelneLin.BL.Managers
                 {
                     var galbeliaConnect = scope.Resolve<GalbeliaService>();
                     await galbeliaConnect.CheckAuth();
-                    var retVal = await galbeliaConnect.PostData<JObject>(SignatureRequestURI, SendRequestUrl, new { contact.ContactID, recNum, stdID, recType });
+                    var response = await galbeliaConnect.PostData<JObject>(SignatureRequestURI, SendRequestUrl, new { contact.ContactID, recNum, stdID, recType });
                     // The request is logged to the local database only after the server reports
                     // "Success".
-                    if (retVal["status"].ToString() == "Success")
+                    if (response["status"].ToString() == "Success")
                     {
                         // recNum must parse as an int. Otherwise Convert throws after the server
                         // has already accepted the request, and the catch returns the exception
@@ -277,7 +277,7 @@ namespace BelneLin.BL.Managers
                     else
                     {
                         // Falls back to a generic message when the response has no "msg".
-                        return (false, retVal?["msg"]?.ToString() ?? "Sorry something went wrong" );
+                        return (false, response?["msg"]?.ToString() ?? "Sorry something went wrong" );
                     }
                 }
             }
