@@ -182,12 +182,12 @@ namespace BelneLin.Data
         {
             // A null reply, including a 401 that was not retried, gives null instead of a pair;
             // retry is false here, so a 401 never triggers a token refresh.
-            var j = await PostData<JObject>(SPEDServiceURL, "GetStudentSchedule", new { stdID = stdID }, false);
+            var response = await PostData<JObject>(SPEDServiceURL, "GetStudentSchedule", new { stdID = stdID }, false);
 
-            if (j != null)
+            if (response != null)
             {
-                var sched = j["schedule"].ToObject<Schedule[]>();
-                var cases = j["teamCases"].ToObject<Student[]>();
+                var sched = response["schedule"].ToObject<Schedule[]>();
+                var cases = response["teamCases"].ToObject<Student[]>();
 
                 return (sched, cases);
             }
@@ -252,18 +252,18 @@ namespace BelneLin.Data
         /// </summary>
         public async Task<Tuple<RSigContact[], RSigSite[]>> GetRSigContactsAndSites(object data)
         {
-            var r = await GetItem(data, RSigServiceURL + "/GetRContactsAndSites");
+            var response = await GetItem(data, RSigServiceURL + "/GetRContactsAndSites");
 
-            var conts = JsonConvert.DeserializeObject<RSigContact[]>(r["Contacts"].ToString());
-            var sites = JsonConvert.DeserializeObject<RSigSite[]>(r["Sites"].ToString());
+            var conts = JsonConvert.DeserializeObject<RSigContact[]>(response["Contacts"].ToString());
+            var sites = JsonConvert.DeserializeObject<RSigSite[]>(response["Sites"].ToString());
 
             return new Tuple<RSigContact[], RSigSite[]>(conts, sites);
         }
         public async Task<RSigContact[]> GetRSigContactsForSite(object data)
         {
-            var r = await GetItem(data, RSigServiceURL + "/GetRContactsForSite");
+            var response = await GetItem(data, RSigServiceURL + "/GetRContactsForSite");
 
-            return JsonConvert.DeserializeObject<RSigContact[]>(r["Contacts"].ToString());
+            return JsonConvert.DeserializeObject<RSigContact[]>(response["Contacts"].ToString());
         }
         /// <summary>
         /// The request body nests the argument under a data member; any status other than "Success"

@@ -669,10 +669,10 @@ namespace BelneLin.Data
                     // The `as` cast succeeds only when the runtime array is really a T[] (or
                     // another IEnumerable<T>). A plain YMModelBase[] gives null, and the manager
                     // is left empty after the Clear above.
-                    var t = items as IEnumerable<T>;
-                    if (t != null)
+                    var typedItems = items as IEnumerable<T>;
+                    if (typedItems != null)
                     {
-                        manager.Models.AddRange(t);
+                        manager.Models.AddRange(typedItems);
                     }
                 }
             }
