@@ -52,10 +52,10 @@ namespace BelneLin.BL.Models
             // DateTime.Parse throws on an empty or unparsable service date.
             var start = DateTime.Parse(student.ServiceBegin);
             var end = DateTime.Parse(student.ServiceEnd);
-            var students = ItemStore.Instance.GetSignerContacts()
+            var signers = ItemStore.Instance.GetSignerContacts()
                 .Where(x => x.StdID == student.StdID && (x.PeriodID == 0 || ( x.PeriodStart <= start && x.PeriodEnd >= end))).Distinct()
                 ?? Array.Empty<ContactStudent>();
-            return students.OrderBy(x => x.LastName).ThenBy(x => x.FirstName).Concat(new[] { new ContactStudent { FirstName = "Other", ContactID = "-1" } }).ToArray();
+            return signers.OrderBy(x => x.LastName).ThenBy(x => x.FirstName).Concat(new[] { new ContactStudent { FirstName = "Other", ContactID = "-1" } }).ToArray();
         }
     }
 }
