@@ -35,7 +35,7 @@ namespace Com.Taltetix.Weekview {
                     // land in that override, and if the override calls base it would come straight
                     // back here without end. So subclasses call ThresholdClass's own getMaxDate
                     // non-virtually.
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return global::Java.Lang.Object.GetObject<global::Java.Util.Calendar>(JNIEnv.CallObjectMethod(((global::Java.Lang.Object)this).Handle, id_getMaxDate), JniHandleOwnership.TransferLocalRef);
                     else
                         return global::Java.Lang.Object.GetObject<global::Java.Util.Calendar>(JNIEnv.CallNonvirtualObjectMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getMaxDate", "()Ljava/util/Calendar;")), JniHandleOwnership.TransferLocalRef);
@@ -59,7 +59,7 @@ namespace Com.Taltetix.Weekview {
                     // A null Calendar is passed as a null Java reference. Otherwise Java receives
                     // a reference to this same Calendar object; JNI does not copy it.
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setMaxDate_Ljava_util_Calendar_, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setMaxDate", "(Ljava/util/Calendar;)V"), __args);
@@ -130,7 +130,7 @@ namespace Com.Taltetix.Weekview {
                 {
                     // An int result needs no reference handling, so only the dispatch rule applies
                     // here.
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return JNIEnv.CallIntMethod(((global::Java.Lang.Object)this).Handle, id_getMaxHourHeight);
                     else
                         return JNIEnv.CallNonvirtualIntMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getMaxHourHeight", "()I"));
@@ -152,7 +152,7 @@ namespace Com.Taltetix.Weekview {
                     // Nothing here compares the value with MinHourHeight or checks its sign; it
                     // reaches the Java setter as given.
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setMaxHourHeight_I, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setMaxHourHeight", "(I)V"), __args);
@@ -208,7 +208,7 @@ namespace Com.Taltetix.Weekview {
                     // Same dispatch rule as MaxDate: a virtual call only for an exact
                     // ThresholdType, otherwise a non-virtual call so a managed override is not
                     // re-entered.
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return global::Java.Lang.Object.GetObject<global::Java.Util.Calendar>(JNIEnv.CallObjectMethod(((global::Java.Lang.Object)this).Handle, id_getMinDate), JniHandleOwnership.TransferLocalRef);
                     else
                         return global::Java.Lang.Object.GetObject<global::Java.Util.Calendar>(JNIEnv.CallNonvirtualObjectMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getMinDate", "()Ljava/util/Calendar;")), JniHandleOwnership.TransferLocalRef);
@@ -228,7 +228,7 @@ namespace Com.Taltetix.Weekview {
                     JValue* __args = stackalloc JValue[1];
                     // A null Calendar is passed as a null Java reference.
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setMinDate_Ljava_util_Calendar_, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setMinDate", "(Ljava/util/Calendar;)V"), __args);
@@ -279,7 +279,7 @@ namespace Com.Taltetix.Weekview {
 
                 try
                 {
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return JNIEnv.CallIntMethod(((global::Java.Lang.Object)this).Handle, id_getMinHourHeight);
                     else
                         return JNIEnv.CallNonvirtualIntMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getMinHourHeight", "()I"));
@@ -300,7 +300,7 @@ namespace Com.Taltetix.Weekview {
                     // Nothing here compares the value with MaxHourHeight or checks its sign; it is
                     // passed through as given.
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setMinHourHeight_I, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setMinHourHeight", "(I)V"), __args);
@@ -348,7 +348,7 @@ namespace Com.Taltetix.Weekview {
 
                 try
                 {
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return JNIEnv.CallIntMethod(((global::Java.Lang.Object)this).Handle, id_getMinOverlappingMinutes);
                     else
                         return JNIEnv.CallNonvirtualIntMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getMinOverlappingMinutes", "()I"));
@@ -369,7 +369,7 @@ namespace Com.Taltetix.Weekview {
                     // Zero and negative minute counts are not rejected here; the int goes to Java
                     // unchanged.
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setMinOverlappingMinutes_I, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setMinOverlappingMinutes", "(I)V"), __args);
@@ -425,7 +425,7 @@ namespace Com.Taltetix.Weekview {
                 {
                     // The returned local reference is released by GetObject, as with the Calendar
                     // getters.
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return global::Java.Lang.Object.GetObject<global::Com.Taltetix.Weekview.MonthLoader.IMonthChangeListener>(JNIEnv.CallObjectMethod(((global::Java.Lang.Object)this).Handle, id_getMonthChangeListener), JniHandleOwnership.TransferLocalRef);
                     else
                         return global::Java.Lang.Object.GetObject<global::Com.Taltetix.Weekview.MonthLoader.IMonthChangeListener>(JNIEnv.CallNonvirtualObjectMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getMonthChangeListener", "()Lcom/taltetix/weekview/MonthLoader$MonthChangeListener;")), JniHandleOwnership.TransferLocalRef);
@@ -444,7 +444,7 @@ namespace Com.Taltetix.Weekview {
                 {
                     JValue* __args = stackalloc JValue[1];
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setMonthChangeListener_Lcom_taltetix_weekview_MonthLoader_MonthChangeListener_, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setMonthChangeListener", "(Lcom/taltetix/weekview/MonthLoader$MonthChangeListener;)V"), __args);
@@ -496,7 +496,7 @@ namespace Com.Taltetix.Weekview {
 
                 try
                 {
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return JNIEnv.CallIntMethod(((global::Java.Lang.Object)this).Handle, id_getNewEventColor);
                     else
                         return JNIEnv.CallNonvirtualIntMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getNewEventColor", "()I"));
@@ -517,7 +517,7 @@ namespace Com.Taltetix.Weekview {
                     // The int is passed bit for bit; no colour conversion or validation takes
                     // place.
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setNewEventColor_I, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setNewEventColor", "(I)V"), __args);
@@ -571,7 +571,7 @@ namespace Com.Taltetix.Weekview {
                 {
                     // The returned local reference is released by GetObject, as with the Calendar
                     // getters.
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return global::Java.Lang.Object.GetObject<global::Android.Graphics.Drawables.Drawable>(JNIEnv.CallObjectMethod(((global::Java.Lang.Object)this).Handle, id_getNewEventIconDrawable), JniHandleOwnership.TransferLocalRef);
                     else
                         return global::Java.Lang.Object.GetObject<global::Android.Graphics.Drawables.Drawable>(JNIEnv.CallNonvirtualObjectMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getNewEventIconDrawable", "()Landroid/graphics/drawable/Drawable;")), JniHandleOwnership.TransferLocalRef);
@@ -591,7 +591,7 @@ namespace Com.Taltetix.Weekview {
                     JValue* __args = stackalloc JValue[1];
                     // A null drawable is passed as a null Java reference.
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setNewEventIconDrawable_Landroid_graphics_drawable_Drawable_, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setNewEventIconDrawable", "(Landroid/graphics/drawable/Drawable;)V"), __args);
@@ -652,7 +652,7 @@ namespace Com.Taltetix.Weekview {
 
                 try
                 {
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         return JNIEnv.CallIntMethod(((global::Java.Lang.Object)this).Handle, id_getNewEventId);
                     else
                         return JNIEnv.CallNonvirtualIntMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "getNewEventId", "()I"));
@@ -673,7 +673,7 @@ namespace Com.Taltetix.Weekview {
                 {
                     JValue* __args = stackalloc JValue[1];
                     __args[0] = new JValue(value);
-                    if (((global::Java.Lang.Object)this).GetType() == ThresholdType)
+                    if (GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(((global::Java.Lang.Object)this).Handle, id_setNewEventId_I, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(((global::Java.Lang.Object)this).Handle, ThresholdClass, JNIEnv.GetMethodID(ThresholdClass, "setNewEventId", "(I)V"), __args);

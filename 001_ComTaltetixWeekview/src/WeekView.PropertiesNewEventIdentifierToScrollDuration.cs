@@ -26,7 +26,7 @@ namespace Com.Taltetix.Weekview
                 // virtual call is correct. Any other type is a managed subclass, so the call goes
                 // nonvirtually to ThresholdClass. Otherwise the Java side would dispatch back into
                 // the managed override and recurse.
-                if ((object)this.GetType() == ThresholdType)
+                if (this.GetType() == ThresholdType)
                     return Android.Runtime.JNIEnv.GetString(Android.Runtime.JNIEnv.CallObjectMethod(this.Handle, id_getNewEventIdentifier), JniHandleOwnership.TransferLocalRef);
                 else
                     return Android.Runtime.JNIEnv.GetString(Android.Runtime.JNIEnv.CallNonvirtualObjectMethod(this.Handle, this.ThresholdClass, Android.Runtime.JNIEnv.GetMethodID(this.ThresholdClass, "getNewEventIdentifier", "()Ljava/lang/String;")), JniHandleOwnership.TransferLocalRef);
@@ -47,7 +47,7 @@ namespace Com.Taltetix.Weekview
                     __args[0] = new JValue(native_value);
                     // Same dispatch rule as the getter. Only the bound class itself may use the
                     // cached virtual method ID.
-                    if ((object)this.GetType() == ThresholdType)
+                    if (this.GetType() == ThresholdType)
                         JNIEnv.CallVoidMethod(this.Handle, id_setNewEventIdentifier_Ljava_lang_String_, __args);
                     else
                         JNIEnv.CallNonvirtualVoidMethod(this.Handle, this.ThresholdClass, Android.Runtime.JNIEnv.GetMethodID(this.ThresholdClass, "setNewEventIdentifier", "(Ljava/lang/String;)V"), __args);
