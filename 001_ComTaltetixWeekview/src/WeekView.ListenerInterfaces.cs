@@ -63,8 +63,7 @@ namespace Com.Taltetix.Weekview
 				// the wrappers must not take ownership of them or delete them.
 				global::Com.Taltetix.Weekview.WeekView.WeekViewGestureListener __this = global::Java.Lang.Object.GetObject<global::Com.Taltetix.Weekview.WeekView.WeekViewGestureListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				global::Android.Views.ScaleGestureDetector p0 = global::Java.Lang.Object.GetObject<global::Android.Views.ScaleGestureDetector> (native_p0, JniHandleOwnership.DoNotTransfer);
-				bool __ret = __this.OnScaleBegin (p0);
-				return __ret;
+				return __this.OnScaleBegin (p0);
 			}
 #pragma warning restore 0169
 

@@ -240,8 +240,7 @@ namespace Com.Taltetix.Weekview
 				global::Com.Taltetix.Weekview.WeekView.DragListener __this = global::Java.Lang.Object.GetObject<global::Com.Taltetix.Weekview.WeekView.DragListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				global::Android.Views.View p0 = global::Java.Lang.Object.GetObject<global::Android.Views.View> (native_p0, JniHandleOwnership.DoNotTransfer);
 				global::Android.Views.DragEvent p1 = global::Java.Lang.Object.GetObject<global::Android.Views.DragEvent> (native_p1, JniHandleOwnership.DoNotTransfer);
-				bool __ret = __this.OnDrag (p0, p1);
-				return __ret;
+				return __this.OnDrag (p0, p1);
 			}
 #pragma warning restore 0169
 		

@@ -371,8 +371,7 @@ namespace Com.Taltetix.Weekview {
 			Java.Util.Calendar p0 = global::Java.Lang.Object.GetObject<Java.Util.Calendar> (native_p0, JniHandleOwnership.DoNotTransfer);
 			// The result of the possibly overridden managed DateIsValid is returned to Java as its
 			// boolean.
-			bool __ret = __this.DateIsValid (p0);
-			return __ret;
+			return __this.DateIsValid (p0);
 		}
 #pragma warning restore 0169
 
