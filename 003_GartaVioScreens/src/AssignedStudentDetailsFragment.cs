@@ -136,7 +136,7 @@ namespace GartaVio.Screens
                     }
                     if (!GalbeliaService.Instance.IsConnected())
                     {
-                        this.Activity.RunOnUiThread((Action)delegate
+                        this.Activity.RunOnUiThread(delegate
                         {
                             Toast.MakeText(Activity, "You must be on-line to use this feature", ToastLength.Long).Show();
 
@@ -195,7 +195,7 @@ namespace GartaVio.Screens
                         }
                         else
                         {
-                            this.Activity.RunOnUiThread((Action)delegate
+                            this.Activity.RunOnUiThread(delegate
                             {
                                 Toast.MakeText(Activity, "Sorry something went wrong", ToastLength.Short).Show();
                             });
@@ -203,7 +203,7 @@ namespace GartaVio.Screens
                     }
                     catch (Exception err)
                     {
-                        this.Activity.RunOnUiThread((Action)delegate
+                        this.Activity.RunOnUiThread(delegate
                         {
                             Toast.MakeText(Activity, "Sorry something went wrong\r\n" + err.Message, ToastLength.Short).Show();
                         });

@@ -59,7 +59,7 @@ namespace GartaVio.Screens
                 var studs = kvp.Value;
                 SeparatedListAdapter0.AddSection(sectionName, new AssignedStudentListAdapter(Activity, studs));
             }
-            this.ListAdapter = SeparatedListAdapter0 as IListAdapter;
+            this.ListAdapter = SeparatedListAdapter0;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -62,7 +62,7 @@ namespace GartaVio.Screens
                 {
                     var att = _attendanceDates[e.Position];
 
-                    this.Activity.RunOnUiThread((Action)delegate
+                    this.Activity.RunOnUiThread(delegate
                     {
                         // A visit shows its date and time range. An absence shows who was absent,
                         // the reason and who signed.
@@ -111,7 +111,7 @@ namespace GartaVio.Screens
                 }
                 else
                 {
-                    this.Activity.RunOnUiThread((Action)delegate
+                    this.Activity.RunOnUiThread(delegate
                     {
                         new AlertDialog.Builder(Activity).SetTitle("Error").SetMessage(result.Item2).Show();
                     });
@@ -123,13 +123,13 @@ namespace GartaVio.Screens
                 // the generic one.
                 if (GalbeliaService.IsConnectionException(ex))
                 {
-                    this.Activity.RunOnUiThread((Action)delegate
+                    this.Activity.RunOnUiThread(delegate
                     {
                         Toast.MakeText(Activity, "You must be online to use this feature", ToastLength.Long).Show();
                     });
                     return;
                 }
-                this.Activity.RunOnUiThread((Action)delegate
+                this.Activity.RunOnUiThread(delegate
                 {
                     Toast.MakeText(Activity, "Sorry something went wrong", ToastLength.Short).Show();
                 });

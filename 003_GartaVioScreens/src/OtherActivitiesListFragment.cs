@@ -66,7 +66,7 @@ namespace GartaVio.Screens
             // highlight.
             e.View.SetBackgroundColor(Color.LightGray);
 
-			var tmpOtherActivity = (OtherActivity)((OtherActivitiesListAdapter)_listView.Adapter)[e.Position];
+			var tmpOtherActivity = ((OtherActivitiesListAdapter)_listView.Adapter)[e.Position];
 
 			var detailFragment = OtherActivityDetailFragment.OtherActivityDetailFragmentInstance(_student, tmpOtherActivity);
 

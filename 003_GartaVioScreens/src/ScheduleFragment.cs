@@ -132,7 +132,7 @@ namespace GartaVio.Screens
 				// Group size counts the schedules that share this weekday and start time and are
 				// active on this date. For example, three such schedules give "3", and a single
 				// one gives "1".
-				var grpSize = ItemStore.Instance.Schedules.Cast<Schedule>().Count(x => x.DayOfWeek == sched.DayOfWeek && x.StartTime.Hour == sched.StartTime.Hour && x.StartTime.Minute == sched.StartTime.Minute && dos >= x.StartDate && dos <= x.EndDate);
+				var grpSize = ItemStore.Instance.Schedules.Count(x => x.DayOfWeek == sched.DayOfWeek && x.StartTime.Hour == sched.StartTime.Hour && x.StartTime.Minute == sched.StartTime.Minute && dos >= x.StartDate && dos <= x.EndDate);
 				var session = new StdSession
 				{
 					RecNum = -1,

@@ -310,7 +310,7 @@ namespace GartaVio.Screens
                 // The session stores the label of the checked radio button. SetDefaultValues reads
                 // it back as a number from 1 up, so each label must be a number that matches its
                 // position.
-                tmpSession.GroupSize = ((TextView)_mGroupSize.FindViewById<RadioButton>(_mGroupSize.CheckedRadioButtonId)).Text;
+                tmpSession.GroupSize = _mGroupSize.FindViewById<RadioButton>(_mGroupSize.CheckedRadioButtonId).Text;
             };
 
             _mGoalsCell.Click += (sender, args) =>
@@ -1276,7 +1276,7 @@ namespace GartaVio.Screens
             tmpSession.Duration = !string.IsNullOrEmpty(_mDurationStepper.NumberValue) ? Convert.ToInt32(_mDurationStepper.NumberValue) : 0;
             tmpSession.StartTime = new DateTime(tmpSession.DOS.Year, tmpSession.DOS.Month, tmpSession.DOS.Day, tmpSession.StartTime.Hour, tmpSession.StartTime.Minute, 0);
             tmpSession.EndTime = tmpSession.StartTime.AddMinutes(tmpSession.Duration);
-            tmpSession.GroupSize = ((TextView)_mGroupSize.FindViewById<RadioButton>(_mGroupSize.CheckedRadioButtonId)).Text;
+            tmpSession.GroupSize = _mGroupSize.FindViewById<RadioButton>(_mGroupSize.CheckedRadioButtonId).Text;
         }
 
         /// <summary>

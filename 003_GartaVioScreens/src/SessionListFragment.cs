@@ -490,10 +490,10 @@ namespace GartaVio.Screens
                 else
                 {
                     //Reset to default
-                    sessionCellHolder.DOS.SetTextColor(new Android.Graphics.Color((int)defaultTextColor));
-                    sessionCellHolder.SName.SetTextColor(new Android.Graphics.Color((int)defaultTextColor));
-                    sessionCellHolder.StartTime.SetTextColor(new Android.Graphics.Color((int)defaultTextColor));
-                    sessionCellHolder.EndTime.SetTextColor(new Android.Graphics.Color((int)defaultTextColor));
+                    sessionCellHolder.DOS.SetTextColor(defaultTextColor);
+                    sessionCellHolder.SName.SetTextColor(defaultTextColor);
+                    sessionCellHolder.StartTime.SetTextColor(defaultTextColor);
+                    sessionCellHolder.EndTime.SetTextColor(defaultTextColor);
                     sessionCellHolder.ErrorCount.Visibility = ViewStates.Invisible;
 
                     
@@ -503,10 +503,10 @@ namespace GartaVio.Screens
             else
             {
                 //Reset to default
-                sessionCellHolder.DOS.SetTextColor(new Android.Graphics.Color((int)defaultTextColor));
-                sessionCellHolder.SName.SetTextColor(new Android.Graphics.Color((int)defaultTextColor));
-                sessionCellHolder.StartTime.SetTextColor(new Android.Graphics.Color((int)defaultTextColor));
-                sessionCellHolder.EndTime.SetTextColor(new Android.Graphics.Color((int)defaultTextColor));
+                sessionCellHolder.DOS.SetTextColor(defaultTextColor);
+                sessionCellHolder.SName.SetTextColor(defaultTextColor);
+                sessionCellHolder.StartTime.SetTextColor(defaultTextColor);
+                sessionCellHolder.EndTime.SetTextColor(defaultTextColor);
                 sessionCellHolder.ErrorCount.Visibility = ViewStates.Invisible;
             }
 

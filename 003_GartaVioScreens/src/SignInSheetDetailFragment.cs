@@ -679,7 +679,7 @@ namespace GartaVio.Screens
                                     Phone = signee.Phone
                                 },
                                 tmpSignInSheet.RecNum.ToString(), "",
-                                Convert.ToInt32("2"), ItemStore.Instance);
+                                2, ItemStore.Instance);
 
                         // Item1 tells whether the request succeeded. On failure Item2 carries the
                         // message shown to the user.

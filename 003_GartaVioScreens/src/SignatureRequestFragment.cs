@@ -349,7 +349,7 @@ namespace GartaVio.Screens
                         d.SetTitle(_mSignatureRequestManager.RecType == "3" ? "Warning!!!" : "Question")
                             .SetMessage("We have found record(s) that resemble the record you are updating")
                             .SetPositiveButton("Continue Search", (s, e) => { })
-                            .SetNegativeButton("No Match", (s, e) => { ((ViewGroup)_mNewContactArea).Visibility = ViewStates.Gone; _mPotentialMatchesArea.Visibility = ViewStates.Visible; _mSendRequest.Visibility = ViewStates.Gone; _mExistingContactArea.Visibility = ViewStates.Gone;
+                            .SetNegativeButton("No Match", (s, e) => { _mNewContactArea.Visibility = ViewStates.Gone; _mPotentialMatchesArea.Visibility = ViewStates.Visible; _mSendRequest.Visibility = ViewStates.Gone; _mExistingContactArea.Visibility = ViewStates.Gone;
                                 _mPotentialMatches.Adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleListItem1, _potentialMatches.Select(x => x.FirstName + " " + x.LastName+formatEmail(x)).ToArray());
                             })
                             .SetCancelable(true)

@@ -235,7 +235,7 @@ namespace GartaVio.Screens
                 }
                 
                 // The offer is sent by the session's record number, which the base model holds.
-                var target = new { SessionID = ((YMModelBase)absenceSession).RecNum };
+                var target = new { SessionID = absenceSession.RecNum };
                 bool result = await GalbeliaService.Instance.SendSubstituteOffer(target);
                 AndHUD.Shared.Dismiss();
                 if (result)
