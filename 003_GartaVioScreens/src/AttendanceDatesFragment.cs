@@ -92,8 +92,8 @@ namespace GartaVio.Screens
         public override async void OnActivityResult(int requestCode, int resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
-            // -1 is Android's Result.Ok. A cancelled or failed signature does nothing.
-            if (resultCode != -1)
+            // A cancelled or failed signature does nothing.
+            if (resultCode != (int)Result.Ok)
             {
                 return;
             }

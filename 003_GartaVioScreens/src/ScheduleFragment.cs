@@ -169,7 +169,7 @@ namespace GartaVio.Screens
 				else//service rendered
 				{
 					var srDetailFragment = ServicedSessionDetailFragment.ServicedSessionDetailFragmentInstance(session, mandate);
-					((MainActivity)Activity).PushFragment(srDetailFragment, true, "servicedSessionTag");
+					((MainActivity)Activity).PushFragment(srDetailFragment, true, ServicedSessionDetailFragment.ServicedSessionFragmentTag);
 				}
 
 			}

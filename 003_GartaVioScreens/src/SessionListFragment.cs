@@ -110,7 +110,7 @@ namespace GartaVio.Screens
 
                 //Push absenteefrogment
                 var servicedSessionDetailFragment = ServicedSessionDetailFragment.ServicedSessionDetailFragmentInstance(session, _student, _InvoiceMode);
-                ((MainActivity)this.Activity).PushFragment(servicedSessionDetailFragment, true, "servicedSessionTag");
+                ((MainActivity)this.Activity).PushFragment(servicedSessionDetailFragment, true, ServicedSessionDetailFragment.ServicedSessionFragmentTag);
 
             }
         }
@@ -212,7 +212,7 @@ namespace GartaVio.Screens
 
                 //Push absenteefrogment
                 var servicedSessionDetailFragment = ServicedSessionDetailFragment.ServicedSessionDetailFragmentInstance(session, _student, _InvoiceMode);
-                ((MainActivity)this.Activity).PushFragment(servicedSessionDetailFragment, true, "servicedSessionTag");
+                ((MainActivity)this.Activity).PushFragment(servicedSessionDetailFragment, true, ServicedSessionDetailFragment.ServicedSessionFragmentTag);
 
                 return true;
             }
@@ -246,7 +246,7 @@ namespace GartaVio.Screens
                     else
                     {
                         var servicedSessionDetailFragment = ServicedSessionDetailFragment.ServicedSessionDetailFragmentInstance(session, _student, _InvoiceMode);
-                        ((MainActivity)this.Activity).PushFragment(servicedSessionDetailFragment, true, "servicedSessionTag");
+                        ((MainActivity)this.Activity).PushFragment(servicedSessionDetailFragment, true, ServicedSessionDetailFragment.ServicedSessionFragmentTag);
                     }
                 }
                 else
