@@ -185,15 +185,12 @@ namespace GartaVio.Screens
         /// </summary>
         public static AttendanceRecordsListFragment NewInstance(AttendancePeriod[] attendancePeriods, AttendanceSheet[] attendanceRecords, AttendancePeriod period)
         {
-            var listFragment = 
-                new AttendanceRecordsListFragment
+            return new AttendanceRecordsListFragment
                     {
                         _attendancePeriods = attendancePeriods,
                         _attendanceRecords = attendanceRecords,
                         _selectedPeriod = period
                     };
-
-            return listFragment;
         }
 
         private class AttendanceSheetAdapter : BaseAdapter<AttendanceSheet>

@@ -496,7 +496,7 @@ namespace GartaVio.Screens
         {
             var title = _titles.SelectedItemPosition >= 0 ? _filteredTitles[_titles.SelectedItemPosition] : null;
 
-            ContactStudent result = new ContactStudent
+            return new ContactStudent
             {
                 FirstName = _firstName.Text,
                 LastName = _lastName.Text,
@@ -504,8 +504,6 @@ namespace GartaVio.Screens
                 Title = title?.Title ?? "",
                 TitleID = title?.TitleID ?? 0,
             };
-
-            return result;
         }
 
         void FilterTitles()

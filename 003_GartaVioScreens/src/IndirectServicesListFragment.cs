@@ -85,13 +85,12 @@ namespace GartaVio.Screens
         /// </summary>
         public static IndirectServicesListFragment IndirectServicesListFragmentInstance(Student student, bool invoiceMode = false)
         {
-            var instance = new IndirectServicesListFragment()
+            return new IndirectServicesListFragment()
             {
                 _student = student,
                 _indirectServicesManager= invoiceMode ? InvoiceManager.Instance.IndirectSessionsManager : ItemStore.Instance.IndirectServicesManager,
                 _invoiceMode = invoiceMode
             };
-            return instance;
         }
         private class IndirectServicesListAdapter: BaseAdapter<IndirectService>
         {

@@ -296,8 +296,7 @@ namespace GartaVio.Screens
             }
 
 
-            LogRecordDetailsFragment fragment = new LogRecordDetailsFragment() { _tmpLogRecord = logRecord.Copy(), _logsManager = manager, _invoiceMode = invoiceMode };
-            return fragment;
+            return new LogRecordDetailsFragment() { _tmpLogRecord = logRecord.Copy(), _logsManager = manager, _invoiceMode = invoiceMode };
         }
 
         /// <summary>

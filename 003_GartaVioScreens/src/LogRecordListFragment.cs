@@ -127,8 +127,7 @@ namespace GartaVio.Screens
         {
 
 
-            LogRecordListFragment fragment = new LogRecordListFragment() { _logType = logType, _student = student };
-            return fragment;
+            return new LogRecordListFragment() { _logType = logType, _student = student };
         }
 
         private class LogRecordsListAdapter : BaseAdapter<BelneLin.BL.Models.LogRecord>

@@ -147,9 +147,7 @@ namespace GartaVio.Screens
 
 		public static OtherActivitiesListFragment OtherActivitiesListFragmentInstance(BelneLin.BL.Models.Student student)
 		{
-			var newFragment = new OtherActivitiesListFragment { _student = student };
-
-			return newFragment;
+			return new OtherActivitiesListFragment { _student = student };
 		}
 
     }

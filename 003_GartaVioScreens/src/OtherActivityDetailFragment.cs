@@ -506,14 +506,13 @@ namespace GartaVio.Screens
 		                                                                              BelneLin.BL.Models.OtherActivity otherActivity,
 		                                                                              bool invoiceMode = false)
 		{
-			var newFragment = new OtherActivityDetailFragment
+			return new OtherActivityDetailFragment
 			                    {
 				                    _student = student,
 				                    tmpOtherActivity = otherActivity.Copy(),
 				                    _otherActivitiesManager = invoiceMode ? new OtherActivitiesManager(false, true) : ItemStore.Instance.OtherActivitiesManager,
 				                    _invoiceMode = invoiceMode
 			                    };
-			return newFragment;
 		}
     }
 }

@@ -36,9 +36,7 @@ namespace GartaVio.Screens
 
         public static PdfViewerFragment NewInstance(byte[] pdf)
         {
-            var newFragment = new PdfViewerFragment{pdf = pdf};
-
-            return newFragment;
+            return new PdfViewerFragment{pdf = pdf};
         }
 
 	}

@@ -337,10 +337,7 @@ namespace GartaVio.Screens
         {
             // Invoice mode reads sessions through InvoiceManager's SessionsManager and also turns
             // on error highlighting in the row adapter.
-            var frag = new SessionListFragment { _student = student, _site = site, _InvoiceMode = invoiceMode, _sessionsManager = invoiceMode ? BelneLin.BL.Managers.InvoiceManager.Instance.SessionsManager : BelneLin.Data.ItemStore.Instance.SessionsManager };
-
-
-            return frag;
+            return new SessionListFragment { _student = student, _site = site, _InvoiceMode = invoiceMode, _sessionsManager = invoiceMode ? BelneLin.BL.Managers.InvoiceManager.Instance.SessionsManager : BelneLin.Data.ItemStore.Instance.SessionsManager };
         }
     }
 

@@ -153,8 +153,7 @@ namespace GartaVio
         /// </summary>
         public static NonMakeupJustificationFragment NewInstance(InvoicePWErr pwErr)
         {
-            var justificationFragment = new NonMakeupJustificationFragment() { _pwErr = pwErr };
-            return justificationFragment;
+            return new NonMakeupJustificationFragment() { _pwErr = pwErr };
         }
     }
 }

@@ -290,8 +290,7 @@ namespace GartaVio.Screens
         /// </summary>
         public static SubstitutionOfferFormFragment NewInstance(Student stud)
         {
-            var subOfferForm = new SubstitutionOfferFormFragment() { stud = stud };
-            return subOfferForm;
+            return new SubstitutionOfferFormFragment() { stud = stud };
         }
     }
 }
