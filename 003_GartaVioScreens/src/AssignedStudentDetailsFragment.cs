@@ -263,9 +263,9 @@ namespace GartaVio.Screens
 
         public static AssignedStudentDetailsFragment NewInstance(AssignedStudent stud)
         {
-            var Fragment = new AssignedStudentDetailsFragment();
-            Fragment._student = stud;
-            return Fragment;
+            var fragment = new AssignedStudentDetailsFragment();
+            fragment._student = stud;
+            return fragment;
         }
     }
 }

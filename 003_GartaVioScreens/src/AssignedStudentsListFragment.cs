@@ -35,7 +35,7 @@ namespace GartaVio.Screens
 
         private void LoadData()
         {
-            var SeparatedListAdapter0 = new SeparatedListAdapter(Activity, Resource.Layout.list_item_header);
+            var adapter = new SeparatedListAdapter(Activity, Resource.Layout.list_item_header);
             // Accepted cases ("2") are filtered out, so the "Accepted" case in the switch below is
             // never hit. Sections are ordered by status string descending, for example "5", then
             // "3", then any other status.
@@ -57,9 +57,9 @@ namespace GartaVio.Screens
                         break;
                 }
                 var studs = kvp.Value;
-                SeparatedListAdapter0.AddSection(sectionName, new AssignedStudentListAdapter(Activity, studs));
+                adapter.AddSection(sectionName, new AssignedStudentListAdapter(Activity, studs));
             }
-            this.ListAdapter = SeparatedListAdapter0;
+            this.ListAdapter = adapter;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -116,9 +116,9 @@ namespace GartaVio.Screens
 
         public static AssignedStudentsListFragment NewInstance(AssignedStudent[] students)
         {
-            var Fragment = new AssignedStudentsListFragment();
-            Fragment._studs = students;
-            return Fragment;
+            var fragment = new AssignedStudentsListFragment();
+            fragment._studs = students;
+            return fragment;
         }
     }
 }

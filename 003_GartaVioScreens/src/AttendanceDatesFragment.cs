@@ -66,8 +66,8 @@ namespace GartaVio.Screens
                     {
                         // A visit shows its date and time range. An absence shows who was absent,
                         // the reason and who signed.
-                        string s = att.Visit ? att.DOS + " - " + att.StartTime + "-" + att.EndTime : att.DOS + "\r\nAbsentee:" + att.Absentee + "\r\nReason:" + att.AbsenceReason + "\r\nAs per:" + att.Signee;
-                        Toast.MakeText(this.Activity, s, ToastLength.Short).Show();
+                        string message = att.Visit ? att.DOS + " - " + att.StartTime + "-" + att.EndTime : att.DOS + "\r\nAbsentee:" + att.Absentee + "\r\nReason:" + att.AbsenceReason + "\r\nAs per:" + att.Signee;
+                        Toast.MakeText(this.Activity, message, ToastLength.Short).Show();
                     });
                 }
             };

@@ -123,8 +123,8 @@ namespace GartaVio.Screens
             // selects it.
             _serviceOptions = ItemStore.Instance.IndirectServicesManager.ServiceOptions.Prepend(new PickerOption { OptionID = "", DisplayText = "Select an Options" }).ToArray();
 
-            var _serviceOptionsText = _serviceOptions.Select(x => x.DisplayText).ToArray();
-            _mServiceTypeSpinner.Adapter = new ArrayAdapter<string>(this.Activity, global::Android.Resource.Layout.SimpleDropDownItem1Line, _serviceOptionsText);
+            var serviceOptionsText = _serviceOptions.Select(x => x.DisplayText).ToArray();
+            _mServiceTypeSpinner.Adapter = new ArrayAdapter<string>(this.Activity, global::Android.Resource.Layout.SimpleDropDownItem1Line, serviceOptionsText);
             _mServiceTypeSpinner.ItemSelected += (sender, args) =>
             {
                 var selectedService = _serviceOptions[args.Position];

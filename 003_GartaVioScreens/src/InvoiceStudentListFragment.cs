@@ -64,7 +64,7 @@ namespace GartaVio.Screens
 
             var finalizeButton = view.FindViewById<Button>(resource: Resource.Id.mFinalize);
             var submitAllButton = view.FindViewById<Button>(resource: Resource.Id.mSubmitAll);
-            EventHandler finalizeHandler = async (a, b) =>
+            EventHandler finalizeHandler = async (sender, args) =>
             {
                 // Finalize and Submit All share this handler. Both queue every student currently
                 // loaded, and the shared lists are reset first so a previous run's students and
@@ -465,7 +465,7 @@ namespace GartaVio.Screens
                 // built whenever the student array changes.
                 if (finalizeHandlers[position] == null)
                 {
-                    finalizeHandlers[position] = async (a, b) =>
+                    finalizeHandlers[position] = async (sender, args) =>
                     {
                         // Finalized but not yet invoiced rows open the signing screen. Rows not
                         // yet finalized go through the finalize confirmation.

@@ -71,12 +71,12 @@ namespace GartaVio.Screens
             this.RetainInstance = true;
             View view = inflater.Inflate(Resource.Layout.LogRecordDetails, container, false);
 
-            Toolbar t = view.FindViewById<Toolbar>(Resource.Id.toolbar);
-            t.InflateMenu(Resource.Menu.logrecord);
+            Toolbar toolbar = view.FindViewById<Toolbar>(Resource.Id.toolbar);
+            toolbar.InflateMenu(Resource.Menu.logrecord);
             // Delete is offered only for a record that already has an ID. A new record has none,
             // so there is nothing to delete yet.
-            t.Menu.FindItem(Resource.Id.delete_item).SetVisible(_tmpLogRecord.ID > 0);
-            t.MenuItemClick += Toolbar_MenuItemClick;
+            toolbar.Menu.FindItem(Resource.Id.delete_item).SetVisible(_tmpLogRecord.ID > 0);
+            toolbar.MenuItemClick += Toolbar_MenuItemClick;
                         
 
 
@@ -162,14 +162,14 @@ namespace GartaVio.Screens
                     }
                     else
                     {
-                        AlertDialog.Builder _confirmAttent = new AlertDialog.Builder(this.Activity);
-                        _confirmAttent.SetCancelable(true);
-                        _confirmAttent.SetTitle("Error");
-                        _confirmAttent.SetMessage(x.Result.Item2);
-                        _confirmAttent.SetPositiveButton("OK", (s, args) =>
+                        AlertDialog.Builder errorAlert = new AlertDialog.Builder(this.Activity);
+                        errorAlert.SetCancelable(true);
+                        errorAlert.SetTitle("Error");
+                        errorAlert.SetMessage(x.Result.Item2);
+                        errorAlert.SetPositiveButton("OK", (s, args) =>
                         {
                         });
-                        _confirmAttent.Show();
+                        errorAlert.Show();
                         return;
                     }
                 }, TaskScheduler.FromCurrentSynchronizationContext());
@@ -307,18 +307,18 @@ namespace GartaVio.Screens
         {
             if (_unsavedChanges)
             {
-                AlertDialog.Builder eError = new AlertDialog.Builder(this.Activity);
-                eError.SetTitle("Unsaved Changes");
-                eError.SetMessage("Are you sure you want to leave this record?");
-                eError.SetPositiveButton("YES", (sender, args) =>
+                AlertDialog.Builder leaveAlert = new AlertDialog.Builder(this.Activity);
+                leaveAlert.SetTitle("Unsaved Changes");
+                leaveAlert.SetMessage("Are you sure you want to leave this record?");
+                leaveAlert.SetPositiveButton("YES", (sender, args) =>
                 {
                     ((MainActivity)Activity).PopFragment(null);
                 });
-                eError.SetNegativeButton("Cancel", (sender, args) =>
+                leaveAlert.SetNegativeButton("Cancel", (sender, args) =>
                 {
                     return;
                 });
-                eError.Show();
+                leaveAlert.Show();
             }
             else
             {

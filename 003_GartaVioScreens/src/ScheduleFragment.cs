@@ -232,18 +232,18 @@ namespace GartaVio.Screens
 					// Each event gets its own clone so that start and end calendars do not share
 					// state. The hour and minute are set before the date, and seconds and
 					// milliseconds keep whatever the base instance had.
-					var c1 = (Java.Util.Calendar)calendar.Clone();
-					c1.Set(Java.Util.CalendarField.HourOfDay, item.StartTime.Hour);
-					c1.Set(Java.Util.CalendarField.Minute, item.StartTime.Minute);
-					c1.Set(Java.Util.CalendarField.Year, tmpDay.Year);
-					c1.Set(Java.Util.CalendarField.Month, tmpDay.Month - 1);
-					c1.Set(Java.Util.CalendarField.DayOfMonth, tmpDay.Day);
-					var c2 = (Java.Util.Calendar)calendar.Clone();
-					c2.Set(Java.Util.CalendarField.HourOfDay, item.EndTime.Hour);
-					c2.Set(Java.Util.CalendarField.Minute, item.EndTime.Minute);
-					c2.Set(Java.Util.CalendarField.Year, tmpDay.Year);
-					c2.Set(Java.Util.CalendarField.Month, tmpDay.Month - 1);
-					c2.Set(Java.Util.CalendarField.DayOfMonth, tmpDay.Day);
+					var start = (Java.Util.Calendar)calendar.Clone();
+					start.Set(Java.Util.CalendarField.HourOfDay, item.StartTime.Hour);
+					start.Set(Java.Util.CalendarField.Minute, item.StartTime.Minute);
+					start.Set(Java.Util.CalendarField.Year, tmpDay.Year);
+					start.Set(Java.Util.CalendarField.Month, tmpDay.Month - 1);
+					start.Set(Java.Util.CalendarField.DayOfMonth, tmpDay.Day);
+					var end = (Java.Util.Calendar)calendar.Clone();
+					end.Set(Java.Util.CalendarField.HourOfDay, item.EndTime.Hour);
+					end.Set(Java.Util.CalendarField.Minute, item.EndTime.Minute);
+					end.Set(Java.Util.CalendarField.Year, tmpDay.Year);
+					end.Set(Java.Util.CalendarField.Month, tmpDay.Month - 1);
+					end.Set(Java.Util.CalendarField.DayOfMonth, tmpDay.Day);
 					var studID = DisplayEmpInfo ? item.EmpID : item.StdID;
 					var studName = DisplayEmpInfo ? item.EName : item.SName;
 					// An event matching a logged session is shown grey, and every other event gets
@@ -255,8 +255,8 @@ namespace GartaVio.Screens
 						Name = $"{studName} {item.StartTime.ToShortTimeString()}",
 						Location = item.SiteName,
 						AllDay = false,
-						StartTime = c1,
-						EndTime = c2,
+						StartTime = start,
+						EndTime = end,
 						Color = sessionKeys.Contains(!(item.ServiceType.IsIn(multipleSessionsPerDayAllowed)) ? $"{item.StdID}{tmpDay.ToShortDateString()}" : $"{ item.StdID}{ tmpDay.ToShortDateString()}{ item.StartTime.Hour}{ item.StartTime.Minute}") ?
 							Android.Graphics.Color.Gray : GetColorForStud(studID)
 					});

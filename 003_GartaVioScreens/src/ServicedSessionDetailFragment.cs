@@ -602,8 +602,8 @@ namespace GartaVio.Screens
             var intent = new Intent(Activity, typeof(SignatureActivity));
             // SignSession has just called SerializeSession, so EndTime here is the start time plus
             // the duration.
-            var str = $"Session for {tmpSession.StudentName} on {tmpSession.strDOS} from {tmpSession.StartTime.ToShortTimeString()}-{tmpSession.EndTime.ToShortTimeString()}";
-            intent.PutExtra(SignatureFragment.ExtraDisplayText, str);
+            var displayText = $"Session for {tmpSession.StudentName} on {tmpSession.strDOS} from {tmpSession.StartTime.ToShortTimeString()}-{tmpSession.EndTime.ToShortTimeString()}";
+            intent.PutExtra(SignatureFragment.ExtraDisplayText, displayText);
             intent.PutExtra(SignatureFragment.ExtraSignature, tmpSession.Signature);
             // An empty title is sent when one is already set, and the signature screen then skips
             // asking for it.
@@ -1197,10 +1197,10 @@ namespace GartaVio.Screens
         {
             // If the lookup fails, the error is logged and the list is left empty, so the spinner
             // still shows its placeholder.
-            IEnumerable<StdSession> tmpArr = null;
+            IEnumerable<StdSession> absences = null;
             try
             {
-                tmpArr = ItemStore.Instance.SessionsManager.GetAbsencesForMakeup(tmpSession);
+                absences = ItemStore.Instance.SessionsManager.GetAbsencesForMakeup(tmpSession);
             }
             catch (Exception e)
             {
@@ -1211,13 +1211,13 @@ namespace GartaVio.Screens
                 properties.Add("OfflineMode", Settings.OfflineMode.ToString());
 
                 Crashes.TrackError(e, properties);
-                tmpArr = new StdSession[] { };
+                absences = new StdSession[] { };
             }
             // _absenceSessions and the adapter labels both start with a placeholder, so positions
             // in the spinner line up with entries in the array.
-            _absenceSessions =  tmpArr.Prepend(new StdSession { DOS = DateTime.MinValue }).ToArray();
+            _absenceSessions =  absences.Prepend(new StdSession { DOS = DateTime.MinValue }).ToArray();
             _mAbsenceDate.Adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleSpinnerItem,
-                                      tmpArr.Select(x => x.DOS.ToShortDateString() + " (" + x.MissedTime + " minutes)").Prepend("Select absence").ToArray());
+                                      absences.Select(x => x.DOS.ToShortDateString() + " (" + x.MissedTime + " minutes)").Prepend("Select absence").ToArray());
         }
 
         private void UpdateMakeupReasons()
@@ -1318,7 +1318,7 @@ namespace GartaVio.Screens
             // UpdateParentAbsence can tell which absence the session was linked to before editing.
             // A new record (ID 0) opens in edit mode, and passing a student locks the student
             // spinner.
-            var returnVal = new ServicedSessionDetailFragment
+            var fragment = new ServicedSessionDetailFragment
             {
                 orgSession = session,
                 tmpSession = session.Copy(),
@@ -1338,12 +1338,12 @@ namespace GartaVio.Screens
                 var foundStd = ItemStore.Instance.GetStudents().FirstOrDefault(x => x.StdID == session.StdID && x.ServiceType == session.ServiceType && ((x.NSiteID == session.NSiteID || session.NSiteID == 2936)) && Convert.ToDateTime(x.ServiceBegin) <= session.DOS && Convert.ToDateTime(x.ServiceEnd) >= session.DOS);
                 if (foundStd != null)
                 {
-                    returnVal._student = foundStd;
-                    returnVal._studLocked = true;
+                    fragment._student = foundStd;
+                    fragment._studLocked = true;
                 }
             }
 
-            return returnVal;
+            return fragment;
         }
 
 

@@ -150,11 +150,11 @@ namespace GartaVio.Screens
 
                     // The picker always opens on today, not on the session's current DOS.
                     // DatePickerDialog months are zero-based, so for example March is passed as 2.
-                    Android.App.DatePickerDialog d = new Android.App.DatePickerDialog(Activity, OnDOSSet, DateTime.Today.Year, DateTime.Today.Month - 1, DateTime.Today.Day);
+                    Android.App.DatePickerDialog datePicker = new Android.App.DatePickerDialog(Activity, OnDOSSet, DateTime.Today.Year, DateTime.Today.Month - 1, DateTime.Today.Day);
                     // This is reset each time the picker opens. OnDOSSet then acts only on the
                     // first date-set callback per dialog and ignores any repeat.
                     _datePickerShown = false;
-                    d.Show();
+                    datePicker.Show();
                 };
 
                 //display errors if in invoice mode
@@ -177,14 +177,14 @@ namespace GartaVio.Screens
                     ((MainActivity)Activity).PopFragment();
                 }).SetCancelable(true).Show();
 
-                var p = new Dictionary<string, string>()
+                var properties = new Dictionary<string, string>()
             {
                 {"UserID", Settings.EmpID.ToString()},
                 {"RecordID",  tmpSession.RecNum.ToString()},
                 {"Action", "Loading Absence session screen"},
                 {"OfflineMode", Settings.OfflineMode.ToString()}
             };
-                Crashes.TrackError(e, p);
+                Crashes.TrackError(e, properties);
                 return inflater.Inflate(Resource.Layout.fragment_absent_session_display, container, false);
             }
         }
@@ -204,8 +204,8 @@ namespace GartaVio.Screens
                         var validationResult = _sessionsManager.ValidateSession(tmpSession);
                         if (!string.IsNullOrEmpty(validationResult.Item2))
                         {
-                            AlertDialog.Builder magr = new AlertDialog.Builder(Activity);
-                            magr.SetTitle("Error").SetMessage(validationResult.Item2).SetCancelable(true).Show();
+                            AlertDialog.Builder errMsg = new AlertDialog.Builder(Activity);
+                            errMsg.SetTitle("Error").SetMessage(validationResult.Item2).SetCancelable(true).Show();
                             break;
                         }
                         // The screen is popped only when the save returns true. A "NonCritError"
@@ -299,14 +299,14 @@ namespace GartaVio.Screens
             {
                 AndHUD.Shared.Dismiss();
                 Activity.RunOnUiThread(() => Toast.MakeText(Activity, "Sorry an error has occurred.", ToastLength.Long).Show());
-                var p = new Dictionary<string, string>()
+                var properties = new Dictionary<string, string>()
                 {
                     {"UserID", Settings.EmpID.ToString()},
                     {"RecordID",  tmpSession.RecNum.ToString()},
                     {"Action", "Deleting Absence"},
                     {"OfflineMode", Settings.OfflineMode.ToString()}
                 };
-                Crashes.TrackError(e, p);
+                Crashes.TrackError(e, properties);
 
             }
         }
@@ -509,8 +509,8 @@ namespace GartaVio.Screens
                         var validationResult = _sessionsManager.ValidateSession(tmpSession);
                         if (!string.IsNullOrEmpty(validationResult.Item2))
                         {
-                            AlertDialog.Builder magr = new AlertDialog.Builder(Activity);
-                            magr.SetTitle("Error").SetMessage(validationResult.Item2).SetCancelable(true).Show();
+                            AlertDialog.Builder errMsg = new AlertDialog.Builder(Activity);
+                            errMsg.SetTitle("Error").SetMessage(validationResult.Item2).SetCancelable(true).Show();
                             return true;
                         }
                         SaveSession(true).ContinueWith(result => { if (result.Result) ((MainActivity)Activity).PopFragment(); }, TaskScheduler.FromCurrentSynchronizationContext());
@@ -772,13 +772,13 @@ namespace GartaVio.Screens
             // session without a student leaves _student null until the spinner picks one.
             if (student == null && session.ID > 0)
             {
-                var s = ItemStore.Instance.GetStudents().FirstOrDefault(x => x.StdID == session.StdID
+                var foundStd = ItemStore.Instance.GetStudents().FirstOrDefault(x => x.StdID == session.StdID
                                                                              && x.ServiceType == session.ServiceType
                                                                              && x.SiteID == session.SiteID
                                                                              && Convert.ToDateTime(x.ServiceBegin) <= session.DOS && Convert.ToDateTime(x.ServiceEnd) >= session.DOS);
-                if (s != null)
+                if (foundStd != null)
                 {
-                    fragment._student = s;
+                    fragment._student = foundStd;
                     fragment._studLocked = true;
                 }
             }

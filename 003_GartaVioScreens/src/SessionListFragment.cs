@@ -164,13 +164,13 @@ namespace GartaVio.Screens
             catch (Exception ex)
             {
                 //Send result to appcenter
-                var m = new Dictionary<string, string>();
+                var properties = new Dictionary<string, string>();
                 // Errors are logged with the user, site and student so the failed load can be
                 // traced; the list keeps its previous adapter.
-                m.Add("UserID", BelneLin.Helpers.Settings.EmpID.ToString());
-                m.Add("Details", "Site: " + _site?.SiteID + " Student: " + _student?.StdID);
-                m.Add("Action", $"Loading Session list");
-                Crashes.TrackError(ex, m);
+                properties.Add("UserID", BelneLin.Helpers.Settings.EmpID.ToString());
+                properties.Add("Details", "Site: " + _site?.SiteID + " Student: " + _student?.StdID);
+                properties.Add("Action", $"Loading Session list");
+                Crashes.TrackError(ex, properties);
 
                 //Display toast
                 Activity.RunOnUiThread(() => { Toast.MakeText(Activity, $"Sorry there was a problem loading the list of sessions", ToastLength.Short).Show(); });

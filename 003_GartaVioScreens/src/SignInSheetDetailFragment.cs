@@ -206,14 +206,14 @@ namespace GartaVio.Screens
             {
                 // Spinner positions match _signeeContacts indexes, because UpdateSignees builds
                 // the adapter from that same array.
-                var _signee = _signeeContacts[args.Position];
+                var signee = _signeeContacts[args.Position];
 
                 // Row 0 is the placeholder whose FirstName is DefaultSignerTitle. Choosing it
                 // clears SignerID, so no signer is set.
-                if (_signee?.FirstName?.Trim() == DefaultSignerTitle)
+                if (signee?.FirstName?.Trim() == DefaultSignerTitle)
                     tmpSignInSheet.SignerID = "";
                 else
-                    tmpSignInSheet.SignerID = _signee.ContactID;
+                    tmpSignInSheet.SignerID = signee.ContactID;
             });
             
             _signatureContacts.Click += (async (s, e) =>
@@ -250,14 +250,14 @@ namespace GartaVio.Screens
 
                         await contactsHelper.LoadData();
 
-                        ContactsFragment c = await ContactsFragment.NewInstance(
+                        ContactsFragment contactsFragment = await ContactsFragment.NewInstance(
                             ItemStore.Instance,
                             contactsHelper, "", tmpSignInSheet.NSiteID, true,
                             true, true);
 
                         AndHUD.Shared.ShowSuccess(Activity);
 
-                        ((MainActivity)Activity).PushFragment(c);
+                        ((MainActivity)Activity).PushFragment(contactsFragment);
                     }
                     else
                     {
@@ -584,9 +584,9 @@ namespace GartaVio.Screens
             // asking the user.
             if (!string.IsNullOrEmpty(tmpSignInSheet.EmpSig) && !string.IsNullOrEmpty(tmpSignInSheet.RepSig))
             {
-                var yes = await this.SaveSignInSheet();
+                var saved = await this.SaveSignInSheet();
 
-                if(yes)
+                if(saved)
                     ((MainActivity)Activity).PopFragment();
             }
         }

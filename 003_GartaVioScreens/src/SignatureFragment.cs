@@ -236,7 +236,7 @@ namespace GartaVio.Screens
                 {
                     AndHUD.Shared.Show(Activity, maskType: MaskType.Black);
 
-                    var obj = new
+                    var parameters = new
                     {
                         webId = Settings.WebID,
                         signatureId = Arguments.GetString(ExtraSignatureID),
@@ -245,7 +245,7 @@ namespace GartaVio.Screens
 
                     // Fetches the stored image for a signature that was only available as the
                     // "Placeholder" marker; the response data is base64 image bytes.
-                    var response = await GalbeliaService.Instance.PostWrappedItem("/GetSignature", obj);
+                    var response = await GalbeliaService.Instance.PostWrappedItem("/GetSignature", parameters);
                     if (response.Status == "Success")
                     {
                         var image = BitmapFactory.DecodeStream(new System.IO.MemoryStream(Convert.FromBase64String(response.Data.ToString())));

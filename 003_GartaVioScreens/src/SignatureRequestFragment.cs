@@ -308,8 +308,8 @@ namespace GartaVio.Screens
             var validate = check.Item1.Count == 0 ? "Valid" : check.Item2;
             if (validate != "Valid")
             {
-                var d = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
-                d.SetTitle("Error")
+                var dialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
+                dialog.SetTitle("Error")
                     .SetMessage(validate)
                     .SetPositiveButton("OK", (s, e) => { })
                     .SetCancelable(true)
@@ -339,14 +339,14 @@ namespace GartaVio.Screens
                 {
                     // The first entry decides the dialog: "-1" shows the opt-out message, any
                     // other ID offers the duplicate matches.
-                    var c = response.Item3.FirstOrDefault();
+                    var firstEntry = response.Item3.FirstOrDefault();
 
                     Func<RSigContact, string> formatEmail = c => string.IsNullOrEmpty(c.Email) ? "" : " ("+c.Email.Substring(0, 1) + "xxxx" + c.Email.Substring(c.Email.IndexOf('@'), 2) + "xxx)";
 
-                    if (c.ContactID != "-1")
+                    if (firstEntry.ContactID != "-1")
                     {
-                        var d = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
-                        d.SetTitle(_mSignatureRequestManager.RecType == "3" ? "Warning!!!" : "Question")
+                        var dialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
+                        dialog.SetTitle(_mSignatureRequestManager.RecType == "3" ? "Warning!!!" : "Question")
                             .SetMessage("We have found record(s) that resemble the record you are updating")
                             .SetPositiveButton("Continue Search", (s, e) => { })
                             .SetNegativeButton("No Match", (s, e) => { _mNewContactArea.Visibility = ViewStates.Gone; _mPotentialMatchesArea.Visibility = ViewStates.Visible; _mSendRequest.Visibility = ViewStates.Gone; _mExistingContactArea.Visibility = ViewStates.Gone;
@@ -356,8 +356,8 @@ namespace GartaVio.Screens
                             .Show();
                     } else
                     {
-                        var d = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
-                        d.SetTitle("Sorry")
+                        var dialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
+                        dialog.SetTitle("Sorry")
                             .SetMessage("This person has opted out of receiving signature requests. For more information contact a staff member.")
                             .SetPositiveButton("OK", (s, e) => { })
                             .SetCancelable(true)
@@ -374,8 +374,8 @@ namespace GartaVio.Screens
                 }
             } else
             {
-                var d = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
-                d.SetTitle(response.Item1)
+                var dialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
+                dialog.SetTitle(response.Item1)
                     .SetMessage(response.Item2)
                     .SetPositiveButton("OK", (s, e) => { })
                     .SetCancelable(true)

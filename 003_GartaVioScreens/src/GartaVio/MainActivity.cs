@@ -129,10 +129,10 @@ namespace GartaVio
             {
                 try
                 {
-                    byte[] getBytes = await webClient.DownloadDataTaskAsync("https://downloads.example/Billing/mobile/app/app-Aligned.apk");
+                    byte[] apkBytes = await webClient.DownloadDataTaskAsync("https://downloads.example/Billing/mobile/app/app-Aligned.apk");
                     using (var stream = OpenFileOutput("tmpUpdate.apk", FileCreationMode.WorldReadable))
                     {
-                        stream.Write(getBytes, 0, getBytes.Length);
+                        stream.Write(apkBytes, 0, apkBytes.Length);
                     }
                 }
                 catch (Exception ex)
@@ -186,9 +186,9 @@ namespace GartaVio
 
             // A fragment implementing IBackButtonWarning takes over Back entirely; the base
             // handler is skipped, so that fragment must pop or finish itself.
-            if (fragment is IBackButtonWarning _fragment)
+            if (fragment is IBackButtonWarning backButtonWarning)
             {
-                _fragment.BackButtonPressed();
+                backButtonWarning.BackButtonPressed();
                 return;
             }
 
