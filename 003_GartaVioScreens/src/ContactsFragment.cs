@@ -408,8 +408,8 @@ namespace GartaVio.Screens
                     // site, FindIndex returns -1.
                     if (_selectedStud != null && initialLoad)
                     {
-                        int siteIndex = Array.FindIndex(_contactsManager.SignerStudents, x => x.ClientID == _selectedStud.ClientID);
-                        _students.SetSelection(siteIndex);
+                        int studentIndex = Array.FindIndex(_contactsManager.SignerStudents, x => x.ClientID == _selectedStud.ClientID);
+                        _students.SetSelection(studentIndex);
                     }
                     // Cleared after the first session-mode load, whether or not a student was
                     // preset.

@@ -94,14 +94,14 @@ namespace GartaVio.Screens
         void LoadData()
         {
             var adapter = new SeparatedListAdapter(Activity, Resource.Layout.seperator_list);
-            var count = 0;
+            var sectionIndex = 0;
             foreach (var errType in InvoiceManager.Instance.PWErrs)
             {
                 // Section title comes from the first error; all errors in a section are taken to
-                // share a ProbType. count is the section index each adapter reports back through
+                // share a ProbType. sectionIndex is the index each adapter reports back through
                 // PWErrorToRefresh.
-                adapter.AddSection(errType.First().ProbType, new InvoicePWErrorAdapter(Activity, errType.ToList(), count));
-                count++;
+                adapter.AddSection(errType.First().ProbType, new InvoicePWErrorAdapter(Activity, errType.ToList(), sectionIndex));
+                sectionIndex++;
             }
             ListAdapter = adapter;
         }

@@ -161,12 +161,12 @@ namespace GartaVio.Screens
                 view.FindViewById<TextView>(Android.Resource.Id.Text1).Text = logRecord.strDate;
                 view.FindViewById<TextView>(Android.Resource.Id.Text2).Text = "";
 
-                int unsyncedColorId = Settings.DarkTheme ? Android.Resource.Color.BackgroundDark : Android.Resource.Color.BackgroundLight;
+                int backgroundColorId = Settings.DarkTheme ? Android.Resource.Color.BackgroundDark : Android.Resource.Color.BackgroundLight;
                 // Synced rows use the theme background. Unsynced rows use the
                 // mycolorPrimaryDarkDarkDark colour so they stand out.
-                Color synced = new Color(ContextCompat.GetColor(_context, logRecord.Synced ? unsyncedColorId : Resource.Color.mycolorPrimaryDarkDarkDark));
+                Color backgroundColor = new Color(ContextCompat.GetColor(_context, logRecord.Synced ? backgroundColorId : Resource.Color.mycolorPrimaryDarkDarkDark));
                 Color textColor = Settings.DarkTheme ? Color.White : Color.Black;
-                view.SetBackgroundColor(synced);
+                view.SetBackgroundColor(backgroundColor);
                 view.FindViewById<TextView>(Android.Resource.Id.Text1).SetTextColor(textColor);
                 view.FindViewById<TextView>(Android.Resource.Id.Text2).SetTextColor(textColor);
                 return view;

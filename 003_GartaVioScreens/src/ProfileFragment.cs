@@ -37,9 +37,9 @@ namespace GartaVio.Screens
       {
         if (!string.IsNullOrEmpty(profile.Thumbnail))
         {
-          var decodedString = Convert.FromBase64String(profile.Thumbnail);
-          var decodedByte = new MemoryStream(decodedString);
-          var bitMap = BitmapFactory.DecodeStream(decodedByte);
+          var thumbnailBytes = Convert.FromBase64String(profile.Thumbnail);
+          var thumbnailStream = new MemoryStream(thumbnailBytes);
+          var bitMap = BitmapFactory.DecodeStream(thumbnailStream);
 
           var tnView = view.FindViewById<ImageView>(Resource.Id.imageView1);
           tnView.SetImageBitmap(bitMap);

@@ -77,8 +77,8 @@ namespace GartaVio.Screens
                 if (_currentStep > 0)
                 {
                     _currentStep--;
-                    ProgressTemplate nextTemplate = _progressHelper.Templates[_currentStep];
-                    configureDisplay(nextTemplate);
+                    ProgressTemplate prevTemplate = _progressHelper.Templates[_currentStep];
+                    configureDisplay(prevTemplate);
                 }
             };
 

@@ -159,8 +159,8 @@ namespace GartaVio.Screens
             // error.
             if (string.IsNullOrEmpty(orgSession.StdID))
             {
-                var otherStudents = _studentOptions.Where(x => x.Current && x.EmpID == Settings.EmpID.ToString());
-                _studentOptions = otherStudents.Prepend(new Student[] { new Student() { SName = "Select student", ServiceEnd = DateTime.Today.AddDays(1).ToShortDateString() } }).ToArray();
+                var studentsBelongToEmp = _studentOptions.Where(x => x.Current && x.EmpID == Settings.EmpID.ToString());
+                _studentOptions = studentsBelongToEmp.Prepend(new Student[] { new Student() { SName = "Select student", ServiceEnd = DateTime.Today.AddDays(1).ToShortDateString() } }).ToArray();
             }
                 
             var studentOptionsList = _studentOptions.Select(x => x.SName + (multipleServiceTypes ? " " + x.ServiceType : "")).ToArray();
@@ -740,17 +740,17 @@ namespace GartaVio.Screens
         /// </summary>
         private void UpdateParentAbsence()
         {
-            StdSession originalParentSession = null;
             StdSession newParentSession = null;
+            StdSession originalParentSession = null;
             // An ErrorCodes value of "del" marks a deleted session. The absence it made up is
             // released by clearing its MakeupDate, and no other link is changed.
             if (tmpSession.AbsenceID > 0 && tmpSession.ErrorCodes == "del")
             {
-                originalParentSession = _sessionsManager.Models.FirstOrDefault(x => x.RecNum == tmpSession.AbsenceID);
-                if (originalParentSession != null)
+                newParentSession = _sessionsManager.Models.FirstOrDefault(x => x.RecNum == tmpSession.AbsenceID);
+                if (newParentSession != null)
                 {
-                    originalParentSession.MakeupDate = "";
-                    _sessionsManager.SaveModels(new StdSession[] { originalParentSession });
+                    newParentSession.MakeupDate = "";
+                    _sessionsManager.SaveModels(new StdSession[] { newParentSession });
                 }
                 return;
             }
@@ -762,32 +762,29 @@ namespace GartaVio.Screens
             {
                 if (tmpSession.AbsenceID != orgSession.AbsenceID)
                 {
-                    // The names are swapped from what they suggest. originalParentSession is the
-                    // newly linked absence, and newParentSession is the one that was linked
-                    // before.
-                    originalParentSession = _sessionsManager.Models.FirstOrDefault(x => x.RecNum == tmpSession.AbsenceID);
+                    newParentSession = _sessionsManager.Models.FirstOrDefault(x => x.RecNum == tmpSession.AbsenceID);
                     if (orgSession.AbsenceID > 0)
-                        newParentSession = _sessionsManager.Models.FirstOrDefault(x => x.RecNum == orgSession.AbsenceID);
+                        originalParentSession = _sessionsManager.Models.FirstOrDefault(x => x.RecNum == orgSession.AbsenceID);
                 }
 
-                if (originalParentSession != null)
-                {
-                    originalParentSession.MakeupDate = tmpSession.DOS.ToShortDateString();
-                    _sessionsManager.SaveModels(new StdSession[] { originalParentSession });
-                }
                 if (newParentSession != null)
                 {
-                    newParentSession.MakeupDate = "";
+                    newParentSession.MakeupDate = tmpSession.DOS.ToShortDateString();
                     _sessionsManager.SaveModels(new StdSession[] { newParentSession });
+                }
+                if (originalParentSession != null)
+                {
+                    originalParentSession.MakeupDate = "";
+                    _sessionsManager.SaveModels(new StdSession[] { originalParentSession });
                 }
             }
             else if (orgSession.AbsenceID > 0)
             {
-                newParentSession = _sessionsManager.Models.FirstOrDefault(x => x.RecNum == orgSession.AbsenceID);
-                if (newParentSession != null)
+                originalParentSession = _sessionsManager.Models.FirstOrDefault(x => x.RecNum == orgSession.AbsenceID);
+                if (originalParentSession != null)
                 {
-                    newParentSession.MakeupDate = "";
-                    _sessionsManager.SaveModels(new StdSession[] { newParentSession });
+                    originalParentSession.MakeupDate = "";
+                    _sessionsManager.SaveModels(new StdSession[] { originalParentSession });
                 }
             }
 

@@ -357,10 +357,10 @@ namespace GartaVio.Screens
                 {
                     SignatureContactsManager contactsHelper = new SignatureContactsManager();
                     await contactsHelper.LoadData();
-                    var contactsList = await ContactsFragment.NewInstance(ItemStore.Instance, contactsHelper, tmpSession.StdID, tmpSession.NSiteID);
+                    var contactsFragment = await ContactsFragment.NewInstance(ItemStore.Instance, contactsHelper, tmpSession.StdID, tmpSession.NSiteID);
                     AndHUD.Shared.ShowSuccess(Activity);
 
-                    ((MainActivity)Activity).PushFragment(contactsList);
+                    ((MainActivity)Activity).PushFragment(contactsFragment);
                 }
                 else
                 {

@@ -184,9 +184,9 @@ namespace GartaVio.Screens
         /// <summary>
         /// Reverse of IndexForInterval. Unknown indexes fall back to 15 minutes.
         /// </summary>
-        static int IntervalFromIndex(int interval)
+        static int IntervalFromIndex(int index)
         {
-            switch (interval)
+            switch (index)
             {
                 case 0:
                     {

@@ -729,15 +729,15 @@ namespace GartaVio.Screens
         {
             AndHUD.Shared.Show(Activity, "Saving...", -1, MaskType.Clear);
 
-            var manager = _signInSheetManager.SaveSignSheet(tmpSignInSheet);
+            var task = _signInSheetManager.SaveSignSheet(tmpSignInSheet);
 
-            await manager;
+            await task;
 
-            if (manager.IsCompleted)
+            if (task.IsCompleted)
             {
                 AndHUD.Shared.Dismiss();
 
-                if (manager.Result.Item1 == "Success")
+                if (task.Result.Item1 == "Success")
                 {
                     // In invoice mode, saving or deleting a sheet tells the invoice screens to
                     // reprocess and reload their sign sheet rows.
@@ -750,7 +750,7 @@ namespace GartaVio.Screens
                     return true;
                 }
                 
-                new AlertDialog.Builder(Activity).SetCancelable(true).SetTitle("Error").SetMessage(manager.Result.Item2).SetPositiveButton("OK", (sender, args) => { }).Show();
+                new AlertDialog.Builder(Activity).SetCancelable(true).SetTitle("Error").SetMessage(task.Result.Item2).SetPositiveButton("OK", (sender, args) => { }).Show();
 
                 return false;
             }
@@ -868,9 +868,9 @@ namespace GartaVio.Screens
 
             // A dash goes before the title only for contacts with a positive numeric ID. For
             // example "Jane Doe - Director", while the placeholder shows just its text.
-            var signinSheetsIds = _signeeContacts.Select(x => $"{x.FirstName} {x.LastName} {(!string.IsNullOrEmpty(x.ContactID) && Convert.ToInt32(x.ContactID) > 0 ? "-" : "") } {x.Title}").ToArray();
+            var names = _signeeContacts.Select(x => $"{x.FirstName} {x.LastName} {(!string.IsNullOrEmpty(x.ContactID) && Convert.ToInt32(x.ContactID) > 0 ? "-" : "") } {x.Title}").ToArray();
 
-            _mSpinnerSigneeTitle.Adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleListItem1, signinSheetsIds);
+            _mSpinnerSigneeTitle.Adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleListItem1, names);
 
             // With no signer, or for a new sheet whose signer is not at this site, the signer from
             // the last sign sheet is reused, but only if that person is listed for this site.

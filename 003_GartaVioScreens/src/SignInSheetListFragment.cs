@@ -123,14 +123,14 @@ namespace GartaVio.Screens
 
             // Groups sheets by the full DOS value, so two sheets on the same day with different
             // time parts land in separate groups that show the same header text.
-            var sortedDict = (from entry in (_signSheets) group entry by entry.DOS into g select new { g.Key, Value = g.ToList() }).ToDictionary(x => x.Key, x => x.Value);
+            var sheetsByDate = (from entry in (_signSheets) group entry by entry.DOS into g select new { g.Key, Value = g.ToList() }).ToDictionary(x => x.Key, x => x.Value);
             var adapter = new SeparatedListAdapter(Activity, Resource.Layout.ListHeader);
             // Newest date first. The header is the short date string, for example a sheet dated 3
             // March and one dated 1 March give two sections, the 3 March one on top.
-            foreach (var key in sortedDict.OrderByDescending(de => de.Key))
+            foreach (var section in sheetsByDate.OrderByDescending(de => de.Key))
             {
-                var listKey = key.Key.ToShortDateString();
-                var listValue = key.Value;
+                var listKey = section.Key.ToShortDateString();
+                var listValue = section.Value;
                 adapter.AddSection(listKey, new SignInSheetListAdapter(Activity, listValue));
             }
             // A fresh adapter is built on each load instead of updating the old one, so the list

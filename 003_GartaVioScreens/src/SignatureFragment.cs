@@ -296,20 +296,20 @@ namespace GartaVio.Screens
 
             if (_mSpinnerSigneeTitle.Visibility != ViewStates.Gone)
             {
-                var signeeTitle = _signeeContacts[_mSpinnerSigneeTitle.SelectedItemPosition];
+                var signee = _signeeContacts[_mSpinnerSigneeTitle.SelectedItemPosition];
                 // Save is blocked only while the placeholder is selected and no other signer was
                 // ever picked.
-                if ((signeeTitle.FirstName == DefaultSignerTitle || signeeTitle.FirstName == null) && !_attemptedToPickSigner)
+                if ((signee.FirstName == DefaultSignerTitle || signee.FirstName == null) && !_attemptedToPickSigner)
                 {
                     Toast.MakeText(Activity, "Please select signer", ToastLength.Short).Show();
                     return;
                 }
 
-                var title = signeeTitle.Title;
+                var title = signee.Title;
 
                 // The placeholder title is returned as an empty string, never as the prompt text.
                 intent.PutExtra(ExtraTitleOfSigner, (title != DefaultSignerTitle) ? title : "");
-                intent.PutExtra(ExtraSignerId, signeeTitle.ContactID);
+                intent.PutExtra(ExtraSignerId, signee.ContactID);
             }
 
 

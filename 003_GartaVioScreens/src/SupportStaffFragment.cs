@@ -29,9 +29,9 @@ namespace GartaVio.Screens
             foreach (var section in dict)
             {
                 string header = section.Key;
-                SupportStaff[] row = section.Value;
+                SupportStaff[] staff = section.Value;
 
-                adapter.AddSection(header, new SupportStaffAdapter(Activity, row));
+                adapter.AddSection(header, new SupportStaffAdapter(Activity, staff));
             }
             ListAdapter = adapter;
 

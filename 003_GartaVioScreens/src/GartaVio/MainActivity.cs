@@ -156,15 +156,15 @@ namespace GartaVio
 
         public void PushFragment(Fragment fragment, bool addToStack = true, string tag = null)
         {
-            var fragmentManager = SupportFragmentManager.BeginTransaction();
+            var transaction = SupportFragmentManager.BeginTransaction();
             // The order is enter, exit, pop-enter, pop-exit.
-            fragmentManager.SetCustomAnimations(Android.Resource.Animation.FadeIn, Android.Resource.Animation.SlideOutRight, Android.Resource.Animation.FadeIn, Android.Resource.Animation.FadeOut);
-            fragmentManager.Replace(Resource.Id.main_container, fragment);
+            transaction.SetCustomAnimations(Android.Resource.Animation.FadeIn, Android.Resource.Animation.SlideOutRight, Android.Resource.Animation.FadeIn, Android.Resource.Animation.FadeOut);
+            transaction.Replace(Resource.Id.main_container, fragment);
             if (addToStack)
             {
-                fragmentManager.AddToBackStack(tag);
+                transaction.AddToBackStack(tag);
             }
-            fragmentManager.Commit();
+            transaction.Commit();
         }
 
         public void PopFragment(string tag = null)
