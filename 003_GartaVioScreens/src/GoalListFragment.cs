@@ -127,12 +127,12 @@ namespace GartaVio.Screens
         /// <summary>
         /// Read-only instance. No caller is set, so the save paths must never run here.
         /// </summary>
-        public static GoalListFragment GoalListFragmentInstance(string stdID, string st)
+        public static GoalListFragment GoalListFragmentInstance(string stdID, string serviceType)
         {
             return new GoalListFragment()
             {
                 _readOnly = true,
-                _goals = ItemStore.Instance.GoalsManager.GetGoalsForStudent(stdID, st).ToArray()
+                _goals = ItemStore.Instance.GoalsManager.GetGoalsForStudent(stdID, serviceType).ToArray()
             };
         }
 
@@ -140,12 +140,12 @@ namespace GartaVio.Screens
         /// Editable instance. The selected goals are passed to the goals manager along with the
         /// student, and the caller receives the new selection through GoalsSelected.
         /// </summary>
-        public static GoalListFragment GoalListFragmentInstance(ISelectableGoals caller, string stdID, string st, GoalAccuracy[] selectedGoals)
+        public static GoalListFragment GoalListFragmentInstance(ISelectableGoals caller, string stdID, string serviceType, GoalAccuracy[] selectedGoals)
         {
             return new GoalListFragment()
             {
                 parentFrag = caller,
-                _goals = ItemStore.Instance.GoalsManager.GetGoalsForStudent(stdID, st, selectedGoals).ToArray()
+                _goals = ItemStore.Instance.GoalsManager.GetGoalsForStudent(stdID, serviceType, selectedGoals).ToArray()
             };
         }
 

@@ -560,11 +560,11 @@ namespace GartaVio.Screens
                         AndHUD.Shared.Dismiss();
                         var dilog = new AlertDialog.Builder(Activity);
                         dilog.SetTitle("Error").SetMessage($"There was an error while trying to save this session.\r\n {task.Result.Item2}.\r\nWould you like to save it anyways?")
-                            .SetPositiveButton("Yes", async (a, b) =>
+                            .SetPositiveButton("Yes", async (o, eventArgs) =>
                             {
                                 if (await SaveSession(true))
                                     ((MainActivity)Activity).PopFragment();
-                            }).SetNegativeButton("No", (a, b) =>
+                            }).SetNegativeButton("No", (o, eventArgs) =>
                             {
                             }).Show();
                         break;
